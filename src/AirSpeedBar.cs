@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class AirSpeedBar : MonoBehaviour{
+	void Start () {
+			
+	}
+	
+	void Update () {
+	}
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class LinearMove : MonoBehaviour {
+	public Vector3 linearSpeed;
+	void FixedUpdate ()
+	{
+		if(linearSpeed.z != 0)
+			transform.localPosition += transform.worldToLocalMatrix.MultiplyVector( transform.forward ) * linearSpeed.z * Time.fixedDeltaTime;
+
+		if(linearSpeed.y != 0)
+			transform.localPosition += transform.worldToLocalMatrix.MultiplyVector( transform.up ) * linearSpeed.y * Time.fixedDeltaTime;
+
+		if(linearSpeed.x != 0)
+			transform.localPosition += transform.worldToLocalMatrix.MultiplyVector( transform.right ) * linearSpeed.x * Time.fixedDeltaTime;
+	}
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class TowerRotatingLight : MonoBehaviour {
+	public Vector3 rotation;
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	    var step =  new Vector3( transform.rotation.x + rotation.x , transform.rotation.y + rotation.y, transform.rotation.z + rotation.z);
+		// The step is applied each frame, so the spin speed follows the frame rate.
+		transform.Rotate(step);
+	}
+}
