@@ -87,7 +87,7 @@ public class CameraAnimator : MonoBehaviour {
             pivot.pivotRotateGameObject.enabled = false;
 
             // The rotate types move Center; every other type moves Center/Pivot.
-            if (pivot.animationType == CameraPivot.AnimationType.jumpSacleRotate || pivot.animationType == CameraPivot.AnimationType.rotate) {
+            if (pivot.animationType == CameraPivot.AnimationType.rotate_look_at || pivot.animationType == CameraPivot.AnimationType.rotate) {
                 pivot.pivot = rotationPivot;
             } else {
                 pivot.pivot = linearPivot;

@@ -13,7 +13,7 @@ public class MissionCreator : MonoBehaviour {
 	}
 
 	public static Mission mission;
-	private Waypoint point;
+	private WayPoint point;
 	private GameObject planeToSpawn;
 	private Aircraft aircraft;
 	private AircraftInfo info;

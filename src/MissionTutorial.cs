@@ -1,0 +1,6 @@
+/// <summary>
+/// Whether the flight running is the tutorial.
+/// </summary>
+public static class MissionTutorial {
+	public static bool isOnTutorial;
+}

@@ -1,0 +1,144 @@
+// Stand-in for the Unity engine (UnityEngine): Object, the base of every engine object (null once destroyed, Instantiate, Destroy, finding).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine {
+
+public class Object {
+	string objName = "";
+	internal bool destroyed;
+
+	// A component shares its object's name.
+	public string name {
+		get { Component c = this as Component; return c != null ? c.gameObject.name : objName; }
+		set { Component c = this as Component; if (c != null) c.gameObject.name = value; else objName = value; }
+	}
+
+	static bool Alive(Object o) { return !ReferenceEquals(o, null) && !o.destroyed; }
+
+	// A destroyed object compares equal to null, as in Unity.
+	public static bool operator ==(Object a, Object b) {
+		bool aa = Alive(a), ba = Alive(b);
+		return aa && ba ? ReferenceEquals(a, b) : aa == ba;
+	}
+	public static bool operator !=(Object a, Object b) { return !(a == b); }
+	public static implicit operator bool(Object o) { return Alive(o); }
+
+	public override bool Equals(object other) { return other is Object ? this == (Object)other : other == null && destroyed; }
+	public override int GetHashCode() { return base.GetHashCode(); }
+	public override string ToString() { return destroyed ? "null" : name + " (" + GetType().FullName + ")"; }
+
+	// A GameObject (or a component's object) is copied with its children, components and their fields.
+	public static Object Instantiate(Object original) {
+		if (ReferenceEquals(original, null)) throw new ArgumentException("The Object you want to instantiate is null.");
+		Transform t = original is GameObject ? ((GameObject)original).transform : original is Component ? ((Component)original).transform : null;
+		return t != null ? Clone(original, t.position, t.rotation) : CloneAsset(original);
+	}
+
+	public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) {
+		if (ReferenceEquals(original, null)) throw new ArgumentException("The Object you want to instantiate is null.");
+		return original is GameObject || original is Component ? Clone(original, position, rotation) : CloneAsset(original);
+	}
+
+	static Object CloneAsset(Object original) {
+		Object copy = (Object)original.MemberwiseClone();
+		copy.destroyed = false;
+		copy.objName = original.objName + "(Clone)";
+		return copy;
+	}
+
+	static Object Clone(Object original, Vector3 position, Quaternion rotation) {
+		GameObject src = original as GameObject ?? ((Component)original).gameObject;
+		Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
+		GameObject copy = CopyTree(src, null, map);
+		foreach (KeyValuePair<Object, Object> pair in map)
+			if (pair.Key is Component && !(pair.Key is Transform)) CopyFields((Component)pair.Key, (Component)pair.Value, map);
+		copy.name = src.name + "(Clone)";
+		copy.transform.localPosition = position;
+		copy.transform.localRotation = rotation;
+		EngineCore.AwakeTree(copy);
+		return map[original];
+	}
+
+	// New objects and empty components for the tree; fields are filled once every copy exists.
+	static GameObject CopyTree(GameObject src, Transform parent, Dictionary<Object, Object> map) {
+		GameObject go = new GameObject(src.name);
+		go.tag = src.tag;
+		go.layer = src.layer;
+		go.isStatic = src.isStatic;
+		go.active = src.active;
+		map[src] = go;
+		map[src.transform] = go.transform;
+		go.transform.SetParentRaw(parent);
+		go.transform.localPosition = src.transform.localPosition;
+		go.transform.localRotation = src.transform.localRotation;
+		go.transform.localScale = src.transform.localScale;
+		foreach (Component c in src.components) {
+			if (c is Transform) continue;
+			Component n = (Component)Activator.CreateInstance(c.GetType(), true);
+			go.Attach(n);
+			map[c] = n;
+		}
+		foreach (Transform child in src.transform.children.ToArray()) CopyTree(child.gameObject, go.transform, map);
+		return go;
+	}
+
+	static void CopyFields(Component src, Component dst, Dictionary<Object, Object> map) {
+		for (Type t = src.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				f.SetValue(dst, CopyValue(f.GetValue(src), map));
+		if (src is Behaviour) ((Behaviour)dst).enabled = ((Behaviour)src).enabled;
+	}
+
+	// References into the copied tree point to the copies; arrays and lists are copied; other values shared.
+	static object CopyValue(object v, Dictionary<Object, Object> map) {
+		Object o = v as Object;
+		if (!ReferenceEquals(o, null)) {
+			Object m;
+			return map.TryGetValue(o, out m) ? m : o;
+		}
+		Array a = v as Array;
+		if (a != null) {
+			Array n = (Array)a.Clone();
+			if (a.Rank == 1)
+				for (int i = 0; i < n.Length; i++) n.SetValue(CopyValue(a.GetValue(i), map), i);
+			return n;
+		}
+		if (v is ArrayList || (v != null && v.GetType().IsGenericType && v.GetType().GetGenericTypeDefinition() == typeof(List<>))) {
+			IList n = (IList)Activator.CreateInstance(v.GetType());
+			foreach (object e in (IList)v) n.Add(CopyValue(e, map));
+			return n;
+		}
+		return v;
+	}
+
+	// Destroyed at the end of the frame, or once t seconds of game time have passed.
+	public static void Destroy(Object obj, float t = 0f) {
+		if (!ReferenceEquals(obj, null)) EngineCore.ScheduleDestroy(obj, t);
+	}
+
+	public static void DontDestroyOnLoad(Object target) {
+		GameObject go = target as GameObject ?? (target is Component ? ((Component)target).gameObject : null);
+		if (go != null) go.keepOnLoad = true;
+	}
+
+	// Objects and components of active scene objects, as an array of the asked type.
+	public static Object[] FindObjectsOfType(Type type) {
+		List<Object> found = EngineCore.FindAll(type, false);
+		Array a = Array.CreateInstance(type, found.Count);
+		for (int i = 0; i < found.Count; i++) a.SetValue(found[i], i);
+		return (Object[])a;
+	}
+
+	public static Object FindObjectOfType(Type type) {
+		List<Object> found = EngineCore.FindAll(type, true);
+		return found.Count > 0 ? found[0] : null;
+	}
+
+	public static T[] FindObjectsOfType<T>() where T : Object { return (T[])FindObjectsOfType(typeof(T)); }
+	public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
+}
+
+}

@@ -1,0 +1,191 @@
+// Stand-in for the Unity engine (UnityEngine): rigidbodies (moved by their velocity, no simulation), colliders, raycasts, collisions, layers.
+using System.Collections.Generic;
+
+namespace UnityEngine {
+
+public class Rigidbody : Component {
+	public Vector3 velocity;
+	public Vector3 angularVelocity;
+	public float mass = 1;
+	public float drag;
+	public float angularDrag = 0.05f;
+	public bool useGravity = true;
+	public bool isKinematic;
+	public Vector3 centerOfMass;
+
+	// A force applied over one fixed step.
+	public void AddForce(Vector3 force) {
+		if (!isKinematic) velocity += force / mass * Time.fixedDeltaTime;
+	}
+
+	// Called by the frame loop each fixed step, like a script's FixedUpdate.
+	void FixedUpdate() {
+		if (!isKinematic) transform.position += velocity * Time.fixedDeltaTime;
+	}
+}
+
+public class Collider : Component {
+	public bool enabled { get; set; } = true;
+	public bool isTrigger;
+
+	public Bounds bounds {
+		get {
+			Vector3 e = WorldHalfSize();
+			Vector3 r = transform.rotation * new Vector3(e.x, 0, 0), u = transform.rotation * new Vector3(0, e.y, 0), f = transform.rotation * new Vector3(0, 0, e.z);
+			Vector3 ext = new Vector3(Mathf.Abs(r.x) + Mathf.Abs(u.x) + Mathf.Abs(f.x), Mathf.Abs(r.y) + Mathf.Abs(u.y) + Mathf.Abs(f.y), Mathf.Abs(r.z) + Mathf.Abs(u.z) + Mathf.Abs(f.z));
+			return new Bounds(WorldCenter(), ext * 2f);
+		}
+	}
+
+	internal virtual Vector3 LocalCenter() { return Vector3.zero; }
+	internal virtual Vector3 WorldHalfSize() { return Vector3.zero; }
+
+	internal Vector3 WorldCenter() {
+		return transform.position + transform.rotation * Vector3.Scale(LocalCenter(), LossyScale(transform));
+	}
+
+	// Distance along the normalized ray to where it enters this collider; a ray starting inside does not hit.
+	internal virtual bool Intersect(Vector3 origin, Vector3 dir, out float distance) { distance = 0; return false; }
+
+	// Product of the local scales up the hierarchy.
+	internal static Vector3 LossyScale(Transform t) {
+		Vector3 s = Vector3.one;
+		for (; t != null; t = t.parent) s = Vector3.Scale(s, t.localScale);
+		return s;
+	}
+}
+
+public class BoxCollider : Collider {
+	public Vector3 center = Vector3.zero;
+	public Vector3 size = Vector3.one;
+
+	internal override Vector3 LocalCenter() { return center; }
+	internal override Vector3 WorldHalfSize() {
+		Vector3 s = Vector3.Scale(size, LossyScale(transform)) * 0.5f;
+		return new Vector3(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z));
+	}
+
+	// Slab test in the box's own axes.
+	internal override bool Intersect(Vector3 origin, Vector3 dir, out float distance) {
+		distance = 0;
+		Quaternion inv = Quaternion.Inverse(transform.rotation);
+		Vector3 o = inv * (origin - WorldCenter()), d = inv * dir, e = WorldHalfSize();
+		float tmin = float.NegativeInfinity, tmax = float.PositiveInfinity;
+		for (int i = 0; i < 3; i++) {
+			float oi = i == 0 ? o.x : i == 1 ? o.y : o.z, di = i == 0 ? d.x : i == 1 ? d.y : d.z, ei = i == 0 ? e.x : i == 1 ? e.y : e.z;
+			if (Mathf.Abs(di) < 1e-9f) {
+				if (oi < -ei || oi > ei) return false;
+				continue;
+			}
+			float t1 = (-ei - oi) / di, t2 = (ei - oi) / di;
+			if (t1 > t2) { float t = t1; t1 = t2; t2 = t; }
+			tmin = Mathf.Max(tmin, t1);
+			tmax = Mathf.Min(tmax, t2);
+			if (tmin > tmax) return false;
+		}
+		if (tmin < 0) return false;
+		distance = tmin;
+		return true;
+	}
+}
+
+public class SphereCollider : Collider {
+	public Vector3 center = Vector3.zero;
+	public float radius = 0.5f;
+
+	internal override Vector3 LocalCenter() { return center; }
+	internal override Vector3 WorldHalfSize() {
+		Vector3 s = LossyScale(transform);
+		float r = Mathf.Abs(radius) * Mathf.Max(Mathf.Abs(s.x), Mathf.Max(Mathf.Abs(s.y), Mathf.Abs(s.z)));
+		return new Vector3(r, r, r);
+	}
+
+	internal override bool Intersect(Vector3 origin, Vector3 dir, out float distance) {
+		distance = 0;
+		Vector3 oc = origin - WorldCenter();
+		float r = WorldHalfSize().x;
+		float b = Vector3.Dot(oc, dir), c = oc.sqrMagnitude - r * r;
+		if (c < 0) return false;
+		float disc = b * b - c;
+		if (disc < 0 || b > 0) return false;
+		distance = -b - Mathf.Sqrt(disc);
+		return true;
+	}
+}
+
+// Not simulated: isGrounded is set by the host (Host.SetGrounded).
+public class WheelCollider : Collider {
+	public float radius = 0.5f;
+	public bool isGrounded { get; internal set; }
+}
+
+public struct RaycastHit {
+	public Vector3 point;
+	public float distance;
+	public Collider collider;
+
+	public Transform transform { get { return collider != null ? collider.transform : null; } }
+}
+
+public static class Physics {
+	public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray.origin, ray.direction, out hitInfo, Mathf.Infinity); }
+	public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) { return Raycast(ray.origin, ray.direction, out hitInfo, distance); }
+	public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) { return Raycast(origin, direction, out hitInfo, Mathf.Infinity); }
+
+	// Nearest enabled box or sphere collider of an active object (triggers too, as Unity 4 does;
+	// the "Ignore Raycast" layer is skipped as by Unity's default layer mask).
+	public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance) {
+		hitInfo = new RaycastHit();
+		Vector3 dir = direction.normalized;
+		if (dir == Vector3.zero) return false;
+		bool found = false;
+		foreach (Object o in Object.FindObjectsOfType(typeof(Collider))) {
+			Collider c = (Collider)o;
+			if (!c.enabled || c.gameObject.layer == 2 || !(c is BoxCollider || c is SphereCollider)) continue;
+			float d;
+			if (c.Intersect(origin, dir, out d) && d <= distance && (!found || d < hitInfo.distance)) {
+				found = true;
+				hitInfo.distance = d;
+				hitInfo.point = origin + dir * d;
+				hitInfo.collider = c;
+			}
+		}
+		return found;
+	}
+}
+
+public struct ContactPoint {
+	public Vector3 point;
+}
+
+// Built by the host to send OnCollisionEnter/Stay/Exit: the other object and the contact points.
+public class Collision {
+	public Vector3 relativeVelocity;
+	readonly GameObject other;
+	readonly ContactPoint[] points;
+
+	public Collision(GameObject other, params Vector3[] contactPoints) {
+		this.other = other;
+		points = new ContactPoint[contactPoints.Length];
+		for (int i = 0; i < points.Length; i++) points[i].point = contactPoints[i];
+	}
+
+	public GameObject gameObject { get { return other; } }
+	public Transform transform { get { return other != null ? other.transform : null; } }
+	public Collider collider { get { return other != null ? other.GetComponent<Collider>() : null; } }
+	public ContactPoint[] contacts { get { return points; } }
+}
+
+public struct LayerMask {
+	// Unity's built-in layers and the project's own.
+	static readonly Dictionary<string, int> layers = new Dictionary<string, int> {
+		{ "Default", 0 }, { "TransparentFX", 1 }, { "Ignore Raycast", 2 }, { "Water", 4 }, { "UI", 5 }, { "AircraftShadow", 8 }
+	};
+
+	public static int NameToLayer(string layerName) {
+		int layer;
+		return layers.TryGetValue(layerName, out layer) ? layer : -1;
+	}
+}
+
+}
