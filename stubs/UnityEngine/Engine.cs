@@ -124,11 +124,11 @@ internal static class EngineCore {
 		}
 	}
 
+	// An inactive object receives nothing.
 	internal static void SendMessage(GameObject go, string name, object value) {
-		if (!go.activeInHierarchy) return;
 		bool received = false;
 		foreach (Component c in go.components.ToArray()) {
-			if (c.destroyed) continue;
+			if (c.destroyed || !go.activeInHierarchy) continue;
 			MethodInfo m = MessageMethod(c.GetType(), name, value);
 			if (m == null) continue;
 			received = true;
@@ -245,6 +245,7 @@ internal static class EngineCore {
 			op.progress = 1;
 			op.isDone = true;
 		}
+		LoadPending();
 	}
 
 	// ---- destroying
@@ -305,9 +306,12 @@ internal static class EngineCore {
 			scenes[name]();
 		} finally {
 			deferAwake--;
+		}
+		try {
+			AwakeAll();
+		} finally {
 			loading--;
 		}
-		AwakeAll();
 	}
 
 	static bool Kept(GameObject go) {

@@ -68,13 +68,6 @@ public sealed class GameObject : Object {
 		return null;
 	}
 
-	public T[] GetComponents<T>() where T : Component {
-		List<T> list = new List<T>();
-		foreach (Component c in components)
-			if (c is T) list.Add((T)c);
-		return list.ToArray();
-	}
-
 	// This object and its descendants, depth first; inactive ones only when asked.
 	public T GetComponentInChildren<T>() where T : Component {
 		List<T> list = new List<T>();

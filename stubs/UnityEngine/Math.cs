@@ -328,7 +328,6 @@ public struct Color {
 	public static Color cyan { get { return new Color(0, 1, 1, 1); } }
 	public static Color magenta { get { return new Color(1, 0, 1, 1); } }
 	public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1); } }
-	public static Color grey { get { return gray; } }
 	public static Color clear { get { return new Color(0, 0, 0, 0); } }
 
 	public static Color Lerp(Color a, Color b, float t) {
@@ -366,11 +365,6 @@ public struct Rect {
 
 	public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
 
-	public float xMin { get { return x; } }
-	public float yMin { get { return y; } }
-	public float xMax { get { return x + width; } }
-	public float yMax { get { return y + height; } }
-
 	public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height); }
 }
 
@@ -380,8 +374,6 @@ public struct Bounds {
 	public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
 
 	public Vector3 extents { get { return size * 0.5f; } set { size = value * 2f; } }
-	public Vector3 min { get { return center - extents; } }
-	public Vector3 max { get { return center + extents; } }
 }
 
 public struct Ray {
@@ -414,7 +406,6 @@ public static class Mathf {
 	public static float Atan(float f) { return (float)Math.Atan(f); }
 	public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
 	public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
-	public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
 	public static float Sign(float f) { return f >= 0 ? 1f : -1f; }
 	public static float Min(float a, float b) { return a < b ? a : b; }
 	public static float Max(float a, float b) { return a > b ? a : b; }
@@ -429,7 +420,6 @@ public static class Mathf {
 	public static float Ceil(float f) { return (float)Math.Ceiling(f); }
 	public static int RoundToInt(float f) { return (int)Math.Round(f); }
 	public static int FloorToInt(float f) { return (int)Math.Floor(f); }
-	public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
 	public static bool Approximately(float a, float b) {
 		return Abs(b - a) < Max(1E-06f * Max(Abs(a), Abs(b)), Epsilon * 8f);
 	}

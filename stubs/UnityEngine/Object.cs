@@ -51,19 +51,19 @@ public class Object {
 
 	static Object Clone(Object original, Vector3 position, Quaternion rotation) {
 		GameObject src = original as GameObject ?? ((Component)original).gameObject;
-		Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
-		GameObject copy = CopyTree(src, null, map);
-		foreach (KeyValuePair<Object, Object> pair in map)
-			if (pair.Key is Component && !(pair.Key is Transform)) CopyFields((Component)pair.Key, (Component)pair.Value, map);
+		Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
+		List<Component> components = new List<Component>();
+		GameObject copy = CopyTree(src, null, map, components);
+		foreach (Component c in components) CopyFields(c, (Component)map[c], map);
 		copy.name = src.name + "(Clone)";
 		copy.transform.localPosition = position;
 		copy.transform.localRotation = rotation;
 		EngineCore.AwakeTree(copy);
-		return map[original];
+		return (Object)map[original];
 	}
 
 	// New objects and empty components for the tree; fields are filled once every copy exists.
-	static GameObject CopyTree(GameObject src, Transform parent, Dictionary<Object, Object> map) {
+	static GameObject CopyTree(GameObject src, Transform parent, Dictionary<object, object> map, List<Component> components) {
 		GameObject go = new GameObject(src.name);
 		go.tag = src.tag;
 		go.layer = src.layer;
@@ -80,35 +80,58 @@ public class Object {
 			Component n = (Component)Activator.CreateInstance(c.GetType(), true);
 			go.Attach(n);
 			map[c] = n;
+			components.Add(c);
 		}
-		foreach (Transform child in src.transform.children.ToArray()) CopyTree(child.gameObject, go.transform, map);
+		foreach (Transform child in src.transform.children.ToArray()) CopyTree(child.gameObject, go.transform, map, components);
 		return go;
 	}
 
-	static void CopyFields(Component src, Component dst, Dictionary<Object, Object> map) {
+	static void CopyFields(Component src, Component dst, Dictionary<object, object> map) {
 		for (Type t = src.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
-			foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-				f.SetValue(dst, CopyValue(f.GetValue(src), map));
+			CopyDeclaredFields(t, src, dst, map);
 		if (src is Behaviour) ((Behaviour)dst).enabled = ((Behaviour)src).enabled;
 	}
 
-	// References into the copied tree point to the copies; arrays and lists are copied; other values shared.
-	static object CopyValue(object v, Dictionary<Object, Object> map) {
-		Object o = v as Object;
-		if (!ReferenceEquals(o, null)) {
-			Object m;
-			return map.TryGetValue(o, out m) ? m : o;
-		}
-		Array a = v as Array;
-		if (a != null) {
-			Array n = (Array)a.Clone();
+	static void CopyDeclaredFields(Type t, object src, object dst, Dictionary<object, object> map) {
+		foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+			f.SetValue(dst, CopyValue(f.GetValue(src), map));
+	}
+
+	static readonly MethodInfo memberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
+
+	// References into the copied tree point to the copies; other engine objects are shared. Arrays,
+	// lists, dictionaries and the game's own plain classes are copied (once each), as Unity's
+	// serialization copies them; anything else is shared.
+	static object CopyValue(object v, Dictionary<object, object> map) {
+		if (v == null || v is string || v.GetType().IsValueType || v is Delegate) return v;
+		object m;
+		if (map.TryGetValue(v, out m)) return m;
+		Type type = v.GetType();
+		if (v is Object) return v;
+		if (v is Array) {
+			Array a = (Array)v, n = (Array)a.Clone();
+			map[v] = n;
 			if (a.Rank == 1)
 				for (int i = 0; i < n.Length; i++) n.SetValue(CopyValue(a.GetValue(i), map), i);
 			return n;
 		}
-		if (v is ArrayList || (v != null && v.GetType().IsGenericType && v.GetType().GetGenericTypeDefinition() == typeof(List<>))) {
-			IList n = (IList)Activator.CreateInstance(v.GetType());
+		Type generic = type.IsGenericType ? type.GetGenericTypeDefinition() : null;
+		if (v is ArrayList || generic == typeof(List<>)) {
+			IList n = (IList)Activator.CreateInstance(type);
+			map[v] = n;
 			foreach (object e in (IList)v) n.Add(CopyValue(e, map));
+			return n;
+		}
+		if (generic == typeof(Dictionary<,>)) {
+			IDictionary n = (IDictionary)Activator.CreateInstance(type);
+			map[v] = n;
+			foreach (DictionaryEntry e in (IDictionary)v) n[CopyValue(e.Key, map)] = CopyValue(e.Value, map);
+			return n;
+		}
+		if (type.Assembly == typeof(Object).Assembly) {
+			object n = memberwiseClone.Invoke(v, null);
+			map[v] = n;
+			for (Type t = type; t != null; t = t.BaseType) CopyDeclaredFields(t, v, n, map);
 			return n;
 		}
 		return v;

@@ -41,18 +41,11 @@ public class Collider : Component {
 	internal virtual Vector3 WorldHalfSize() { return Vector3.zero; }
 
 	internal Vector3 WorldCenter() {
-		return transform.position + transform.rotation * Vector3.Scale(LocalCenter(), LossyScale(transform));
+		return transform.position + transform.rotation * Vector3.Scale(LocalCenter(), transform.lossyScale);
 	}
 
 	// Distance along the normalized ray to where it enters this collider; a ray starting inside does not hit.
 	internal virtual bool Intersect(Vector3 origin, Vector3 dir, out float distance) { distance = 0; return false; }
-
-	// Product of the local scales up the hierarchy.
-	internal static Vector3 LossyScale(Transform t) {
-		Vector3 s = Vector3.one;
-		for (; t != null; t = t.parent) s = Vector3.Scale(s, t.localScale);
-		return s;
-	}
 }
 
 public class BoxCollider : Collider {
@@ -61,7 +54,7 @@ public class BoxCollider : Collider {
 
 	internal override Vector3 LocalCenter() { return center; }
 	internal override Vector3 WorldHalfSize() {
-		Vector3 s = Vector3.Scale(size, LossyScale(transform)) * 0.5f;
+		Vector3 s = Vector3.Scale(size, transform.lossyScale) * 0.5f;
 		return new Vector3(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z));
 	}
 
@@ -95,7 +88,7 @@ public class SphereCollider : Collider {
 
 	internal override Vector3 LocalCenter() { return center; }
 	internal override Vector3 WorldHalfSize() {
-		Vector3 s = LossyScale(transform);
+		Vector3 s = transform.lossyScale;
 		float r = Mathf.Abs(radius) * Mathf.Max(Mathf.Abs(s.x), Mathf.Max(Mathf.Abs(s.y), Mathf.Abs(s.z)));
 		return new Vector3(r, r, r);
 	}

@@ -68,7 +68,7 @@ public class Renderer : Component {
 	// World box: a TextMesh's text length times a fixed glyph size, else the mesh bounds.
 	public Bounds bounds {
 		get {
-			Vector3 s = Collider.LossyScale(transform);
+			Vector3 s = transform.lossyScale;
 			TextMesh tm = GetComponent<TextMesh>();
 			if (tm != null) {
 				string text = tm.text ?? "";
@@ -107,6 +107,8 @@ public class LineRenderer : Renderer {
 }
 
 public class Mesh : Object {
+	// The mesh filter this mesh is the own copy of (see MeshFilter.mesh).
+	internal MeshFilter owner;
 	Vector3[] verts = new Vector3[0], norms = new Vector3[0];
 	Vector2[] uvs = new Vector2[0];
 	int[] tris = new int[0];
@@ -143,14 +145,30 @@ public class Mesh : Object {
 
 	// Reorders data for the graphics card in Unity.
 	public void Optimize() { }
+
+	internal Mesh Copy() {
+		Mesh m = (Mesh)MemberwiseClone();
+		m.name = name + " Instance";
+		return m;
+	}
 }
 
 public class MeshFilter : Component {
 	public Mesh sharedMesh;
 
+	// As in Unity, reading mesh gives this filter its own copy of a shared mesh (a copied object's filter shares the original's until then).
 	public Mesh mesh {
-		get { if (sharedMesh == null) sharedMesh = new Mesh(); return sharedMesh; }
-		set { sharedMesh = value; }
+		get {
+			if (sharedMesh == null || sharedMesh.owner != this) {
+				sharedMesh = sharedMesh == null ? new Mesh() : sharedMesh.Copy();
+				sharedMesh.owner = this;
+			}
+			return sharedMesh;
+		}
+		set {
+			sharedMesh = value;
+			if (value != null) value.owner = this;
+		}
 	}
 }
 

@@ -1,0 +1,507 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The scenes and prefabs the scripts load by name, built in code as the editor would have wired them:
+/// the project's own components on plain objects, no art.
+/// </summary>
+public static class Scenes {
+
+	// Prefab name, menu name, size class, mass (kg), engines, liftoff speed (m/s), cockpit.
+	class Spec {
+		public string name, title;
+		public AircraftInfo.AircraftType type;
+		public float mass, liftoff;
+		public int engines;
+		public bool cockpit;
+		public Spec(string name, string title, AircraftInfo.AircraftType type, float mass, int engines, float liftoff, bool cockpit) {
+			this.name = name; this.title = title; this.type = type; this.mass = mass; this.engines = engines; this.liftoff = liftoff; this.cockpit = cockpit;
+		}
+	}
+
+	static readonly Spec[] specs = {
+		new Spec(AircraftInfo.C172, "Cessna 172", AircraftInfo.AircraftType.Light, 1000, 1, 28, true),
+		new Spec(AircraftInfo.B747, "Boeing 747", AircraftInfo.AircraftType.Heavy, 330000, 4, 85, true),
+		new Spec(AircraftInfo.B757, "Boeing 757", AircraftInfo.AircraftType.Medium, 100000, 2, 75, false),
+		new Spec(AircraftInfo.L60XR, "Learjet 60XR", AircraftInfo.AircraftType.Light, 10000, 2, 60, true),
+		new Spec(AircraftInfo.A320, "Airbus A320", AircraftInfo.AircraftType.Medium, 70000, 2, 75, false),
+		new Spec(AircraftInfo.SPACEBUS, "Space Bus", AircraftInfo.AircraftType.Heavy, 200000, 4, 85, false),
+		new Spec(AircraftInfo.MQ9, "MQ-9 drone", AircraftInfo.AircraftType.Light, 4700, 1, 40, false),
+		new Spec(AircraftInfo.B777, "Boeing 777", AircraftInfo.AircraftType.Heavy, 300000, 2, 85, false),
+		new Spec(AircraftInfo.A380, "Airbus A380", AircraftInfo.AircraftType.Heavy, 500000, 4, 85, false),
+		new Spec(AircraftInfo.B747CARGO, "Boeing 747 Cargo", AircraftInfo.AircraftType.Heavy, 350000, 4, 85, false),
+	};
+
+	public static readonly string[] AircraftNames = Array.ConvertAll(specs, s => s.name);
+
+	// Runway ends (threshold latitude, longitude) by pair; each end faces down the runway.
+	static readonly object[][] runways = {
+		new object[] { "LFPG_09L", 49.0247, 2.5141, "LFPG_27R", 49.0266, 2.5715 },
+		new object[] { "LFPG_09R", 49.0209, 2.5331, "LFPG_27L", 49.0225, 2.5696 },
+		new object[] { "LFPG_08L", 48.9961, 2.5563, "LFPG_26R", 48.9980, 2.5928 },
+		new object[] { "LFPG_08R", 48.9929, 2.5501, "LFPG_26L", 48.9958, 2.6073 },
+		new object[] { "LFPO_02", 48.7184, 2.3831, "LFPO_20", 48.7386, 2.3923 },
+		new object[] { "LFPO_06", 48.7252, 2.3412, "LFPO_24", 48.7403, 2.3859 },
+		new object[] { "LFPO_08", 48.7279, 2.3095, "LFPO_26", 48.7338, 2.3539 },
+	};
+	static readonly Dictionary<string, float> elevation = new Dictionary<string, float> { { "LFPG", 119f }, { "LFPO", 89f } };
+
+	// The routes of NewApproachingVector: one per departure and arrival of the mission files.
+	static readonly string[][] routes = {
+		new[] { "LFPG_27L", "LFPO_26" }, new[] { "LFPO_24", "LFPG_27R" }, new[] { "LFPG_09L", "LFPO_24" }, new[] { "LFPO_06", "LFPG_27R" },
+	};
+
+	// Body materials, one per aircraft; the menu's livery changes their texture.
+	static Material[] materials;
+
+	public static void Register() {
+		materials = Array.ConvertAll(specs, s => new Material(Shader.Find("Diffuse")) { name = s.name + "_Body" });
+		Host.RegisterScene("Splash", BuildSplash);
+		Host.RegisterScene("Loading", BuildLoading);
+		Host.RegisterScene("MainMenu", BuildMainMenu);
+		Host.RegisterScene("CenaBoeing", BuildFlight);
+		Host.RegisterScene("Tutorial", BuildFlight);
+		for (int i = 0; i < specs.Length; i++) {
+			Spec spec = specs[i];
+			Material material = materials[i];
+			Host.RegisterPrefab("Aircraft/" + spec.name, () => BuildAircraft(spec, material));
+		}
+	}
+
+	// ---- helpers the example and the tests share
+
+	// What NGUI does on a click: OnClick to the object's components.
+	public static void Click(string objectName) {
+		GameObject.Find(objectName).SendMessage("OnClick");
+	}
+
+	// Steps frames until the condition holds or the game-time limit passes; true if it held.
+	public static bool RunUntil(Func<bool> condition, float seconds) {
+		for (float t = 0; t < seconds; t += Host.FrameTime) {
+			if (condition()) {
+				return true;
+			}
+			Host.Step();
+		}
+		return condition();
+	}
+
+	public static GameObject Obj(string name, GameObject parent) {
+		GameObject go = new GameObject(name);
+		if (parent != null) {
+			go.transform.parent = parent.transform;
+			go.transform.localPosition = Vector3.zero;
+			go.transform.localRotation = Quaternion.identity;
+			go.transform.localScale = Vector3.one;
+		}
+		return go;
+	}
+
+	static GameObject Obj(string name, GameObject parent, Vector3 localPosition) {
+		GameObject go = Obj(name, parent);
+		go.transform.localPosition = localPosition;
+		return go;
+	}
+
+	static GameObject Inactive(GameObject go) {
+		go.SetActive(false);
+		return go;
+	}
+
+	static UISprite Sprite(string name, GameObject parent) {
+		return Obj(name, parent).AddComponent<UISprite>();
+	}
+
+	static UILabel Label(string name, GameObject parent) {
+		return Obj(name, parent).AddComponent<UILabel>();
+	}
+
+	// An NGUI button whose click sends function to target.
+	static GameObject Button(string name, GameObject parent, GameObject target, string function) {
+		GameObject go = Obj(name, parent);
+		go.AddComponent<UISprite>();
+		go.AddComponent<UIButton>();
+		NGUIButtonListener listener = go.AddComponent<NGUIButtonListener>();
+		listener.target = target;
+		listener.functionTarget = function;
+		return go;
+	}
+
+	static Camera NewCamera(string name, GameObject parent, bool enabled) {
+		Camera camera = Obj(name, parent).AddComponent<Camera>();
+		camera.enabled = enabled;
+		return camera;
+	}
+
+	static GameObject Marker(string name, string tag) {
+		GameObject go = new GameObject(name);
+		go.tag = tag;
+		go.AddComponent<MeshRenderer>();
+		return go;
+	}
+
+	// ---- scenes
+
+	public static void BuildSplash() {
+		Obj("Splash", null).AddComponent<SplashController>();
+		// The store lives from the first scene on (DontDestroyOnLoad).
+		Obj("UnibillController", null).AddComponent<UnibillController>();
+	}
+
+	public static void BuildLoading() {
+		GameObject root = Obj("Loading", null);
+		LoadingScene loading = root.AddComponent<LoadingScene>();
+		loading.completion = Obj("Completion", root).AddComponent<TextMesh>();
+		loading.completionCena = Obj("CompletionCena", root).AddComponent<TextMesh>();
+		loading.completionBar = Obj("CompletionBar", root);
+		loading.ajaxLoading = Obj("AjaxLoading", root).transform;
+	}
+
+	public static void BuildMainMenu() {
+		GameObject menu = Obj("MainMenu", null);
+		MainMenuController controller = menu.AddComponent<MainMenuController>();
+		AircraftMainMenuGroupManager groups = menu.AddComponent<AircraftMainMenuGroupManager>();
+		groups.listOfMainMenuGroup = new MainMenuGroup[] {
+			new MainMenuGroup { listOfPrefabNames = new[] { AircraftInfo.C172, AircraftInfo.L60XR, AircraftInfo.MQ9 } },
+			new MainMenuGroup { listOfPrefabNames = new[] { AircraftInfo.A320, AircraftInfo.B757, AircraftInfo.B777 } },
+			new MainMenuGroup { listOfPrefabNames = new[] { AircraftInfo.B747, AircraftInfo.B747CARGO, AircraftInfo.A380, AircraftInfo.SPACEBUS } },
+		};
+
+		CustomAircraftController custom = Obj("CustomAircraftController", null).AddComponent<CustomAircraftController>();
+		custom.listOfAircraftMaterial = materials;
+
+		// The terminal: one parking spot per aircraft, 80 m apart.
+		GameObject spawnPoints = Obj("SpawnPoints", null);
+		for (int i = 0; i < specs.Length; i++) {
+			TerminalSpawnPoint point = Obj("SpawnPoint_" + specs[i].name, spawnPoints, new Vector3(i * 80f, 0, 0)).AddComponent<TerminalSpawnPoint>();
+			point.transform.localEulerAngles = new Vector3(0, 180, 0);
+			point.listOfGrantedsAircrafts = new[] { specs[i].name };
+		}
+		controller.spawnPointsContainer = spawnPoints.transform;
+
+		Camera mainCamera = NewCamera("Main Camera", null, false);
+		mainCamera.gameObject.tag = "MainCamera";
+
+		GameObject ui = Obj("UI Root", null);
+		NewCamera("UI Root Camera", ui, false).orthographic = true;
+
+		controller.mainBarGrid = Obj("MainBarGrid", Obj("MainBar", ui)).AddComponent<UIGrid>();
+		controller.listOfMainBarItemOrganization = new[] {
+			MainMenuController.AIRCRAFT_BUTTONS, InAppManager.IAP_PACK_COMERCIAL, InAppManager.IAP_UNLOCK_ALL_AIRCRAFT_LIVERIES_AND_MISSION,
+			MainMenuController.BUTTON_REMOVE_ADS, MainMenuController.BUTTON_RESTORE_PURCHASES,
+		};
+		controller.prefabMainBarButton = MainBarButtonPrefab();
+
+		// The livery bar reuses its inactive slots, one per livery.
+		controller.liveryBarGrid = Obj("LiveryBarGrid", Obj("LiveryBar", ui)).AddComponent<UIGrid>();
+		for (int i = 0; i < 4; i++) {
+			GameObject slot = Inactive(Button("LiverySlot_" + i, controller.liveryBarGrid.gameObject, null, null));
+			slot.AddComponent<UITexture>();
+			Sprite(MainMenuController.SPRITE_ICON, slot);
+			Sprite(MainMenuController.SELECTED_OVERLAY, slot);
+		}
+
+		controller.missionsGrid = Obj("MissionsGrid", Obj("Missions", ui)).AddComponent<UIGrid>();
+		controller.missionsGrid.arrangement = UIGrid.Arrangement.Vertical;
+		controller.prefabListOfMissionsButton = MissionButtonPrefab();
+
+		controller.buttonFlyNow = Button("ButtonFlyNow", ui, menu, "OnButtonFlyNowClicked");
+		controller.buttonBuyNow = Button("ButtonBuyNow", ui, menu, "OnButtonBuyNowClicked");
+		Label("LabelPrice", controller.buttonBuyNow);
+		controller.buttonQuit = Button("ButtonQuit", ui, menu, "OnButtonQuitClicked");
+		controller.buttonMoreGas = Button("ButtonMoreGas", ui, menu, "OnButtonMoreGasClicked");
+		controller.fuelIndicator = Sprite("FuelIndicator", ui);
+		controller.lableAircraftName = Label("LabelAircraftName", ui);
+
+		GameObject offer = Obj("Offer", ui);
+		OfferController offerController = offer.AddComponent<OfferController>();
+		offerController.offerPanel = Inactive(Obj("OfferPanel", offer));
+		offerController.listOfBanners = new GameObject[] {
+			Obj("BannerB747", offerController.offerPanel), Obj("BannerRemoveAds", offerController.offerPanel),
+			Obj("BannerAllAircraft", offerController.offerPanel), Obj("BannerAllProducts", offerController.offerPanel),
+			Obj("BannerRefuel", offerController.offerPanel),
+		};
+		Button("ButtonOfferBuy", offerController.offerPanel, offer, "OnButtonBuyNowClicked");
+		Button("ButtonOfferClose", offerController.offerPanel, offer, "OnCloseButtonClicked");
+
+		// The menu camera flies a sequence of shots around the aircraft shown.
+		GameObject player = Obj("CameraAnimationPlayer", null);
+		controller.cameraAnimationPlayer = player.AddComponent<CameraAnimationPlayer>();
+		controller.cameraAnimationPlayer.spawnPoint01 = spawnPoints.transform.GetChild(0).gameObject;
+		CameraAnimator animator = Obj("CameraAnimator", null).AddComponent<CameraAnimator>();
+		animator.cameraToAnimate = mainCamera;
+		animator.eventChangeCameraTarget = player;
+		animator.eventChangeCameraTargetFunction = "OnChangeCamera";
+		foreach (Spec spec in specs) {
+			animator.listOfCameraPivotsController.Add(CameraSequence(spec));
+		}
+	}
+
+	static Sequence CameraSequence(Spec spec) {
+		float size = spec.type == AircraftInfo.AircraftType.Light ? 1f : spec.type == AircraftInfo.AircraftType.Medium ? 3f : 4f;
+		Sequence sequence = new Sequence { sequenceName = spec.name };
+		sequence.listOfCameraPivots.Add(new CameraPivot { pivotName = "Orbit", animationType = CameraPivot.AnimationType.rotate_look_at,
+			pivotPosition = new Vector3(0, 3, -14) * size, axisRotationSpeed = new Vector3(0, 12, 0), time = 8, fieldOfView = 50 });
+		sequence.listOfCameraPivots.Add(new CameraPivot { pivotName = "Front", animationType = CameraPivot.AnimationType.look_at,
+			pivotPosition = new Vector3(6, 2, 16) * size, time = 6 });
+		sequence.listOfCameraPivots.Add(new CameraPivot { pivotName = "Flyby", animationType = CameraPivot.AnimationType.linear_move_look_at,
+			pivotPosition = new Vector3(-10, 1, -20) * size, linearSpeed = new Vector3(0, 0, 2), time = 6, fieldOfView = 45 });
+		return sequence;
+	}
+
+	static GameObject MainBarButtonPrefab() {
+		GameObject button = Button("MainBarButton", null, null, null);
+		button.AddComponent<UICenterOnClick>();
+		Sprite("SpriteBuy", button);
+		Sprite("SpriteOwned", button);
+		Sprite(MainMenuController.SELECTED_OVERLAY, button).enabled = false;
+		Host.MakeAsset(button);
+		return button;
+	}
+
+	static GameObject MissionButtonPrefab() {
+		GameObject button = Button("MissionButton", null, null, "OnButtonMissionClicked");
+		Label(MainMenuController.MISSION_LABEL_HOUR, button);
+		Label(MainMenuController.MISSION_LABEL_FLIGHT, button);
+		Label(MainMenuController.MISSION_LABEL_FROM, button);
+		Label(MainMenuController.MISSION_LABEL_TO, button);
+		Sprite(MainMenuController.MISSION_ICON_LOCKER, button);
+		Sprite(MainMenuController.MISSION_SELECTION_MARK, button);
+		Host.MakeAsset(button);
+		return button;
+	}
+
+	// CenaBoeing, and Tutorial: the airports, the mission, the route rings and the cockpit HUD.
+	public static void BuildFlight() {
+		AirportManager airportManager = Obj("AirportManager", null).AddComponent<AirportManager>();
+		airportManager.airports = new GameObject[] { Inactive(Obj("LFPG", null)), Inactive(Obj("LFPO", null)) };
+		foreach (object[] runway in runways) {
+			Vector3 a, b;
+			Mission.GetRealWorldPoint(out a, (float)(double)runway[1], (float)(double)runway[2]);
+			Mission.GetRealWorldPoint(out b, (float)(double)runway[4], (float)(double)runway[5]);
+			string airport = ((string)runway[0]).Substring(0, 4);
+			a.y = b.y = elevation[airport];
+			GameObject parent = airportManager.airports[airport == "LFPG" ? 0 : 1];
+			RunwayEnd((string)runway[0], parent, a, b);
+			RunwayEnd((string)runway[3], parent, b, a);
+		}
+
+		MissionCreator missionCreator = Obj("MissionCreator", null).AddComponent<MissionCreator>();
+		missionCreator.aviaoSelecionado = MissionCreator.Aviao.C172;
+		missionCreator.LFPG_Astar = TaxiRoutePrefab("LFPG_Astar");
+		missionCreator.LFPO_Astar = TaxiRoutePrefab("LFPO_Astar");
+		missionCreator.waypointRing = Asset(Marker("WaypointRing", "Untagged"));
+
+		NewApproachingVector approach = Obj("NewApproachingVector", null).AddComponent<NewApproachingVector>();
+		approach.wayPointPrefab = Asset(Marker("Waypoint", "Untagged"));
+		approach.ring = Asset(Marker("GoalRing", "Untagged"));
+		foreach (string[] route in routes) {
+			ConfigBezier config = Obj("Route_" + route[0] + "_" + route[1], approach.gameObject).AddComponent<ConfigBezier>();
+			config.runwayTakeoff = (AirportManager.AirportRunways)Enum.Parse(typeof(AirportManager.AirportRunways), route[0]);
+			config.runwayLanding = (AirportManager.AirportRunways)Enum.Parse(typeof(AirportManager.AirportRunways), route[1]);
+		}
+
+		BuildHud(missionCreator);
+	}
+
+	static GameObject Asset(GameObject go) {
+		Host.MakeAsset(go);
+		return go;
+	}
+
+	// A runway end at its threshold, facing the other end, with the runway surface as its child.
+	static void RunwayEnd(string name, GameObject airport, Vector3 threshold, Vector3 otherEnd) {
+		GameObject end = Obj(name, airport);
+		end.transform.position = threshold;
+		end.transform.LookAt(otherEnd);
+		float length = Vector3.Distance(threshold, otherEnd);
+		BoxCollider surface = Obj("Runway", end, new Vector3(0, 0, length / 2)).AddComponent<BoxCollider>();
+		surface.transform.localRotation = Quaternion.identity;
+		surface.size = new Vector3(45, 1, length);
+	}
+
+	static GameObject TaxiRoutePrefab(string name) {
+		GameObject route = Obj(name, null);
+		route.AddComponent<Pathfinding>();
+		return Asset(route);
+	}
+
+	static void BuildHud(MissionCreator missionCreator) {
+		GameObject hud = Obj("HUD", null);
+		NewCamera("HUD Camera", hud, true).orthographic = true;
+		missionCreator.missionCompletedText = Inactive(Obj("MissionCompleted", hud));
+
+		GameObject instruments = Obj("Instruments", hud);
+		InfosOnCockpit infos = Obj("InfosOnCockpit", instruments).AddComponent<InfosOnCockpit>();
+		infos.lblInfoSpeed = Label("LabelSpeed", infos.gameObject);
+		infos.lblInfoAltitude = Label("LabelAltitude", infos.gameObject);
+
+		GameObject controls = Obj("Controls", hud);
+		Obj("JoystickController", controls).AddComponent<JoystickController>();
+		GameObject throttleObject = Obj("Throttle", controls);
+		ThrottleController throttle = throttleObject.AddComponent<ThrottleController>();
+		throttle.areaOneEngine = Obj("ThrottleSlider", throttleObject);
+		throttle.areaOneEngine.AddComponent<UISlider>();
+		throttle.colorBar = Sprite("ThrottleBar", throttleObject);
+		GameObject rudder = Obj("Rudder", controls);
+		rudder.AddComponent<UISlider>().value = 0.5f;
+		rudder.AddComponent<RudderController>();
+
+		GameObject manche = Obj("Manche", controls);
+		GUITexture mancheBkg = Obj("MancheBkg", manche).AddComponent<GUITexture>();
+		mancheBkg.pixelInset = new Rect(40, 40, 200, 200);
+		GameObject lever = Obj("MancheLever", manche);
+		GUITexture mancheLever = lever.AddComponent<GUITexture>();
+		mancheLever.pixelInset = new Rect(110, 110, 60, 60);
+		lever.AddComponent<JoystickManche>();
+
+		// The gear controller switches itself and its button off, the door one only itself (it is its button).
+		GearController gear = Obj("GearController", controls).AddComponent<GearController>();
+		gear.buttonLandingGear = Button("ButtonLandingGear", controls, gear.gameObject, "clicked").GetComponent<UIButton>();
+		GameObject doorButton = Button("ButtonOpenDoor", controls, null, "clicked");
+		doorButton.GetComponent<NGUIButtonListener>().target = doorButton;
+		doorButton.AddComponent<OpenDoorController>().buttonOpenDoor = doorButton.GetComponent<UIButton>();
+		BreakManager brake = Obj("BreakManager", controls).AddComponent<BreakManager>();
+		brake.buttonBreak = Button("ButtonBrake", controls, brake.gameObject, "breakAircraft").GetComponent<UIButton>();
+		GameObject changeCamera = Obj("ChangeCameraController", controls);
+		changeCamera.AddComponent<ChangeCameraController>();
+		Button("ButtonCamera", controls, changeCamera, "clicked");
+		GameObject centerView = Obj("CenterViewController", controls);
+		centerView.AddComponent<CenterViewController>();
+		Button("ButtonCenterView", controls, centerView, "clicked");
+		GameObject skip = Button("ButtonSkip", controls, null, "OnClicked");
+		skip.GetComponent<NGUIButtonListener>().target = skip;
+		skip.AddComponent<SkipTaxingController>();
+
+		// The minimap scrolls a blank map texture.
+		GameObject minimap = Obj("Minimap", hud);
+		TGMinimap2 map = minimap.AddComponent<TGMinimap2>();
+		map.map = new Material(Shader.Find("Unlit/Texture"));
+		map.map.mainTextureScale = new Vector2(0.2f, 0.2f);
+		map.mapObject = Obj("MinimapMap", minimap);
+		map.mapObject.AddComponent<MeshRenderer>().sharedMaterial = map.map;
+		map.texture2d = new Texture2D(256, 256);
+		map.playerPin = Obj("PlayerPin", minimap).transform;
+		map.miniMapCamera = NewCamera("MinimapCamera", minimap, true);
+		map.miniMapCamera.orthographic = true;
+
+		GameObject pauseObject = Obj("Pause", hud);
+		PauseController pause = pauseObject.AddComponent<PauseController>();
+		Button("ButtonPause", controls, pauseObject, "enablePause");
+		pause.pauseMenu = Inactive(Obj("PauseMenu", hud));
+		pause.labelAccelerometer = Sprite("LabelAccelerometer", pause.pauseMenu);
+		pause.labelVirtualJoystick = Sprite("LabelVirtualJoystick", pause.pauseMenu);
+		pause.changeControlButton = Button("ButtonChangeControl", pause.pauseMenu, pauseObject, "changeControl");
+		Button("ButtonResume", pause.pauseMenu, pauseObject, "resumeGame");
+		Button("ButtonExit", pause.pauseMenu, pauseObject, "exit");
+		pause.buttonCalibrateAccelerometerAndResume = Inactive(Button("ButtonCalibrate", hud, pauseObject, "recalibrate"));
+		pause.minimap = minimap;
+		pause.mancheBkg = mancheBkg;
+		pause.mancheLever = mancheLever;
+		map.pauseMinimapTexture = Obj("PauseMinimap", pause.pauseMenu).AddComponent<UITexture>();
+		map.heroPause = Obj("HeroPause", map.pauseMinimapTexture.gameObject);
+
+		// The replay screen waits, off, for a replay to be shown.
+		ReplayManager replay = Obj("ReplayManager", hud).AddComponent<ReplayManager>();
+		replay.minimap = minimap;
+		replay.currentCamera = NewCamera("ReplayCamera", hud, true);
+		GameObject replayScreen = Inactive(replay.currentCamera.gameObject);
+		replay.labelReplay = Obj("LabelReplay", replayScreen).AddComponent<TextMesh>();
+		ButtonsController buttons = replayScreen.AddComponent<ButtonsController>();
+		buttons.currentCamera = replay.currentCamera;
+		buttons.enabled = false;
+		string[] functions = { "onButtonPlayClicked", "onButtonPauseClicked", "onButtonSpeedClicked", "onButtonMainMenuClicked" };
+		buttons.listOfButtons = new Button[functions.Length];
+		for (int i = 0; i < functions.Length; i++) {
+			GameObject go = Obj("Replay_" + functions[i], replayScreen, new Vector3(-3 + 2 * i, -2, 10));
+			go.AddComponent<BoxCollider>();
+			buttons.listOfButtons[i] = go.AddComponent<Button>();
+			buttons.listOfButtons[i].target = replay.gameObject;
+			buttons.listOfButtons[i].targetFunction = functions[i];
+		}
+		replay.buttonPlay = buttons.listOfButtons[0].transform;
+		replay.buttonPause = buttons.listOfButtons[1].transform;
+		replay.buttonSpeed = buttons.listOfButtons[2].transform;
+		replay.buttonsController = buttons;
+	}
+
+	// ---- prefabs
+
+	static GameObject BuildAircraft(Spec spec, Material material) {
+		GameObject root = new GameObject(spec.name);
+		root.transform.position = new Vector3(0, 1.5f, 0);
+		Rigidbody body = root.AddComponent<Rigidbody>();
+		body.mass = spec.mass;
+		root.AddComponent<Aircraft>();
+		AircraftInfo info = root.AddComponent<AircraftInfo>();
+		info.aircraftName = spec.title;
+		info.aircraftType = spec.type;
+		info.forcedVelocity = spec.liftoff * 1.3f;
+		info.hasCockpit = spec.cockpit;
+		info.throttleOnEngineExplosion = spec.engines == 1 ? 0f : 0.2f;
+		root.AddComponent<AltimeterScript>();
+		root.AddComponent<AirSpeed>();
+		root.AddComponent<HeadingScript>();
+		root.AddComponent<WindAudio>();
+		root.AddComponent<BreakAircraft>();
+		root.AddComponent<GearControl>();
+		if (spec.name == AircraftInfo.SPACEBUS) {
+			root.AddComponent<SpaceOpenDoor>();
+		}
+		ExplosionManager explosion = root.AddComponent<ExplosionManager>();
+		explosion.explosion = Marker("Explosion", "Flames");
+		explosion.flame = Marker("Flame", "Flames");
+		explosion.flameOnBirdColision = Marker("FlameOnBirdColision", "Flames");
+
+		// Dynamics: engines pushing 2 m/s² at full throttle, wings lifting the weight at liftoff speed.
+		GameObject dynamics = Obj("Dynamics", root);
+		for (int i = 0; i < spec.engines; i++) {
+			Engine engine = Obj("Engine" + (i + 1), dynamics, new Vector3(spec.engines == 1 ? 0 : (i % 2 == 0 ? -1 : 1) * (3 + 4 * (i / 2)), 0, 2)).AddComponent<Engine>();
+			engine.ForceAtMaxRPM = spec.mass * 2f / spec.engines;
+			engine.gameObject.AddComponent<RMPEngine>();
+		}
+		foreach (string side in new[] { "Left", "Right" }) {
+			Obj("Wing" + side, dynamics).AddComponent<Wing>().liftCoefficient = spec.mass * 9.81f / (spec.liftoff * spec.liftoff) / 2f;
+			GameObject aileron = Obj("Aileron" + side, dynamics);
+			aileron.tag = "AILERON";
+			aileron.AddComponent<ControlSurface>();
+		}
+		GameObject elevator = Obj("Elevator", dynamics);
+		elevator.tag = "ELEVATOR";
+		elevator.AddComponent<ControlSurface>();
+		GameObject rudder = Obj("Rudder", dynamics);
+		rudder.tag = "RUDDER";
+		rudder.AddComponent<ControlSurface>();
+		Obj("CenterOfGravity", dynamics).AddComponent<CenterOfGravity>();
+
+		GameObject model = Obj("Model", root);
+		Obj("Body", model).AddComponent<MeshRenderer>().sharedMaterial = material;
+		Obj("Lights", model);
+		Obj("Shadow", model);
+		foreach (string wheelName in new[] { "FrontWheel", "WheelLeft", "WheelRight" }) {
+			GameObject wheel = Obj(wheelName, model);
+			wheel.AddComponent<WheelCollider>();
+			wheel.AddComponent<WheelSmokeBreak>();
+			wheel.AddComponent<RotatingWheels>();
+		}
+		model.transform.Find("FrontWheel").gameObject.tag = "FRONT_WHEEL";
+
+		// The aircraft's cameras start off; ChangeCameraController turns one on.
+		GameObject cameras = Obj("Cameras", root);
+		if (spec.cockpit) {
+			NewCamera("CockpitCam", cameras, false).gameObject.AddComponent<CockpitCam>().transform.localPosition = new Vector3(0, 1, 1);
+		}
+		NewCamera("ClearviewCam", cameras, false).gameObject.AddComponent<ClearviewCam>().transform.localPosition = new Vector3(0, 2, 4);
+		NewCamera("OrbitCam", cameras, false).gameObject.AddComponent<OrbitCam>().transform.localPosition = new Vector3(0, 4, -15);
+		NewCamera("VelocityCam", cameras, false).gameObject.AddComponent<VelocityCam>().transform.localPosition = new Vector3(0, 3, -10);
+
+		// Where the menu's camera shots hang: Center turns, its first child Pivot carries the camera.
+		GameObject pivots = Obj("PivotCameras", root);
+		GameObject center = Obj("Center", pivots);
+		center.AddComponent<RotateGameObject>().enabled = false;
+		Obj("Pivot", center);
+		Obj("CameraTarget", pivots, new Vector3(0, 1, 0));
+		return root;
+	}
+}
