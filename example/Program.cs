@@ -60,6 +60,14 @@ static class Program {
 
 		Console.WriteLine("== the player holds 0 for full throttle for 3 seconds (the throttle stays there)");
 		Press("0", 3);
+
+		// Climbing, the player pulls the throttle slider back; NGUI tells the controller it changed.
+		Watch(() => !Flying || AltimeterScript.y > 600, 120);
+		if (Flying) {
+			Console.WriteLine("== the player pulls the throttle slider back to 20%");
+			GameObject.Find("ThrottleSlider").GetComponent<UISlider>().value = 0.2f;
+			GameObject.Find("Throttle").SendMessage("onValueChange");
+		}
 		Watch(() => !Flying, 300);
 	}
 
@@ -73,6 +81,9 @@ static class Program {
 	// Steps frames until the condition holds (or the game-time limit passes), printing what changes.
 	static void Watch(Func<bool> condition, float seconds) {
 		Scenes.RunUntil(() => {
+			if (condition()) {
+				return true;
+			}
 			string state = State();
 			if (state != lastState) {
 				lastState = state;
@@ -83,7 +94,7 @@ static class Program {
 				nextFlightReport = Time.time + 5;
 				Console.WriteLine("   [" + Time.time.ToString("0.00") + " s] " + Flight(aircraft));
 			}
-			return condition();
+			return false;
 		}, seconds);
 	}
 
@@ -93,6 +104,7 @@ static class Program {
 		Console.WriteLine("   [" + Time.time.ToString("0.00") + " s] " + lastState);
 		Aircraft aircraft = UnityEngine.Object.FindObjectOfType<Aircraft>();
 		if (Flying && aircraft != null) {
+			nextFlightReport = Time.time + 5;
 			Console.WriteLine("   [" + Time.time.ToString("0.00") + " s] " + Flight(aircraft));
 		}
 	}

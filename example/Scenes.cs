@@ -54,6 +54,7 @@ public static class Scenes {
 
 	// Body materials, one per aircraft; the menu's livery changes their texture.
 	static Material[] materials;
+	static readonly Flare flareBig = new Flare { name = "FlareBig" }, flareSmall = new Flare { name = "FlareSmall" };
 
 	public static void Register() {
 		materials = Array.ConvertAll(specs, s => new Material(Shader.Find("Diffuse")) { name = s.name + "_Body" });
@@ -225,6 +226,23 @@ public static class Scenes {
 		Button("ButtonOfferBuy", offerController.offerPanel, offer, "OnButtonBuyNowClicked");
 		Button("ButtonOfferClose", offerController.offerPanel, offer, "OnCloseButtonClicked");
 
+		// The pack pop-up for a locked aircraft: its camera hangs on the aircraft camera while it shows.
+		NewCamera("Aircraft Camera", null, true);
+		PopUpBuyPackController pack = Obj("PopUpBuyPack", ui).AddComponent<PopUpBuyPackController>();
+		pack.popupCamera = NewCamera("PopUpCamera", pack.gameObject, true);
+		pack.popUpBuyAircraft = Obj("PopUpBuyAircraft", pack.popupCamera.gameObject);
+		pack.labelAircraftName = Label("LabelPackAircraftName", pack.popUpBuyAircraft);
+		pack.labelPackName = Label("LabelPackName", pack.popUpBuyAircraft);
+		pack.labelListOfAircraft = Label("LabelListOfAircraft", pack.popUpBuyAircraft);
+		pack.labelAircraftPrice = Label("LabelAircraftPrice", pack.popUpBuyAircraft);
+		pack.labelPackPrice = Label("LabelPackPrice", pack.popUpBuyAircraft);
+		pack.packSmall = PackPicture("PackSmall", "smallpack", pack.popUpBuyAircraft, menu);
+		pack.packComercial = PackPicture("PackComercial", InAppManager.IAP_PACK_COMERCIAL, pack.popUpBuyAircraft, menu);
+		pack.packCargo = PackPicture("PackCargo", "cargopack", pack.popUpBuyAircraft, menu);
+		pack.packJet = PackPicture("PackJet", "armypack", pack.popUpBuyAircraft, menu);
+		Button("ButtonClosePopUp", pack.popUpBuyAircraft, pack.gameObject, "onButtonClosePopUpClicked");
+		Inactive(pack.popupCamera.gameObject);
+
 		// The menu camera flies a sequence of shots around the aircraft shown.
 		GameObject player = Obj("CameraAnimationPlayer", null);
 		controller.cameraAnimationPlayer = player.AddComponent<CameraAnimationPlayer>();
@@ -236,6 +254,15 @@ public static class Scenes {
 		foreach (Spec spec in specs) {
 			animator.listOfCameraPivotsController.Add(CameraSequence(spec));
 		}
+	}
+
+	// A pack's picture with its buy button: named after the product and tagged as a buy button, the menu buys it.
+	static GameObject PackPicture(string name, string productId, GameObject parent, GameObject menu) {
+		GameObject picture = Obj(name, parent);
+		GameObject buy = Button(productId, picture, menu, "OnMainBarButtonClicked");
+		buy.tag = MainMenuController.BUTTON_BUY;
+		buy.GetComponent<NGUIButtonListener>().buttonType = MainMenuController.ButtonType.pack;
+		return Inactive(picture);
 	}
 
 	static Sequence CameraSequence(Spec spec) {
@@ -319,6 +346,17 @@ public static class Scenes {
 		BoxCollider surface = Obj("Runway", end, new Vector3(0, 0, length / 2)).AddComponent<BoxCollider>();
 		surface.transform.localRotation = Quaternion.identity;
 		surface.size = new Vector3(45, 1, length);
+		// The approach slope lights (PAPI) left of the touchdown zone, four lenses across.
+		PAPI_Script papi = Obj("PAPI", end, new Vector3(-40, 0, 300)).AddComponent<PAPI_Script>();
+		papi.materialWhite = new Material(Shader.Find("Self-Illumin/Diffuse")) { name = "PAPI_White" };
+		papi.materialRed = new Material(Shader.Find("Self-Illumin/Diffuse")) { name = "PAPI_Red" };
+		GameObject[] lenses = new GameObject[4];
+		for (int i = 0; i < 4; i++) {
+			lenses[i] = Obj("L" + i, papi.gameObject, new Vector3(-10 * i, 0, 0));
+			lenses[i].AddComponent<MeshRenderer>();
+			lenses[i].transform.localScale = new Vector3(10, 10, 10);
+		}
+		papi.L0 = lenses[0]; papi.L1 = lenses[1]; papi.L2 = lenses[2]; papi.L3 = lenses[3];
 	}
 
 	static GameObject TaxiRoutePrefab(string name) {
@@ -336,6 +374,15 @@ public static class Scenes {
 		InfosOnCockpit infos = Obj("InfosOnCockpit", instruments).AddComponent<InfosOnCockpit>();
 		infos.lblInfoSpeed = Label("LabelSpeed", infos.gameObject);
 		infos.lblInfoAltitude = Label("LabelAltitude", infos.gameObject);
+		// The outside view's gauges: vertical speed needle, horizon (roll turns the case, pitch the ball), turn coordinator.
+		VerticalSpeed vertical = Obj("VerticalSpeed", instruments).AddComponent<VerticalSpeed>();
+		vertical.ponteiro1 = Obj("VerticalSpeedNeedle", vertical.gameObject).transform;
+		GameObject horizon = Obj("Horizon", instruments);
+		horizon.AddComponent<HorizonMeter>().inclinometer = Obj("HorizonBall", horizon);
+		TurnScript turn = Obj("TurnCoordinator", instruments).AddComponent<TurnScript>();
+		turn.aircraft = Obj("TurnAircraft", turn.gameObject);
+		turn.pointer = Obj("TurnPointer", turn.gameObject);
+		turn.maxMovementPointer = 40;
 
 		GameObject controls = Obj("Controls", hud);
 		Obj("JoystickController", controls).AddComponent<JoystickController>();
@@ -373,6 +420,9 @@ public static class Scenes {
 		GameObject skip = Button("ButtonSkip", controls, null, "OnClicked");
 		skip.GetComponent<NGUIButtonListener>().target = skip;
 		skip.AddComponent<SkipTaxingController>();
+		GameObject warp = Button("ButtonWarp", controls, null, "warp");
+		warp.GetComponent<NGUIButtonListener>().target = warp;
+		warp.AddComponent<SkipToEndMission>();
 
 		// The minimap scrolls a blank map texture.
 		GameObject minimap = Obj("Minimap", hud);
@@ -385,6 +435,21 @@ public static class Scenes {
 		map.playerPin = Obj("PlayerPin", minimap).transform;
 		map.miniMapCamera = NewCamera("MinimapCamera", minimap, true);
 		map.miniMapCamera.orthographic = true;
+		// Its square view in the top-right corner, framed; touch buttons in its lower corners zoom
+		// the map, whose waypoint pin keeps its size.
+		map.miniMapCamera.gameObject.AddComponent<CameraSquareSize>();
+		MinimapEdge edge = Obj("MinimapEdge", minimap).AddComponent<MinimapEdge>();
+		edge.guiTexture = edge.gameObject.AddComponent<GUITexture>();
+		edge.currentCamera = map.miniMapCamera;
+		Obj("TouchManager", minimap).AddComponent<TGTouchManager>();
+		TGKeepScale waypointPin = Obj("WaypointPin", map.mapObject).AddComponent<TGKeepScale>();
+		foreach (float increment in new[] { 0.5f, -0.5f }) {
+			TGZoomButtons zoom = Obj(increment > 0 ? "ZoomIn" : "ZoomOut", map.miniMapCamera.gameObject, new Vector3(3.5f * increment * 2, -3.5f, 1)).AddComponent<TGZoomButtons>();
+			zoom.gameObject.AddComponent<BoxCollider>();
+			zoom.terrain = map.mapObject;
+			zoom.increment = increment;
+			zoom.waypoint = waypointPin;
+		}
 
 		GameObject pauseObject = Obj("Pause", hud);
 		PauseController pause = pauseObject.AddComponent<PauseController>();
@@ -420,6 +485,9 @@ public static class Scenes {
 			buttons.listOfButtons[i].target = replay.gameObject;
 			buttons.listOfButtons[i].targetFunction = functions[i];
 		}
+		// Pausing pauses the audio too, so that button clicks without a sound.
+		buttons.listOfButtons[1].customTag = "nosound";
+		buttons.clickSoundPrefab = Asset(Obj("ClickSound", null));
 		replay.buttonPlay = buttons.listOfButtons[0].transform;
 		replay.buttonPause = buttons.listOfButtons[1].transform;
 		replay.buttonSpeed = buttons.listOfButtons[2].transform;
@@ -460,6 +528,14 @@ public static class Scenes {
 			Engine engine = Obj("Engine" + (i + 1), dynamics, new Vector3(spec.engines == 1 ? 0 : (i % 2 == 0 ? -1 : 1) * (3 + 4 * (i / 2)), 0, 2)).AddComponent<Engine>();
 			engine.ForceAtMaxRPM = spec.mass * 2f / spec.engines;
 			engine.gameObject.AddComponent<RMPEngine>();
+			if (spec.engines > 1) {
+				// A jet's exhaust: three particle emitters whose energy follows the engine's power.
+				JetEngineManager exhaust = Obj("Exhaust", engine.gameObject).AddComponent<JetEngineManager>();
+				exhaust.engine = engine;
+				exhaust.emitterFire = Obj("Fire", exhaust.gameObject).AddComponent<ParticleEmitter>();
+				exhaust.emitterCircle = Obj("Circle", exhaust.gameObject).AddComponent<ParticleEmitter>();
+				exhaust.emitterFlash = Obj("Flash", exhaust.gameObject).AddComponent<ParticleEmitter>();
+			}
 		}
 		foreach (string side in new[] { "Left", "Right" }) {
 			Obj("Wing" + side, dynamics).AddComponent<Wing>().liftCoefficient = spec.mass * 9.81f / (spec.liftoff * spec.liftoff) / 2f;
@@ -477,8 +553,42 @@ public static class Scenes {
 
 		GameObject model = Obj("Model", root);
 		Obj("Body", model).AddComponent<MeshRenderer>().sharedMaterial = material;
-		Obj("Lights", model);
-		Obj("Shadow", model);
+		// The strobes' flares, corrected for the lens camera's distance and field of view.
+		GameObject lights = Obj("Lights", model);
+		lights.AddComponent<CorrectLens>();
+		foreach (string side in new[] { "Left", "Right" }) {
+			GameObject strobe = Obj("Strobe" + side, lights, new Vector3(side == "Left" ? -8 : 8, 0, 0));
+			strobe.AddComponent<LensFlare>();
+			CorrectLensOnAircraft lens = strobe.AddComponent<CorrectLensOnAircraft>();
+			lens.changeFlare = true;
+			lens.flareBig = flareBig;
+			lens.flareSmall = flareSmall;
+		}
+		if (spec.engines == 1) {
+			// The propeller's still and blurred blades.
+			PropelerController propeller = Obj("Propeller", model, new Vector3(0, 0, 4)).AddComponent<PropelerController>();
+			propeller.propeler = new Material(Shader.Find("Transparent/Diffuse")) { name = spec.name + "_Propeller" };
+			propeller.propelerFast = new Material(Shader.Find("Transparent/Diffuse")) { name = spec.name + "_PropellerFast" };
+		}
+		if (spec.engines == 4) {
+			// The inner ailerons follow the main one, the last of each side.
+			MirrorAileron mirror = model.AddComponent<MirrorAileron>();
+			mirror.leftAilerons = new[] { Obj("AileronLeftInner", model), dynamics.transform.Find("AileronLeft").gameObject };
+			mirror.rightAilerons = new[] { Obj("AileronRightInner", model), dynamics.transform.Find("AileronRight").gameObject };
+		}
+		if (spec.cockpit) {
+			// The panel: the vertical speed needle turns itself; the horizon ball turns (C172) or its tape shifts.
+			GameObject panel = Obj("CockpitPanel", model, new Vector3(0, 1, 1.5f));
+			Obj("VerticalSpeed", panel).AddComponent<VerticalSpeed>().isCockpit = true;
+			HorizonMeter horizon = Obj("Horizon", panel).AddComponent<HorizonMeter>();
+			horizon.isCockpit = true;
+			horizon.inclinometer = Obj("HorizonBall", horizon.gameObject);
+			horizon.isNotRotation = spec.name != AircraftInfo.C172;
+			horizon.maxDeslocY = 0.3f;
+		}
+		GameObject shadow = Obj("Shadow", model);
+		shadow.AddComponent<MeshRenderer>();
+		shadow.AddComponent<ShadowManager>();
 		foreach (string wheelName in new[] { "FrontWheel", "WheelLeft", "WheelRight" }) {
 			GameObject wheel = Obj(wheelName, model);
 			wheel.AddComponent<WheelCollider>();
@@ -493,7 +603,9 @@ public static class Scenes {
 			NewCamera("CockpitCam", cameras, false).gameObject.AddComponent<CockpitCam>().transform.localPosition = new Vector3(0, 1, 1);
 		}
 		NewCamera("ClearviewCam", cameras, false).gameObject.AddComponent<ClearviewCam>().transform.localPosition = new Vector3(0, 2, 4);
-		NewCamera("OrbitCam", cameras, false).gameObject.AddComponent<OrbitCam>().transform.localPosition = new Vector3(0, 4, -15);
+		Camera orbit = NewCamera("OrbitCam", cameras, false);
+		orbit.gameObject.AddComponent<OrbitCam>().transform.localPosition = new Vector3(0, 4, -15);
+		orbit.gameObject.AddComponent<CameraForLens>();
 		NewCamera("VelocityCam", cameras, false).gameObject.AddComponent<VelocityCam>().transform.localPosition = new Vector3(0, 3, -10);
 
 		// Where the menu's camera shots hang: Center turns, its first child Pivot carries the camera.

@@ -77,8 +77,9 @@ public class MissionCreator : MonoBehaviour {
 		MissionTutorial.isOnTutorial=false;
 
 		// Static, so it must be reset each scene; otherwise a previous flight would skip the taxi
-		// pathfinding.
+		// pathfinding, or leave SKIP active (ending the mission) where no taxi route runs.
 		alreadyTakeOff=false;
+		SkipTaxingController.isPathFindingActive=false;
 		Resources.UnloadUnusedAssets();
 		forceAircraft=false;
 		forceMission=-1;

@@ -75,14 +75,14 @@ public class PauseController : MonoBehaviour
 
         if (Input.GetKeyDown(KeyCode.P))
         {
-            // Pausing with P needs more than 5 frames since the last toggle; unpausing works at
+            // Pausing with P needs more than 5 frames since the last pause with P; unpausing works at
             // once.
             if (!isPaused && ctd > 5)
             {
                 ctd = 0;
                 setPause(!isPaused);
             }
-            else
+            else if (isPaused)
                 setPause(!isPaused);
         }
     }

@@ -31,7 +31,7 @@ public class ReplayManager : MonoBehaviour {
 	int speed = 1;
 
 	/// <summary>
-	/// When the buffer goes over this size, it is written to the next chunk file and then emptied.
+	/// When the buffer reaches this size, it is written to the next chunk file and then emptied.
 	/// </summary>
 	int maxBufferSize = 1500;
 	
@@ -76,7 +76,7 @@ public class ReplayManager : MonoBehaviour {
 		minimap.SetActive(false);
 		buttonsController.enabled = true;
 		
-		int missionIndex = PlayerPrefs.GetInt(MainMenuController.CURRENT_MISSION);	
+		int missionIndex = PlayerPrefs.GetInt(MainMenuController.MISSION_INDEX);	
 		string _filename = MissionCreator.mission.aircraft+missionIndex ;
 		setFilename(_filename);		
 		if(commit){
@@ -117,7 +117,7 @@ public class ReplayManager : MonoBehaviour {
 				speed = 1;
 			}else if(oldAction != Action.pause){
 				sampleIndex = 0;
-			}else if(oldAction != Action.done){
+			}else if(oldAction == Action.done){
 				sampleIndex = 0;
 				replayFileIndex = 0;
 			}
@@ -258,7 +258,7 @@ public class ReplayManager : MonoBehaviour {
 		landingGear = 0;
 		listOfSamples.Add(sample);		
 		
-		if(listOfSamples.Count > maxBufferSize){
+		if(listOfSamples.Count >= maxBufferSize){
 			saveReplay();
 		}		
 	}

@@ -21,6 +21,8 @@ public class UnibillController : MonoBehaviour {
 		Unibiller.onBillerReady += OnBillerReady;
 		Unibiller.onPurchaseFailed -= OnPurchaseFailed;
 		Unibiller.onPurchaseFailed += OnPurchaseFailed;
+		Unibiller.onTransactionsRestored -= OnTransactionsRestored;
+		Unibiller.onTransactionsRestored += OnTransactionsRestored;
 		Unibiller.Initialise();
 
 		if (PlayerPrefs.GetInt(STARTING_GAS_GIVEN) == 0) {
@@ -38,6 +40,11 @@ public class UnibillController : MonoBehaviour {
 		Debug.Log("Purchase not completed: " + productId);
 	}
 
+	// Restored purchases would be recorded like completed ones; the menu shows what is owned now.
+	private static void OnTransactionsRestored(bool success) {
+		RefreshMenu();
+	}
+
 	/// <summary>
 	/// What the store reports when a payment goes through. The billing stand-in never pays, so
 	/// nothing in the game calls this; only a test's own call records a purchase.
@@ -52,7 +59,10 @@ public class UnibillController : MonoBehaviour {
 		if (!AdController.ShouldShowAds()) {
 			AdController.HideBanner();
 		}
+		RefreshMenu();
+	}
 
+	private static void RefreshMenu() {
 		if (FindObjectOfType(typeof(MainMenuController)) != null) {
 			MainMenuController.UpdateProductsStatus();
 			MainMenuController.UpdateFuelIndicator();

@@ -1,4 +1,4 @@
-// Stand-in for NGUI (UI library): UIGrid, lays its active children out in cells, sorted by name.
+// Stand-in for NGUI (UI library): UIGrid, lays its active children out in cells, in child order (NGUI's unsorted grid).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -13,7 +13,7 @@ public class UIGrid : MonoBehaviour {
 		Reposition();
 	}
 
-	// One line of cells, in name order (ordinal), skipping inactive children; each keeps its depth (z).
+	// One line of cells, in child order, skipping inactive children; each keeps its depth (z).
 	public void Reposition() {
 		List<Transform> list = new List<Transform>();
 		foreach (Transform child in transform) {
@@ -21,7 +21,6 @@ public class UIGrid : MonoBehaviour {
 				list.Add(child);
 			}
 		}
-		list.Sort((a, b) => string.CompareOrdinal(a.name, b.name));
 
 		for (int i = 0; i < list.Count; i++) {
 			float depth = list[i].localPosition.z;

@@ -15,6 +15,7 @@ public static class Unibiller {
 
 	public static event Action onBillerReady;
 	public static event Action<string> onPurchaseFailed;
+	public static event Action<bool> onTransactionsRestored;
 
 	// Reads the catalogue: one product a line, "id;name;localized price;covered ids (comma-separated);fuel".
 	// Blank lines and lines starting with '#' are skipped.
@@ -68,6 +69,9 @@ public static class Unibiller {
 
 	public static void restoreTransactions() {
 		Debug.Log("Unibiller: no purchase to restore");
+		if (onTransactionsRestored != null) {
+			onTransactionsRestored(true);
+		}
 	}
 
 	public static decimal GetCurrencyBalance(string currencyId) {
