@@ -22,7 +22,7 @@ public class CockpitTests : GameTest {
 	// NGUI sets the slider, then tells its receiver.
 	static void Slide(string slider, string receiver, float value) { C<UISlider>(slider).value = value; G(receiver).SendMessage("onValueChange"); Host.Step(); }
 	static float[] Throttles(Aircraft a) { return a.GetComponentsInChildren<Engine>().Select(e => e.ThrottleController.GetInputMinusOneToOne()).ToArray(); }
-	static float Input(Aircraft a, string surface) { return a.transform.Find("Dynamics/" + surface).GetComponent<ControlSurface>().Controller.GetInputMinusOneToOne(); }
+	static float Surface(Aircraft a, string surface) { return a.transform.Find("Dynamics/" + surface).GetComponent<ControlSurface>().Controller.GetInputMinusOneToOne(); }
 	static void HoldFinger() { Host.Touches = new[] { new Touch { position = new Vector2(900, 50), phase = TouchPhase.Moved } }; }
 	static void NoErrors() { Assert.DoesNotContain(Host.Log, l => l.StartsWith("Error:")); }
 
@@ -75,12 +75,12 @@ public class CockpitTests : GameTest {
 		HoldFinger();
 		Slide("Rudder", "Rudder", 0.9f);
 		Host.Step(5);
-		Assert.Equal(0.8f, Input(a, "Rudder"), 4);
+		Assert.Equal(0.8f, Surface(a, "Rudder"), 4);
 		Assert.Equal(28f, wheel.localEulerAngles.y, 2);
 
 		Host.SetAxis("Yaw", -1);
 		Host.Step(5);
-		Assert.Equal(-1f, Input(a, "Rudder"));
+		Assert.Equal(-1f, Surface(a, "Rudder"));
 		Assert.Equal(0f, C<UISlider>("Rudder").value);
 		Assert.Equal(325f, wheel.localEulerAngles.y, 2);
 		NoErrors();
@@ -93,7 +93,7 @@ public class CockpitTests : GameTest {
 		Slide("Rudder", "Rudder", 0.9f);
 		Host.Step(5);
 		Assert.Equal(0, JoystickController.hitCount);
-		Assert.Equal(0f, Input(a, "Rudder"));
+		Assert.Equal(0f, Surface(a, "Rudder"));
 		Assert.Equal(0.5f, C<UISlider>("Rudder").value);
 
 		HoldFinger();
@@ -110,7 +110,7 @@ public class CockpitTests : GameTest {
 		Aircraft a = Fly(AircraftInfo.C172);
 		Host.Touches = new[] { new Touch { position = new Vector2(170, 80), phase = TouchPhase.Moved } };
 		Host.Step(2);
-		Assert.Equal(new[] { 0.5f, 0.5f, -1f }, new[] { Input(a, "AileronLeft"), Input(a, "AileronRight"), Input(a, "Elevator") });
+		Assert.Equal(new[] { 0.5f, 0.5f, -1f }, new[] { Surface(a, "AileronLeft"), Surface(a, "AileronRight"), Surface(a, "Elevator") });
 		Assert.Equal(new Rect(140, 50, 60, 60), C<GUITexture>("MancheLever").pixelInset);
 		Host.Touches = new Touch[0];
 
@@ -121,11 +121,11 @@ public class CockpitTests : GameTest {
 		Scenes.Click("ButtonCalibrate");
 		Host.Step(2);
 		Assert.True(JoystickManche.usingAccelerometer);
-		Assert.Equal(0f, Input(a, "Elevator"));
+		Assert.Equal(0f, Surface(a, "Elevator"));
 		Host.Acceleration = new Vector3(0.35f, -0.55f, -0.9f);
 		Host.Step(2);
-		Assert.Equal(0.5f, Input(a, "AileronLeft"), 4);
-		Assert.Equal(-0.5f, Input(a, "Elevator"), 4);
+		Assert.Equal(0.5f, Surface(a, "AileronLeft"), 4);
+		Assert.Equal(-0.5f, Surface(a, "Elevator"), 4);
 		NoErrors();
 	}
 
