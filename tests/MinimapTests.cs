@@ -39,7 +39,7 @@ public class MinimapTests : GameTest {
 
 	static Texture2D White(int size) {
 		Texture2D t = new Texture2D(size, size);
-		t.SetPixels(System.Linq.Enumerable.Repeat(Color.white, size * size).ToArray());
+		t.SetPixels(System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Repeat(Color.white, size * size)));
 		return t;
 	}
 
