@@ -154,11 +154,11 @@ public class CockpitTests : GameTest {
 
 		a.rigidbody.velocity = a.transform.forward * 30;
 		Scenes.Click("ButtonBrake");
-		Host.Step(60);
+		Host.Step(50);
 		Assert.Equal("Button-Brake-ON", brake.spriteName);
 		Assert.InRange(a.rigidbody.velocity.magnitude, 26.5f, 27.5f);
 		Scenes.Click("ButtonBrake");
-		Host.Step(60);
+		Host.Step(50);
 		Assert.Equal("Button-Brake-OFF", brake.spriteName);
 		Assert.InRange(a.rigidbody.velocity.magnitude, 26.5f, 27.5f);
 		NoErrors();

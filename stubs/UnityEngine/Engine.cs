@@ -61,7 +61,7 @@ internal static class EngineCore {
 		pendingLevel = null;
 		loadedLevel = "";
 		time = 0;
-		frameTime = 1f / 60f;
+		frameTime = 0.02f;
 		deltaTime = frameTime;
 		fixedDeltaTime = 0.02f;
 		timeScale = 1;

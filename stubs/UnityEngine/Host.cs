@@ -34,7 +34,7 @@ public static class Host {
 	// As Application.LoadLevel from outside a frame: at once.
 	public static void LoadLevel(string name) { Application.LoadLevel(name); }
 
-	// Unscaled seconds per frame (default 1/60).
+	// Unscaled seconds per frame (default 0.02, one physics step).
 	public static float FrameTime { get { return EngineCore.frameTime; } set { EngineCore.frameTime = value; } }
 
 	public static void Step(int frames = 1) {
