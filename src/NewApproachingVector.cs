@@ -317,8 +317,8 @@ public class NewApproachingVector : MonoBehaviour
             }
         }
 		// Clamps the window so its 15 rings stay inside the route. Example: with indCreation 40
-		// and the nearest index 30, the start becomes 24.
-		visibleIndice = visibleIndice + lstWaypoints.Length >= indCreation ?  indCreation - lstWaypoints.Length - 1 : visibleIndice;
+		// and the nearest index 30, the start becomes 25.
+		visibleIndice = visibleIndice + lstWaypoints.Length >= indCreation ?  indCreation - lstWaypoints.Length : visibleIndice;
 		// Routes shorter than the pool would give a negative start, so it is clamped to 0.
 		visibleIndice = visibleIndice <= 0 ? 0 : visibleIndice;
 

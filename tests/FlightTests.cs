@@ -85,7 +85,7 @@ public class FlightTests : GameTest {
 		foreach (int nearest in new[] { 0, 20, route.Length - 1 }) {
 			plane.transform.position = route[nearest].pos;
 			Run(0.3f);
-			int first = nearest == 0 ? 0 : nearest == 20 ? 20 : route.Length - 16;   // the window stays inside the route
+			int first = nearest == 0 ? 0 : nearest == 20 ? 20 : route.Length - 15;   // the window stays inside the route
 			for (int i = 0; i < 15; i++) {
 				Assert.True(Near(route[first + i].pos, rings[i].transform.position));
 				Assert.Equal(first + i <= nearest ? Color.green : Color.blue, rings[i].renderer.material.color);
