@@ -148,6 +148,11 @@ public class ThrottleController : MonoBehaviour
 				recordingReplay = true;
 				if (!MissionTutorial.isOnTutorial && aircraft != null)
 				{
+					// The flight is recorded for the replay from the first throttle on, under the name showReplayScreen reads.
+					ReplayManager replay = ReplayManager.sharedInstance();
+					replay.setFilename(MissionCreator.mission.aircraft + PlayerPrefs.GetInt(MainMenuController.MISSION_INDEX));
+					replay.target = aircraft.transform;
+					replay.setAction(ReplayManager.Action.record);
 				}
 			}
 		}

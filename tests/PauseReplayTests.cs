@@ -29,18 +29,15 @@ public class PauseReplayTests : GameTest {
 	}
 
 	// The C172 of mission 1 skips the taxi and takes off with the throttle slider full, recorded with one gear change.
-	// Nothing in the game starts a recording (ThrottleController's hook is empty), so the test does as that caller would.
+	// The throttle controller starts the recording once the throttle opens.
 	int recordedFrom;
 
 	Aircraft RecordFlight(float seconds) {
 		Aircraft aircraft = Fly(1, 1);
 		Press("k");
-		Replay.setFilename(AircraftInfo.C172 + 1);
-		Replay.target = aircraft.transform;
-		Replay.setAction(ReplayManager.Action.record);
-		recordedFrom = Host.Frame;
 		GameObject.Find("ThrottleSlider").GetComponent<UISlider>().value = 1;
 		GameObject.Find("Throttle").SendMessage("onValueChange");
+		recordedFrom = Host.Frame;
 		Host.Step(6);
 		Replay.landingGear = 1;
 		Scenes.RunUntil(() => false, seconds);
