@@ -13,7 +13,6 @@ public static class InAppManager {
 	public static string IAP_OFFER_B747 = "offerb747";
 	public static string IAP_FULL_GAS = "fullgas";
 	public static string IAP_INFINITY_GAS = "infinitygas";
-	public static string IAP_B747 = "B747";
 	public static string IAP_PACK_COMERCIAL = "comercialpack";
 
 	public static bool OwnProduct(string productId) {

@@ -35,8 +35,7 @@ public class AsyncOperation {
 }
 
 public enum RuntimePlatform {
-	OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11,
-	LinuxPlayer = 13, WP8Player = 21, BlackBerryPlayer = 22, TizenPlayer = 23
+	IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, WP8Player = 21, BlackBerryPlayer = 22, TizenPlayer = 23
 }
 
 public static class Time {
@@ -64,7 +63,6 @@ public static class Debug {
 
 	public static void Log(object message) { EngineCore.Write(Text(message)); }
 	public static void Log(object message, Object context) { Log(message); }
-	public static void LogWarning(object message) { EngineCore.Write("Warning: " + Text(message)); }
 	public static void LogError(object message) { EngineCore.Write("Error: " + Text(message)); }
 	public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
 }

@@ -8,7 +8,6 @@ public class Camera : Behaviour {
 	public bool orthographic;
 	public float orthographicSize = 5;
 	public float nearClipPlane = 0.3f;
-	public float farClipPlane = 1000;
 	public float depth;
 	public bool useOcclusionCulling = true;
 	// Viewport rect, 0..1 of the screen.
@@ -28,15 +27,6 @@ public class Camera : Behaviour {
 			foreach (Object o in FindObjectsOfType(typeof(Camera)))
 				if (((Camera)o).enabled) list.Add((Camera)o);
 			return list.ToArray();
-		}
-	}
-
-	// The first enabled camera tagged "MainCamera".
-	public static Camera main {
-		get {
-			foreach (Camera c in allCameras)
-				if (c.gameObject.tag == "MainCamera") return c;
-			return null;
 		}
 	}
 

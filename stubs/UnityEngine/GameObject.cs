@@ -13,8 +13,6 @@ public sealed class GameObject : Object {
 	public int layer { get; set; }
 	public bool isStatic { get; set; }
 
-	public GameObject() : this("New Game Object") { }
-
 	public GameObject(string name) {
 		this.name = name;
 		isAsset = EngineCore.assetMode > 0;

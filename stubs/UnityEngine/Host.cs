@@ -47,12 +47,11 @@ public static class Host {
 	// Set by Application.Quit.
 	public static bool QuitRequested { get { return EngineCore.quitRequested; } }
 
-	// Every Debug line (errors start with "Error: ", warnings with "Warning: ").
+	// Every Debug line (errors start with "Error: ").
 	public static List<string> Log { get { return EngineCore.log; } }
 
 	// Input for the next frames: a key's GetKeyDown/GetKeyUp is true in the one frame after it changes.
 	public static void SetKey(string name, bool down) { Input.Set(Input.hostKeys, name.ToLowerInvariant(), down); }
-	public static void SetKey(KeyCode key, bool down) { SetKey(Input.KeyName(key), down); }
 	public static void SetMouseButton(int button, bool down) { Input.Set(Input.hostKeys, "mouse " + button, down); }
 	public static Vector3 MousePosition { get; set; }
 	public static void SetAxis(string name, float value) { Input.axes[name] = value; }

@@ -27,12 +27,8 @@ public static class Input {
 		Host.Acceleration = Vector3.zero;
 	}
 
-	// KeyCode.A is "a", Alpha1 "1", UpArrow "up", Escape "escape".
-	internal static string KeyName(KeyCode key) {
-		string name = key.ToString().ToLowerInvariant();
-		if (name.StartsWith("alpha")) return name.Substring(5);
-		return name.EndsWith("arrow") ? name.Substring(0, name.Length - 5) : name;
-	}
+	// KeyCode.K is "k", Escape "escape".
+	static string KeyName(KeyCode key) { return key.ToString().ToLowerInvariant(); }
 
 	static bool Down(string name) { return keys.Contains(name) && !lastKeys.Contains(name); }
 	static bool Up(string name) { return !keys.Contains(name) && lastKeys.Contains(name); }
@@ -43,7 +39,6 @@ public static class Input {
 	public static bool GetKeyDown(KeyCode key) { return Down(KeyName(key)); }
 	public static bool GetKeyUp(string name) { return Up(name.ToLowerInvariant()); }
 
-	public static bool GetMouseButton(int button) { return keys.Contains("mouse " + button); }
 	public static bool GetMouseButtonDown(int button) { return Down("mouse " + button); }
 	public static bool GetMouseButtonUp(int button) { return Up("mouse " + button); }
 	public static Vector3 mousePosition { get { return Host.MousePosition; } }
@@ -54,21 +49,14 @@ public static class Input {
 	}
 
 	public static Touch[] touches { get { return (Touch[])Host.Touches.Clone(); } }
-	public static int touchCount { get { return Host.Touches.Length; } }
 	public static Vector3 acceleration { get { return Host.Acceleration; } }
 }
 
-public enum KeyCode {
-	None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-	Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-	A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-	UpArrow = 273, DownArrow, RightArrow, LeftArrow
-}
+public enum KeyCode { Escape = 27, K = 107, P = 112 }
 
 public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
 public struct Touch {
-	public int fingerId { get; set; }
 	public Vector2 position { get; set; }
 	public TouchPhase phase { get; set; }
 }

@@ -16,12 +16,8 @@ public struct Vector2 {
 
 	public static float Distance(Vector2 a, Vector2 b) { return (a - b).magnitude; }
 
-	public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
 	public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
-	public static Vector2 operator -(Vector2 a) { return new Vector2(-a.x, -a.y); }
 	public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
-	public static Vector2 operator *(float d, Vector2 a) { return new Vector2(a.x * d, a.y * d); }
-	public static Vector2 operator /(Vector2 a, float d) { return new Vector2(a.x / d, a.y / d); }
 	public static bool operator ==(Vector2 a, Vector2 b) { return (a - b).magnitude < 1e-5f; }
 	public static bool operator !=(Vector2 a, Vector2 b) { return !(a == b); }
 	public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
@@ -62,12 +58,6 @@ public struct Vector3 {
 	public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
 	public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
 	public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
-	public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta) {
-		Vector3 d = target - current;
-		float m = d.magnitude;
-		if (m <= maxDistanceDelta || m == 0) return target;
-		return current + d / m * maxDistanceDelta;
-	}
 	// Angle in degrees between two directions, 0..180.
 	public static float Angle(Vector3 from, Vector3 to) {
 		return Mathf.Acos(Mathf.Clamp(Dot(from.normalized, to.normalized), -1f, 1f)) * Mathf.Rad2Deg;
@@ -264,14 +254,6 @@ public struct Matrix4x4 {
 		return m;
 	}
 
-	public static Matrix4x4 operator *(Matrix4x4 a, Matrix4x4 b) {
-		Matrix4x4 m = new Matrix4x4();
-		for (int i = 0; i < 4; i++)
-			for (int j = 0; j < 4; j++)
-				m[i, j] = a[i, 0] * b[0, j] + a[i, 1] * b[1, j] + a[i, 2] * b[2, j] + a[i, 3] * b[3, j];
-		return m;
-	}
-
 	// Gauss-Jordan elimination; a singular matrix gives the zero matrix, as in Unity.
 	public Matrix4x4 inverse {
 		get {
@@ -300,14 +282,6 @@ public struct Matrix4x4 {
 		}
 	}
 
-	public Vector3 MultiplyPoint(Vector3 v) {
-		Vector3 r = MultiplyPoint3x4(v);
-		float w = m30 * v.x + m31 * v.y + m32 * v.z + m33;
-		return w == 0 || w == 1 ? r : r / w;
-	}
-	public Vector3 MultiplyPoint3x4(Vector3 v) {
-		return new Vector3(m00 * v.x + m01 * v.y + m02 * v.z + m03, m10 * v.x + m11 * v.y + m12 * v.z + m13, m20 * v.x + m21 * v.y + m22 * v.z + m23);
-	}
 	public Vector3 MultiplyVector(Vector3 v) {
 		return new Vector3(m00 * v.x + m01 * v.y + m02 * v.z, m10 * v.x + m11 * v.y + m12 * v.z, m20 * v.x + m21 * v.y + m22 * v.z);
 	}
@@ -327,13 +301,7 @@ public struct Color {
 	public static Color yellow { get { return new Color(1, 0.921568632f, 0.0156862754f, 1); } }
 	public static Color cyan { get { return new Color(0, 1, 1, 1); } }
 	public static Color magenta { get { return new Color(1, 0, 1, 1); } }
-	public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1); } }
 	public static Color clear { get { return new Color(0, 0, 0, 0); } }
-
-	public static Color Lerp(Color a, Color b, float t) {
-		t = Mathf.Clamp01(t);
-		return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
-	}
 
 	// Unity compares colours approximately, as four-component vectors.
 	public static bool operator ==(Color x, Color y) {
@@ -372,8 +340,6 @@ public struct Bounds {
 	public Vector3 center, size;
 
 	public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
-
-	public Vector3 extents { get { return size * 0.5f; } set { size = value * 2f; } }
 }
 
 public struct Ray {
@@ -384,8 +350,6 @@ public struct Ray {
 	public Vector3 origin { get { return o; } set { o = value; } }
 	public Vector3 direction { get { return d; } set { d = value.normalized; } }
 
-	public Vector3 GetPoint(float distance) { return o + d * distance; }
-
 	public override string ToString() { return "Origin: " + o + ", Dir: " + d; }
 }
 
@@ -393,7 +357,6 @@ public static class Mathf {
 	public const float PI = (float)Math.PI;
 	public const float Deg2Rad = PI / 180f;
 	public const float Rad2Deg = 180f / PI;
-	public const float Epsilon = float.Epsilon;
 	public const float Infinity = float.PositiveInfinity;
 
 	public static float Abs(float f) { return Math.Abs(f); }
@@ -403,34 +366,22 @@ public static class Mathf {
 	public static float Tan(float f) { return (float)Math.Tan(f); }
 	public static float Asin(float f) { return (float)Math.Asin(f); }
 	public static float Acos(float f) { return (float)Math.Acos(f); }
-	public static float Atan(float f) { return (float)Math.Atan(f); }
 	public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
 	public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
-	public static float Sign(float f) { return f >= 0 ? 1f : -1f; }
 	public static float Min(float a, float b) { return a < b ? a : b; }
 	public static float Max(float a, float b) { return a > b ? a : b; }
-	public static int Min(int a, int b) { return a < b ? a : b; }
 	public static int Max(int a, int b) { return a > b ? a : b; }
 	public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
 	public static int Clamp(int v, int min, int max) { return v < min ? min : v > max ? max : v; }
 	public static float Clamp01(float v) { return v < 0 ? 0 : v > 1 ? 1 : v; }
 	public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
-	public static float Round(float f) { return (float)Math.Round(f); }
 	public static float Floor(float f) { return (float)Math.Floor(f); }
-	public static float Ceil(float f) { return (float)Math.Ceiling(f); }
 	public static int RoundToInt(float f) { return (int)Math.Round(f); }
-	public static int FloorToInt(float f) { return (int)Math.Floor(f); }
-	public static bool Approximately(float a, float b) {
-		return Abs(b - a) < Max(1E-06f * Max(Abs(a), Abs(b)), Epsilon * 8f);
-	}
 	public static float Repeat(float t, float length) { return Clamp(t - Floor(t / length) * length, 0f, length); }
 	// Shortest difference between two angles in degrees, -180..180.
 	public static float DeltaAngle(float current, float target) {
 		float d = Repeat(target - current, 360f);
 		return d > 180f ? d - 360f : d;
-	}
-	public static float MoveTowards(float current, float target, float maxDelta) {
-		return Abs(target - current) <= maxDelta ? target : current + Sign(target - current) * maxDelta;
 	}
 }
 

@@ -8,7 +8,6 @@ public class Rigidbody : Component {
 	public Vector3 angularVelocity;
 	public float mass = 1;
 	public float drag;
-	public float angularDrag = 0.05f;
 	public bool useGravity = true;
 	public bool isKinematic;
 	public Vector3 centerOfMass;
@@ -122,7 +121,6 @@ public struct RaycastHit {
 
 public static class Physics {
 	public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray.origin, ray.direction, out hitInfo, Mathf.Infinity); }
-	public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) { return Raycast(ray.origin, ray.direction, out hitInfo, distance); }
 	public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) { return Raycast(origin, direction, out hitInfo, Mathf.Infinity); }
 
 	// Nearest enabled box or sphere collider of an active object (triggers too, as Unity 4 does;
@@ -153,7 +151,6 @@ public struct ContactPoint {
 
 // Built by the host to send OnCollisionEnter/Stay/Exit: the other object and the contact points.
 public class Collision {
-	public Vector3 relativeVelocity;
 	readonly GameObject other;
 	readonly ContactPoint[] points;
 
@@ -165,7 +162,6 @@ public class Collision {
 
 	public GameObject gameObject { get { return other; } }
 	public Transform transform { get { return other != null ? other.transform : null; } }
-	public Collider collider { get { return other != null ? other.GetComponent<Collider>() : null; } }
 	public ContactPoint[] contacts { get { return points; } }
 }
 

@@ -1,9 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine): renderers, materials, meshes, lights, text meshes, particles, GUI textures, animation and terrain; nothing is drawn, the values set are kept and read back.
-using System.Collections.Generic;
-
 namespace UnityEngine {
 
-public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
+public enum PrimitiveType { Cube = 3 }
 
 public class Shader : Object {
 	// Every name is found.
@@ -93,45 +91,32 @@ public class SkinnedMeshRenderer : Renderer { }
 public class LineRenderer : Renderer {
 	public bool useWorldSpace = true;
 	Vector3[] positions = new Vector3[0];
-	float startWidth = 1, endWidth = 1;
-	Color startColor = Color.white, endColor = Color.white;
 
 	public void SetVertexCount(int count) { System.Array.Resize(ref positions, count); }
 	public void SetPosition(int index, Vector3 position) { positions[index] = position; }
-	public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
-	public void SetColors(Color start, Color end) { startColor = start; endColor = end; }
+	public void SetWidth(float start, float end) { }
+	public void SetColors(Color start, Color end) { }
 
-	// Read-back of the line (Unity's later API names).
-	public int positionCount { get { return positions.Length; } }
+	// Read-back of the line (Unity's later API name).
 	public Vector3 GetPosition(int index) { return positions[index]; }
 }
 
 public class Mesh : Object {
 	// The mesh filter this mesh is the own copy of (see MeshFilter.mesh).
 	internal MeshFilter owner;
-	Vector3[] verts = new Vector3[0], norms = new Vector3[0];
+	Vector3[] verts = new Vector3[0];
 	Vector2[] uvs = new Vector2[0];
 	int[] tris = new int[0];
 	public Bounds bounds;
 
 	// Like Unity, the arrays are handed out and taken in as copies.
 	public Vector3[] vertices { get { return (Vector3[])verts.Clone(); } set { verts = (Vector3[])value.Clone(); } }
-	public Vector3[] normals { get { return (Vector3[])norms.Clone(); } set { norms = (Vector3[])value.Clone(); } }
 	public Vector2[] uv { get { return (Vector2[])uvs.Clone(); } set { uvs = (Vector2[])value.Clone(); } }
 	public int[] triangles { get { return (int[])tris.Clone(); } set { tris = (int[])value.Clone(); } }
 	public int vertexCount { get { return verts.Length; } }
 
-	// Each vertex normal is the normalized sum of the normals of the triangles that use it.
-	public void RecalculateNormals() {
-		norms = new Vector3[verts.Length];
-		for (int i = 0; i + 2 < tris.Length; i += 3) {
-			Vector3 n = Vector3.Cross(verts[tris[i + 1]] - verts[tris[i]], verts[tris[i + 2]] - verts[tris[i]]).normalized;
-			norms[tris[i]] += n;
-			norms[tris[i + 1]] += n;
-			norms[tris[i + 2]] += n;
-		}
-		for (int i = 0; i < norms.Length; i++) norms[i] = norms[i].normalized;
-	}
+	// Nothing reads normals here, so none are kept.
+	public void RecalculateNormals() { }
 
 	public void RecalculateBounds() {
 		if (verts.Length == 0) { bounds = new Bounds(); return; }
@@ -181,7 +166,6 @@ public class TextMesh : Component {
 }
 
 public class Light : Behaviour {
-	public float intensity = 1;
 	public Color color = Color.white;
 }
 
@@ -194,18 +178,16 @@ public class LensFlare : Behaviour {
 
 public class ParticleEmitter : Component {
 	public bool enabled { get; set; } = true;
-	public bool emit = true;
 	public float minEnergy = 3;
 	public float maxEnergy = 3;
 }
 
 public class GUITexture : Behaviour {
 	public Rect pixelInset;
-	public Texture texture;
 	public Color color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
 }
 
-public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+public enum TextAnchor { UpperLeft }
 
 public class GUIStyleState {
 	public Color textColor = Color.black;
@@ -217,72 +199,24 @@ public class GUIStyle {
 	public GUIStyleState normal = new GUIStyleState();
 }
 
-public class AnimationClip : Object {
-	public float length = 1;
-}
-
 public class AnimationState {
-	public readonly string name;
-	public readonly float length;
 	public float normalizedTime;
 	public float speed = 1;
-	internal bool playing;
-
-	internal AnimationState(string name, float length) { this.name = name; this.length = length; }
 
 	// Unity's tracked references test as false when missing.
 	public static implicit operator bool(AnimationState s) { return s != null; }
 }
 
-// Keeps its states; playing does not move time on.
+// Has no clips (nothing adds one): every state is missing and nothing plays.
 public class Animation : Behaviour {
-	readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
+	public AnimationState this[string name] { get { return null; } }
 
-	public AnimationState this[string name] {
-		get { AnimationState s; return states.TryGetValue(name, out s) ? s : null; }
-	}
-
-	public void AddClip(AnimationClip clip, string newName) { states[newName] = new AnimationState(newName, clip.length); }
-
-	public bool Play(string animation) {
-		AnimationState s = this[animation];
-		if (s == null) return false;
-		foreach (AnimationState other in states.Values) other.playing = false;
-		s.playing = true;
-		return true;
-	}
-
-	public bool IsPlaying(string name) {
-		AnimationState s = this[name];
-		return s != null && s.playing;
-	}
+	public bool Play(string animation) { return false; }
 }
 
-// A height field of heightmapResolution squared samples (0..1 of size.y), flat until SetHeights.
+// Flat ground: nothing sets heights.
 public class TerrainData : Object {
-	public Vector3 size = new Vector3(2000, 600, 2000);
-	public int heightmapResolution = 33;
-	float[,] heights;
-
-	// heights[row (z), column (x)] starting at sample (xBase, yBase).
-	public void SetHeights(int xBase, int yBase, float[,] values) {
-		if (heights == null) heights = new float[heightmapResolution, heightmapResolution];
-		for (int r = 0; r < values.GetLength(0); r++)
-			for (int c = 0; c < values.GetLength(1); c++)
-				heights[yBase + r, xBase + c] = values[r, c];
-	}
-
-	// World height at normalized x and y (0..1), interpolated between samples.
-	public float GetInterpolatedHeight(float x, float y) {
-		if (heights == null) return 0;
-		int n = heightmapResolution - 1;
-		float fx = Mathf.Clamp01(x) * n, fy = Mathf.Clamp01(y) * n;
-		int x0 = Mathf.Min(Mathf.FloorToInt(fx), n - 1), y0 = Mathf.Min(Mathf.FloorToInt(fy), n - 1);
-		float tx = fx - x0, ty = fy - y0;
-		float a = heights[y0, x0] + (heights[y0, x0 + 1] - heights[y0, x0]) * tx;
-		float b = heights[y0 + 1, x0] + (heights[y0 + 1, x0 + 1] - heights[y0 + 1, x0]) * tx;
-		return (a + (b - a) * ty) * size.y;
-	}
+	public float GetInterpolatedHeight(float x, float y) { return 0; }
 }
 
 public class Terrain : Behaviour {

@@ -12,12 +12,11 @@ internal static class EngineSettings {
 	}
 }
 
-public enum AnisotropicFiltering { Disable, Enable, ForceEnable }
+public enum AnisotropicFiltering { Enable = 1, ForceEnable = 2 }
 public enum BlendWeights { OneBone = 1, TwoBones = 2, FourBones = 4 }
 public enum ShadowProjection { CloseFit, StableFit }
 
 public static class QualitySettings {
-	static int level;
 	public static AnisotropicFiltering anisotropicFiltering;
 	public static int antiAliasing;
 	public static BlendWeights blendWeights;
@@ -32,12 +31,10 @@ public static class QualitySettings {
 
 	static QualitySettings() { Reset(); }
 
-	public static void SetQualityLevel(int index, bool applyExpensiveChanges) { level = index; }
-	public static int GetQualityLevel() { return level; }
+	public static void SetQualityLevel(int index, bool applyExpensiveChanges) { }
 
 	// Unity's defaults for a new project ("Good" level).
 	internal static void Reset() {
-		level = 3;
 		anisotropicFiltering = AnisotropicFiltering.Enable;
 		antiAliasing = 0;
 		blendWeights = BlendWeights.TwoBones;
@@ -53,13 +50,11 @@ public static class QualitySettings {
 }
 
 public static class RenderSettings {
-	public static bool fog;
 	public static float fogDensity;
 
 	static RenderSettings() { Reset(); }
 
 	internal static void Reset() {
-		fog = false;
 		fogDensity = 0.01f;
 	}
 }
@@ -73,11 +68,9 @@ public static class SystemInfo {
 
 public class AudioListener : Behaviour {
 	public static bool pause;
-	public static float volume = 1;
 
 	internal static void Reset() {
 		pause = false;
-		volume = 1;
 	}
 }
 

@@ -6,9 +6,9 @@ using StbImageSharp;
 
 namespace UnityEngine {
 
-public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7 }
+public enum TextureFormat { RGBA32 = 4, ARGB32 = 5, RGB565 = 7 }
 public enum TextureWrapMode { Repeat, Clamp }
-public enum FilterMode { Point, Bilinear, Trilinear }
+public enum FilterMode { Bilinear = 1, Trilinear = 2 }
 
 public class Texture : Object {
 	public FilterMode filterMode = FilterMode.Bilinear;

@@ -6,12 +6,10 @@ using UnityEngine;
 public class InputController {
 	public enum InputSource { Manual }
 
-	private InputSource inputSource = InputSource.Manual;
 	private float input;
 
-	public void SetInputSource(InputSource source) {
-		inputSource = source;
-	}
+	// Manual is the only source.
+	public void SetInputSource(InputSource source) { }
 
 	public void SetManualInputMinusOneToOne(float value) {
 		input = Mathf.Clamp(value, -1f, 1f);
