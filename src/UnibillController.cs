@@ -2,15 +2,11 @@ using UnityEngine;
 
 /// <summary>
 /// Starts the store (kept across scenes), records completed purchases and refreshes the menu.
-/// A new player starts with a full tank of gas.
 /// </summary>
 public class UnibillController : MonoBehaviour {
 
 	public static string CURRENCY_GAS = "gas";
 	public static bool isBillerReady;
-
-	private static string STARTING_GAS_GIVEN = "STARTING_GAS_GIVEN";
-	private static int FULL_TANK = 10;
 
 	void Awake() {
 		DontDestroyOnLoad(gameObject);
@@ -24,12 +20,6 @@ public class UnibillController : MonoBehaviour {
 		Unibiller.onTransactionsRestored -= OnTransactionsRestored;
 		Unibiller.onTransactionsRestored += OnTransactionsRestored;
 		Unibiller.Initialise();
-
-		if (PlayerPrefs.GetInt(STARTING_GAS_GIVEN) == 0) {
-			PlayerPrefs.SetInt(STARTING_GAS_GIVEN, 1);
-			Unibiller.CreditBalance(CURRENCY_GAS, FULL_TANK);
-			PlayerPrefs.Save();
-		}
 	}
 
 	private static void OnBillerReady() {

@@ -206,7 +206,6 @@ public class MainMenuTests : GameTest {
 		Scenes.Click("ButtonOfferClose");
 
 		PlayerPrefs.SetInt(MainMenuController.MISSION_INDEX, 0);
-		Unibiller.DebitBalance(UnibillController.CURRENCY_GAS, 10);
 		Scenes.Click("ButtonFlyNow");
 		Assert.Equal("BannerRefuel", offer());
 		Assert.Equal("MainMenu", Application.loadedLevelName);
@@ -235,7 +234,7 @@ public class MainMenuTests : GameTest {
 		Scenes.Register();
 		Host.LoadLevel("Splash");
 		Host.Step();
-		Unibiller.DebitBalance(UnibillController.CURRENCY_GAS, 8);
+		Unibiller.CreditBalance(UnibillController.CURRENCY_GAS, 2);
 		OpenMenu(false);
 		Host.Step();
 		Assert.Equal("Fuel_02", GameObject.Find("FuelIndicator").GetComponent<UISprite>().spriteName);

@@ -4,10 +4,11 @@ using Xunit;
 // The store on the billing stand-in, which answers every purchase unpaid.
 public class StoreTests : GameTest {
 
-	// A returning player's start: Splash starts the store, Loading leads to the menu.
+	// A returning player's start, with 10 gas from earlier flights: Splash starts the store, Loading leads to the menu.
 	static void OpenMenu() {
 		Scenes.Register();
 		PlayerPrefs.SetInt("Tutorial", 1);
+		Unibiller.CreditBalance(UnibillController.CURRENCY_GAS, 10);
 		Host.LoadLevel("Splash");
 		Assert.True(Scenes.RunUntil(MenuReady, 30));
 	}
