@@ -7,6 +7,11 @@ public class AircraftCamera : MonoBehaviour {
 	public virtual void SetCameraActive(bool active) {
 		GetComponent<Camera>().enabled = active;
 	}
+
+	// Looks ahead along the aircraft again.
+	public void centerView() {
+		transform.localRotation = Quaternion.identity;
+	}
 }
 
 public class CockpitCam : AircraftCamera {
@@ -16,11 +21,6 @@ public class CockpitCam : AircraftCamera {
 		base.SetCameraActive(active);
 		cockpitCamIsActive = active;
 	}
-
-	// Looks ahead along the aircraft again.
-	public void centerView() {
-		transform.localRotation = Quaternion.identity;
-	}
 }
 
 public class ClearviewCam : AircraftCamera {
@@ -29,10 +29,6 @@ public class ClearviewCam : AircraftCamera {
 	public override void SetCameraActive(bool active) {
 		base.SetCameraActive(active);
 		clearCamIsActive = active;
-	}
-
-	public void centerView() {
-		transform.localRotation = Quaternion.identity;
 	}
 }
 
@@ -50,10 +46,6 @@ public class OrbitCam : AircraftCamera {
 	public override void SetCameraActive(bool active) {
 		base.SetCameraActive(active);
 		orbitCamIsActive = active;
-	}
-
-	public void centerView() {
-		transform.localRotation = Quaternion.identity;
 	}
 
 	// Back to where the camera was placed on the aircraft.
