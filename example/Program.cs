@@ -25,20 +25,15 @@ static class Program {
 		if (Level == "Tutorial") {
 			Fly();
 		}
-		Watch(MenuReady, 60);
+		Watch(Scenes.MenuReady, 60);
 		Report("the menu shows the saved aircraft");
 
 		Console.WriteLine("== the player clicks FLY NOW");
 		Scenes.Click("ButtonFlyNow");
 		Watch(() => Flying, 30);
 		Fly();
-		Watch(MenuReady, 60);
+		Watch(Scenes.MenuReady, 60);
 		Report("back on the menu");
-	}
-
-	static bool MenuReady() {
-		MainMenuController menu = UnityEngine.Object.FindObjectOfType<MainMenuController>();
-		return menu != null && menu.aircraftList != null && MainMenuController.GetCurrentAircraftName() != string.Empty;
 	}
 
 	// One flight: the mission starts at its runway; the player calibrates, skips the taxi and opens
@@ -65,8 +60,7 @@ static class Program {
 		Watch(() => !Flying || AltimeterScript.y > 600, 120);
 		if (Flying) {
 			Console.WriteLine("== the player pulls the throttle slider back to 20%");
-			GameObject.Find("ThrottleSlider").GetComponent<UISlider>().value = 0.2f;
-			GameObject.Find("Throttle").SendMessage("onValueChange");
+			Scenes.Slide("ThrottleSlider", "Throttle", 0.2f);
 		}
 		Watch(() => !Flying, 300);
 	}

@@ -77,6 +77,18 @@ public static class Scenes {
 		GameObject.Find(objectName).SendMessage("OnClick");
 	}
 
+	// What NGUI does when the player moves a slider: the new value, then onValueChange to its receiver.
+	public static void Slide(string slider, string receiver, float value) {
+		GameObject.Find(slider).GetComponent<UISlider>().value = value;
+		GameObject.Find(receiver).SendMessage("onValueChange");
+	}
+
+	// The menu is up once it shows the saved aircraft.
+	public static bool MenuReady() {
+		MainMenuController menu = UnityEngine.Object.FindObjectOfType<MainMenuController>();
+		return menu != null && menu.aircraftList != null && MainMenuController.GetCurrentAircraftName() != string.Empty;
+	}
+
 	// Steps frames until the condition holds or the game-time limit passes; true if it held.
 	public static bool RunUntil(Func<bool> condition, float seconds) {
 		for (float t = 0; t < seconds; t += Host.FrameTime) {
@@ -283,8 +295,7 @@ public static class Scenes {
 		Sprite("SpriteBuy", button);
 		Sprite("SpriteOwned", button);
 		Sprite(MainMenuController.SELECTED_OVERLAY, button).enabled = false;
-		Host.MakeAsset(button);
-		return button;
+		return Asset(button);
 	}
 
 	static GameObject MissionButtonPrefab() {
@@ -295,8 +306,7 @@ public static class Scenes {
 		Label(MainMenuController.MISSION_LABEL_TO, button);
 		Sprite(MainMenuController.MISSION_ICON_LOCKER, button);
 		Sprite(MainMenuController.MISSION_SELECTION_MARK, button);
-		Host.MakeAsset(button);
-		return button;
+		return Asset(button);
 	}
 
 	// CenaBoeing, and Tutorial: the airports, the mission, the route rings and the cockpit HUD.

@@ -29,8 +29,8 @@ public class JoystickManche : MonoBehaviour {
 		roll = 0;
 		if(usingAccelerometer) {
 			Vector3 tilt = Input.acceleration - CalibrationManager.neutral;
-			roll = clamp(tilt.x / tiltForFullInput);
-			pitch = clamp(tilt.y / tiltForFullInput);
+			roll = Mathf.Clamp(tilt.x / tiltForFullInput, -1, 1);
+			pitch = Mathf.Clamp(tilt.y / tiltForFullInput, -1, 1);
 		} else {
 			float centerX = leverRect.x + leverRect.width / 2;
 			float centerY = leverRect.y + leverRect.height / 2;
@@ -42,8 +42,8 @@ public class JoystickManche : MonoBehaviour {
 				// A finger beyond twice the reach belongs to another control.
 				if(dx * dx + dy * dy > 4)
 					continue;
-				roll = clamp(dx);
-				pitch = clamp(dy);
+				roll = Mathf.Clamp(dx, -1, 1);
+				pitch = Mathf.Clamp(dy, -1, 1);
 				break;
 			}
 			// Releasing the lever puts it back in the centre.
@@ -59,10 +59,6 @@ public class JoystickManche : MonoBehaviour {
 			surface.Controller.SetManualInputMinusOneToOne(pitch);
 		foreach(ControlSurface surface in ailerons)
 			surface.Controller.SetManualInputMinusOneToOne(roll);
-	}
-
-	private static float clamp (float value) {
-		return value > 1 ? 1 : (value < -1 ? -1 : value);
 	}
 
 	private static ControlSurface[] getSurfaces (string tag) {

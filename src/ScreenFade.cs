@@ -71,7 +71,7 @@ public class ScreenFader : MonoBehaviour {
 			return;
 		}
 
-		alpha = System.Math.Max(0f, System.Math.Min(1f, alpha + speed));
+		alpha = Mathf.Clamp01(alpha + speed);
 
 		if (speed > 0f && alpha >= 1f) {
 			// Dark: the callback runs behind the dark screen, then the fade turns back to clear.

@@ -8,23 +8,18 @@ public class CockpitTests : GameTest {
 
 	// The flight scene with the aircraft saved by the menu, flown with the on-screen stick; one second in.
 	static Aircraft Fly(string aircraft) {
-		Scenes.Register();
-		PlayerPrefs.SetString(MainMenuController.LAST_SELECTED_AIRCRAFT, aircraft);
-		PlayerPrefs.SetInt("CONTROLLER_TYPE", 1);
-		Host.LoadLevel("CenaBoeing");
+		LoadFlight(aircraft, 0, 1);
 		Host.Step(60);
-		return Object.FindObjectOfType<Aircraft>();
+		return Plane;
 	}
 
 	static GameObject G(string name) { return GameObject.Find(name); }
 	static T C<T>(string name) where T : Component { return G(name).GetComponent<T>(); }
-	static void Press(string key, int frames = 3) { Host.SetKey(key, true); Host.Step(frames); Host.SetKey(key, false); Host.Step(); }
-	// NGUI sets the slider, then tells its receiver.
-	static void Slide(string slider, string receiver, float value) { C<UISlider>(slider).value = value; G(receiver).SendMessage("onValueChange"); Host.Step(); }
+	// The slider moved as NGUI does, then one frame.
+	static void Slide(string slider, string receiver, float value) { Scenes.Slide(slider, receiver, value); Host.Step(); }
 	static float[] Throttles(Aircraft a) { return a.GetComponentsInChildren<Engine>().Select(e => e.ThrottleController.GetInputMinusOneToOne()).ToArray(); }
 	static float Surface(Aircraft a, string surface) { return a.transform.Find("Dynamics/" + surface).GetComponent<ControlSurface>().Controller.GetInputMinusOneToOne(); }
 	static void HoldFinger() { Host.Touches = new[] { new Touch { position = new Vector2(900, 50), phase = TouchPhase.Moved } }; }
-	static void NoErrors() { Assert.DoesNotContain(Host.Log, l => l.StartsWith("Error:")); }
 
 	[Fact]
 	public void ThrottleSliderDrivesEveryEngineTheBarAndTheSpeed() {

@@ -4,22 +4,13 @@ using UnityEngine;
 using Xunit;
 
 public class FlightTests : GameTest {
-	public FlightTests() { Scenes.Register(); }
-
-	static Aircraft Plane { get { return Object.FindObjectOfType<Aircraft>(); } }
 	static MissionCreator Creator { get { return Object.FindObjectOfType<MissionCreator>(); } }
 	static Transform Runway(string name) { return GameObject.Find(name).transform; }
-	static void Run(float seconds) { Scenes.RunUntil(() => false, seconds); }
 	static bool Near(Vector3 a, Vector3 b) { return Vector3.Distance(a, b) < 0.01f; }
-	static void NoErrors() { Assert.DoesNotContain(Host.Log, l => l.StartsWith("Error:")); }
 	static GameObject[] Named(string name) { return Object.FindObjectsOfType<GameObject>().Where(g => g.name == name).ToArray(); }
 
-	// The menu saved the aircraft and mission (and the on-screen stick, so no calibration wait); the flight scene loads.
 	static Aircraft Fly(string aircraft, int index) {
-		PlayerPrefs.SetString(MainMenuController.LAST_SELECTED_AIRCRAFT, aircraft);
-		PlayerPrefs.SetInt(MainMenuController.MISSION_INDEX, index);
-		PlayerPrefs.SetInt("CONTROLLER_TYPE", 1);
-		Host.LoadLevel("CenaBoeing");
+		LoadFlight(aircraft, index, 1);
 		Assert.True(Scenes.RunUntil(() => Plane != null, 5));
 		return Plane;
 	}
@@ -47,7 +38,7 @@ public class FlightTests : GameTest {
 		Vector3 orbitStart = orbit.transform.localPosition;
 		orbit.transform.localPosition += Vector3.one * 5;
 		plane.rigidbody.velocity = plane.transform.forward * 5;
-		Host.SetKey("k", true); Host.Step(); Host.SetKey("k", false); Host.Step();
+		Press("k", 1);
 		Assert.True(Near(creator.airportManager.GetTakeOffPosition(Vector3.up), plane.transform.position));
 		Assert.Equal(0, Mathf.DeltaAngle(creator.airportManager.apmTakeoff.eulerAngles.y + 180, plane.transform.eulerAngles.y), 2);
 		Assert.Equal(Vector3.zero, plane.rigidbody.velocity);

@@ -7,12 +7,10 @@ using Xunit;
 
 public class MainMenuTests : GameTest {
 
-	// The store starts in Splash (a full tank for a new player); then the menu opens as the game loads it.
+	// The store starts in Splash; then the menu opens as the game loads it.
 	void OpenMenu(bool wait = true) {
 		if (Application.loadedLevelName != "MainMenu" && GameObject.Find("UnibillController") == null) {
-			Scenes.Register();
-			Host.LoadLevel("Splash");
-			Host.Step();
+			LoadSplash();
 		}
 		Host.LoadLevel("MainMenu");
 		if (wait) {
@@ -34,11 +32,8 @@ public class MainMenuTests : GameTest {
 		TerminalAircraft terminal = Array.Find(MainMenuController.GetListOfTerminalAircraft(), t => t != null && t.prefabName == aircraft);
 		return terminal.aircraft.transform.Find("Model/Body").GetComponent<MeshRenderer>().sharedMaterial.mainTexture;
 	}
-	static void Buy(string id) { UnibillController.OnPurchaseCompleted(Unibiller.GetPurchasableItemById(id)); }
 	// SendMessage to the menu's camera player has no receiver in the first commit; any other error fails.
-	static void NoErrors() {
-		Assert.DoesNotContain(Host.Log, l => l.StartsWith("Error:") && !l.Contains("OnChangeCamera"));
-	}
+	const string NoReceiver = "OnChangeCamera";
 
 	[Fact]
 	public void BarHoldsAircraftThenTheListedItemsAndCentresOnTheSavedAircraftOneSecondLater() {
@@ -53,17 +48,17 @@ public class MainMenuTests : GameTest {
 		Assert.Equal(new[] { 0f, 200f, 1000f }, new[] { c172, b747, Item("MainBarGrid", "RestorePurchases") }.Select(t => t.localPosition.x));
 		Assert.False(GameObject.Find("Main Camera").GetComponent<Camera>().enabled);
 
-		Scenes.RunUntil(() => false, 1.1f);
+		Run(1.1f);
 		Assert.Equal(-200f, GameObject.Find("MainBar").transform.localPosition.x);
 		Assert.True(Shown(b747, MainMenuController.SELECTED_OVERLAY));
 		// The centring click did not start a second aircraft change (a later change fades at depth 9).
 		Assert.Equal(100, Fader().depth);
 		Assert.True(GameObject.Find("Main Camera").GetComponent<Camera>().enabled && GameObject.Find("UI Root Camera").GetComponent<Camera>().enabled);
 		Assert.True(Scenes.RunUntil(() => Label("LabelAircraftName") == "Boeing 747", 5));
-		NoErrors();
+		NoErrors(NoReceiver);
 
 		// Without ads the remove-ads button is left out.
-		Buy(InAppManager.IAP_REMOVE_ADS);
+		Record(InAppManager.IAP_REMOVE_ADS);
 		OpenMenu();
 		Assert.Equal(new[] { "C172", "B747", "comercialpack", "unlockall", "RestorePurchases" }, Names("MainBarGrid"));
 	}
@@ -102,7 +97,7 @@ public class MainMenuTests : GameTest {
 		Assert.Null(GameObject.Find("ButtonFlyNow"));
 		Assert.Equal("$1.99", Label("LabelPrice"));
 		Assert.Contains("Sequence: B747 - Camera Point: Orbit", Host.Log);
-		NoErrors();
+		NoErrors(NoReceiver);
 	}
 
 	[Fact]
@@ -120,7 +115,7 @@ public class MainMenuTests : GameTest {
 		MainMenuController.GetCurrentAircraft().transform.Find("Model/Body").GetComponent<MeshRenderer>().sharedMaterial.mainTexture = null;
 		CustomAircraftController.RestoreSavedAircraftsTexture();
 		Assert.Equal("C172_Texture_1", BodyTexture("C172").name);
-		NoErrors();
+		NoErrors(NoReceiver);
 	}
 
 	[Fact]
@@ -140,7 +135,7 @@ public class MainMenuTests : GameTest {
 		Click(Item("MainBarGrid", "B747"));
 		Assert.True(Scenes.RunUntil(() => Label("LabelAircraftName") == "Boeing 747", 2));
 		Assert.True(Item("LiveryBarGrid", "B747_1").Find(MainMenuController.SELECTED_OVERLAY).gameObject.activeSelf);
-		NoErrors();
+		NoErrors(NoReceiver);
 	}
 
 	[Fact]
@@ -163,7 +158,7 @@ public class MainMenuTests : GameTest {
 		Assert.Equal(new[] { "White", "Red" }, CustomAircraftController.GetCustomAircraft("C172").listOfLabels);
 		Click(second);
 		Assert.True(Scenes.RunUntil(() => BodyTexture("C172").name == "C172_Texture_1", 2));
-		NoErrors();
+		NoErrors(NoReceiver);
 	}
 
 	[Fact]
@@ -174,7 +169,7 @@ public class MainMenuTests : GameTest {
 		Assert.Equal(3, PlayerPrefs.GetInt(MainMenuController.MISSION_INDEX));
 		Assert.True(Shown(Item("MissionsGrid", "C172_3"), MainMenuController.MISSION_SELECTION_MARK));
 		Assert.False(Shown(Item("MissionsGrid", "C172_0"), MainMenuController.MISSION_SELECTION_MARK));
-		NoErrors();
+		NoErrors(NoReceiver);
 	}
 
 	[Fact]
@@ -190,7 +185,7 @@ public class MainMenuTests : GameTest {
 		OpenMenu();
 		Assert.Equal(new[] { "C172_1", "C172_3", "C172_4" }, locked());
 
-		Buy(InAppManager.IAP_UNLOCK_ALL_AIRCRAFT_LIVERIES_AND_MISSION);
+		Record(InAppManager.IAP_UNLOCK_ALL_AIRCRAFT_LIVERIES_AND_MISSION);
 		OpenMenu();
 		Assert.Empty(locked());
 	}
@@ -226,19 +221,17 @@ public class MainMenuTests : GameTest {
 		Assert.False(Host.QuitRequested);
 		Scenes.Click("ButtonQuit");
 		Assert.True(Host.QuitRequested);
-		NoErrors();
+		NoErrors(NoReceiver);
 	}
 
 	[Fact]
 	public void FuelIndicatorShowsTheGasBalanceInTwoDigits() {
-		Scenes.Register();
-		Host.LoadLevel("Splash");
-		Host.Step();
+		LoadSplash();
 		Unibiller.CreditBalance(UnibillController.CURRENCY_GAS, 2);
 		OpenMenu(false);
 		Host.Step();
 		Assert.Equal("Fuel_02", GameObject.Find("FuelIndicator").GetComponent<UISprite>().spriteName);
-		Buy(InAppManager.IAP_FULL_GAS);
+		Record(InAppManager.IAP_FULL_GAS);
 		Assert.Equal("Fuel_12", GameObject.Find("FuelIndicator").GetComponent<UISprite>().spriteName);
 	}
 }

@@ -6,20 +6,14 @@ using Xunit;
 public class MinimapTests : GameTest {
 	const float TerrainX = 60004.04f, TerrainZ = 59996.16f;
 
-	static void NoErrors() { Assert.DoesNotContain(Host.Log, line => line.StartsWith("Error:")); }
-
 	static TGMinimap2 Map { get { return Object.FindObjectOfType<TGMinimap2>(); } }
 
 	// The C172's mission 1 (CDG to Orly) with the on-screen stick, so the flight does not wait for a calibration.
 	static Aircraft Fly() {
-		Scenes.Register();
-		PlayerPrefs.SetString(MainMenuController.LAST_SELECTED_AIRCRAFT, AircraftInfo.C172);
-		PlayerPrefs.SetInt(MainMenuController.MISSION_INDEX, 1);
-		PlayerPrefs.SetInt("CONTROLLER_TYPE", 1);
-		Host.LoadLevel("CenaBoeing");
-		Assert.True(Scenes.RunUntil(() => Object.FindObjectOfType<Aircraft>() != null, 10));
+		LoadFlight(AircraftInfo.C172, 1, 1);
+		Assert.True(Scenes.RunUntil(() => Plane != null, 10));
 		Host.Step(10);
-		return Object.FindObjectOfType<Aircraft>();
+		return Plane;
 	}
 
 	static void Place(Aircraft aircraft, float x, float z, float yaw) {

@@ -6,26 +6,13 @@ using Xunit;
 public class PauseReplayTests : GameTest {
 	static PauseController Pause { get { return Object.FindObjectOfType<PauseController>(); } }
 	static ReplayManager Replay { get { return ReplayManager.sharedInstance(); } }
-	static bool Shown(string name) { return GameObject.Find(name) != null; }
 	static bool Frozen { get { return Time.timeScale == 0 && AudioListener.pause; } }
-	static void NoErrors() { Assert.DoesNotContain(Host.Log, line => line.StartsWith("Error:")); }
 
 	static Aircraft Fly(int mission, int controllerType) {
-		Scenes.Register();
-		PlayerPrefs.SetString(MainMenuController.LAST_SELECTED_AIRCRAFT, AircraftInfo.C172);
-		PlayerPrefs.SetInt(MainMenuController.MISSION_INDEX, mission);
-		PlayerPrefs.SetInt("CONTROLLER_TYPE", controllerType);
-		Host.LoadLevel("CenaBoeing");
-		Assert.True(Scenes.RunUntil(() => Object.FindObjectOfType<Aircraft>() != null, 10));
+		LoadFlight(AircraftInfo.C172, mission, controllerType);
+		Assert.True(Scenes.RunUntil(() => Plane != null, 10));
 		Host.Step(10);
-		return Object.FindObjectOfType<Aircraft>();
-	}
-
-	static void Press(string key) {
-		Host.SetKey(key, true);
-		Host.Step();
-		Host.SetKey(key, false);
-		Host.Step();
+		return Plane;
 	}
 
 	// The C172 of mission 1 skips the taxi and takes off with the throttle slider full, recorded with one gear change.
@@ -34,13 +21,12 @@ public class PauseReplayTests : GameTest {
 
 	Aircraft RecordFlight(float seconds) {
 		Aircraft aircraft = Fly(1, 1);
-		Press("k");
-		GameObject.Find("ThrottleSlider").GetComponent<UISlider>().value = 1;
-		GameObject.Find("Throttle").SendMessage("onValueChange");
+		Press("k", 1);
+		Scenes.Slide("ThrottleSlider", "Throttle", 1);
 		recordedFrom = Host.Frame;
 		Host.Step(6);
 		Replay.landingGear = 1;
-		Scenes.RunUntil(() => false, seconds);
+		Run(seconds);
 		return aircraft;
 	}
 
@@ -142,13 +128,13 @@ public class PauseReplayTests : GameTest {
 		Scenes.Click("ButtonPause");
 		Scenes.Click("ButtonResume");
 		Host.Step(10);
-		Press("p");
+		Press("p", 1);
 		Assert.True(PauseController.isPaused && Frozen);
-		Press("p");
+		Press("p", 1);
 		Assert.False(PauseController.isPaused || Frozen);
-		Press("p");
+		Press("p", 1);
 		Assert.False(PauseController.isPaused);
-		Press("p");
+		Press("p", 1);
 		Assert.True(PauseController.isPaused && Frozen);
 		NoErrors();
 	}

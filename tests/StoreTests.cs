@@ -6,22 +6,11 @@ public class StoreTests : GameTest {
 
 	// A returning player's start, with 10 gas from earlier flights: Splash starts the store, Loading leads to the menu.
 	static void OpenMenu() {
-		Scenes.Register();
 		PlayerPrefs.SetInt("Tutorial", 1);
 		Unibiller.CreditBalance(UnibillController.CURRENCY_GAS, 10);
 		Host.LoadLevel("Splash");
-		Assert.True(Scenes.RunUntil(MenuReady, 30));
+		Assert.True(Scenes.RunUntil(Scenes.MenuReady, 30));
 	}
-
-	static bool MenuReady() {
-		MainMenuController menu = Object.FindObjectOfType<MainMenuController>();
-		return menu != null && menu.aircraftList != null && MainMenuController.GetCurrentAircraftName() != string.Empty;
-	}
-
-	static void Wait(float seconds) { Scenes.RunUntil(() => false, seconds); }
-
-	// A purchase as the store reports it when the payment goes through.
-	static void Record(string id) { UnibillController.OnPurchaseCompleted(Unibiller.GetPurchasableItemById(id)); }
 
 	static decimal Gas { get { return Unibiller.GetCurrencyBalance(UnibillController.CURRENCY_GAS); } }
 
@@ -31,8 +20,6 @@ public class StoreTests : GameTest {
 		Assert.NotEqual(owned, button.Find("SpriteBuy").GetComponent<UISprite>().enabled);
 		return owned;
 	}
-
-	static bool Shown(string name) { return GameObject.Find(name) != null; }
 
 	static bool Logged(int from, string line) { return Host.Log.IndexOf(line, from) >= 0; }
 
@@ -54,7 +41,7 @@ public class StoreTests : GameTest {
 		SelectAircraft("B747");
 		Assert.Equal("$1.99", GameObject.Find("ButtonBuyNow/LabelPrice").GetComponent<UILabel>().text);
 		Scenes.Click("ButtonBuyNow");
-		Wait(1);
+		Run(1);
 
 		foreach (string id in new[] { "comercialpack", "infinitygas", "cargopack", "offerb747", "B747" }) {
 			Assert.True(Logged(from, "Unibiller: purchase of '" + id + "' not completed: the store answers unpaid"), id);
@@ -109,10 +96,10 @@ public class StoreTests : GameTest {
 			Unibiller.DebitBalance(UnibillController.CURRENCY_GAS, Gas - c[0]);
 			Scenes.Click("ButtonFlyNow");
 			Assert.Equal(c[1], (int)Gas);
-			Assert.True(Scenes.RunUntil(() => Object.FindObjectOfType<Aircraft>() != null, 30));
+			Assert.True(Scenes.RunUntil(() => Plane != null, 30));
 			if (Shown("ButtonCalibrate")) Scenes.Click("ButtonCalibrate");
-			Object.FindObjectOfType<Aircraft>().transform.position += new Vector3(0, 1000, 0);
-			Assert.True(Scenes.RunUntil(() => Application.loadedLevelName == "MainMenu" && MenuReady(), 60));
+			Plane.transform.position += new Vector3(0, 1000, 0);
+			Assert.True(Scenes.RunUntil(() => Application.loadedLevelName == "MainMenu" && Scenes.MenuReady(), 60));
 			Assert.Equal(c[2], (int)Gas);
 			Assert.Equal("Fuel_" + c[2].ToString("00"), GameObject.Find("FuelIndicator").GetComponent<UISprite>().spriteName);
 		}
@@ -144,7 +131,7 @@ public class StoreTests : GameTest {
 		Unibiller.DebitBalance(UnibillController.CURRENCY_GAS, Gas);
 		Scenes.Click("ButtonFlyNow");
 		Assert.True(Shown("BannerRefuel"));
-		Wait(1);
+		Run(1);
 		Assert.Equal("MainMenu", Application.loadedLevelName);
 	}
 
@@ -176,17 +163,17 @@ public class StoreTests : GameTest {
 	public void AdsShowInMenuAndFlightHideOnLoadingAndPauseAndStopOnceRemoveAdsIsOwned() {
 		OpenMenu();
 		int from = Host.Log.Count;
-		Wait(5.5f);
+		Run(5.5f);
 		Assert.True(Logged(from, "AdController: banner shown") && Logged(from, "AdController: interstitial shown"));
 		Assert.True(Shown("MainBarGrid/removeads"));
 
 		from = Host.Log.Count;
 		Scenes.Click("ButtonFlyNow");
-		Assert.True(Scenes.RunUntil(() => Object.FindObjectOfType<Aircraft>() != null, 30));
+		Assert.True(Scenes.RunUntil(() => Plane != null, 30));
 		Assert.Equal("AdController: banner hidden", Host.Log[from]);
 		if (Shown("ButtonCalibrate")) Scenes.Click("ButtonCalibrate");
 		from = Host.Log.Count;
-		Wait(5.5f);
+		Run(5.5f);
 		Assert.True(Logged(from, "AdController: interstitial shown"));
 		Scenes.Click("ButtonPause");
 		Assert.True(Logged(from, "AdController: banner hidden"));
@@ -200,17 +187,15 @@ public class StoreTests : GameTest {
 		Scenes.Click("ButtonResume");
 		Scenes.Click("ButtonPause");
 		Scenes.Click("ButtonExit");
-		Assert.True(Scenes.RunUntil(() => Application.loadedLevelName == "MainMenu" && MenuReady(), 30));
-		Wait(5.5f);
+		Assert.True(Scenes.RunUntil(() => Application.loadedLevelName == "MainMenu" && Scenes.MenuReady(), 30));
+		Run(5.5f);
 		Assert.DoesNotContain(Host.Log.GetRange(from, Host.Log.Count - from), l => l.StartsWith("AdController: banner shown") || l.StartsWith("AdController: interstitial"));
 		Assert.False(Shown("MainBarGrid/removeads"));
 	}
 
 	[Fact]
 	public void OwnershipRules() {
-		Scenes.Register();
-		Host.LoadLevel("Splash");
-		Host.Step();
+		LoadSplash();
 		// A new player owns only the aircraft the store does not sell.
 		Assert.True(InAppManager.OwnProduct(AircraftInfo.C172));
 		foreach (PurchasableItem item in Unibiller.AllPurchasableItems) Assert.False(InAppManager.OwnProduct(item.Id), item.Id);

@@ -7,8 +7,7 @@ public class UICenterOnClick : MonoBehaviour {
 	void OnClick() {
 		Transform grid = transform.parent;
 		Transform panel = grid.parent;
-		Vector3 item = grid.localPosition + new Vector3(grid.localScale.x * transform.localPosition.x,
-			grid.localScale.y * transform.localPosition.y, grid.localScale.z * transform.localPosition.z);
+		Vector3 item = grid.localPosition + Vector3.Scale(grid.localScale, transform.localPosition);
 
 		Vector3 position = panel.localPosition;
 		UIGrid uiGrid = grid.GetComponent<UIGrid>();

@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): Component, Behaviour, MonoBehaviour (invokes, coroutines) and the script attributes.
 using System;
 using System.Collections;
-using System.Reflection;
 
 namespace UnityEngine {
 
@@ -34,17 +33,6 @@ public class MonoBehaviour : Behaviour {
 
 	// Runs at once up to the first yield, then on after each frame's Update.
 	public Coroutine StartCoroutine(IEnumerator routine) { return EngineCore.StartCoroutine(this, routine); }
-
-	public Coroutine StartCoroutine(string methodName, object value = null) {
-		for (Type t = GetType(); t != null; t = t.BaseType)
-			foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-				if (m.Name != methodName || m.GetParameters().Length > 1) continue;
-				object[] args = m.GetParameters().Length == 1 ? new[] { value } : null;
-				return StartCoroutine((IEnumerator)m.Invoke(this, args));
-			}
-		Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
-		return null;
-	}
 }
 
 // Returned by StartCoroutine; a coroutine yielding it waits until it ends.

@@ -13,7 +13,6 @@ internal static class EngineCore {
 	internal static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 	internal static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
 	internal static readonly Dictionary<string, Object> resources = new Dictionary<string, Object>();
-	internal static readonly Dictionary<string, object> prefs = new Dictionary<string, object>();
 	internal static readonly List<string> log = new List<string>();
 	internal static int assetMode, deferAwake, loading, frame;
 	internal static bool inFrame, inFixed, quitRequested;
@@ -71,7 +70,9 @@ internal static class EngineCore {
 		sleepTimeout = SleepTimeout.SystemSetting;
 		targetFrameRate = -1;
 		Input.Clear();
-		EngineSettings.Reset();
+		QualitySettings.Reset();
+		RenderSettings.Reset();
+		AudioListener.Reset();
 		SetFolders("src/Resources", "src/StreamingAssets", Path.Combine(Path.GetTempPath(), "unity-stand-in-persistent"));
 	}
 

@@ -152,8 +152,6 @@ public sealed class GameObject : Object {
 		mesh.vertices = verts;
 		mesh.uv = uv;
 		mesh.triangles = tris;
-		mesh.RecalculateNormals();
-		mesh.RecalculateBounds();
 		return mesh;
 	}
 }

@@ -214,72 +214,19 @@ public struct Quaternion {
 	public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w); }
 }
 
-// Column-vector convention as in Unity: m[row, column], translation in column 3.
+// Column-vector convention as in Unity: mRowColumn, translation in column 3.
 public struct Matrix4x4 {
 	public float m00, m01, m02, m03, m10, m11, m12, m13, m20, m21, m22, m23, m30, m31, m32, m33;
 
-	public float this[int row, int column] {
-		get {
-			switch (row * 4 + column) {
-				case 0: return m00; case 1: return m01; case 2: return m02; case 3: return m03;
-				case 4: return m10; case 5: return m11; case 6: return m12; case 7: return m13;
-				case 8: return m20; case 9: return m21; case 10: return m22; case 11: return m23;
-				case 12: return m30; case 13: return m31; case 14: return m32; case 15: return m33;
-				default: throw new IndexOutOfRangeException();
-			}
-		}
-		set {
-			switch (row * 4 + column) {
-				case 0: m00 = value; break; case 1: m01 = value; break; case 2: m02 = value; break; case 3: m03 = value; break;
-				case 4: m10 = value; break; case 5: m11 = value; break; case 6: m12 = value; break; case 7: m13 = value; break;
-				case 8: m20 = value; break; case 9: m21 = value; break; case 10: m22 = value; break; case 11: m23 = value; break;
-				case 12: m30 = value; break; case 13: m31 = value; break; case 14: m32 = value; break; case 15: m33 = value; break;
-				default: throw new IndexOutOfRangeException();
-			}
-		}
-	}
-
-	public static Matrix4x4 identity {
-		get { Matrix4x4 m = new Matrix4x4(); m.m00 = m.m11 = m.m22 = m.m33 = 1; return m; }
-	}
-
-	// Translation * rotation * scale.
-	public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s) {
-		Vector3 r = q * new Vector3(s.x, 0, 0), u = q * new Vector3(0, s.y, 0), f = q * new Vector3(0, 0, s.z);
+	// The inverse of translation * rotation * scale: row i is the rotated axis i divided by scale i.
+	internal static Matrix4x4 InverseTRS(Vector3 pos, Quaternion q, Vector3 s) {
+		Vector3 r = q * Vector3.right / s.x, u = q * Vector3.up / s.y, f = q * Vector3.forward / s.z;
 		Matrix4x4 m = new Matrix4x4();
-		m.m00 = r.x; m.m10 = r.y; m.m20 = r.z;
-		m.m01 = u.x; m.m11 = u.y; m.m21 = u.z;
-		m.m02 = f.x; m.m12 = f.y; m.m22 = f.z;
-		m.m03 = pos.x; m.m13 = pos.y; m.m23 = pos.z; m.m33 = 1;
+		m.m00 = r.x; m.m01 = r.y; m.m02 = r.z; m.m03 = -Vector3.Dot(r, pos);
+		m.m10 = u.x; m.m11 = u.y; m.m12 = u.z; m.m13 = -Vector3.Dot(u, pos);
+		m.m20 = f.x; m.m21 = f.y; m.m22 = f.z; m.m23 = -Vector3.Dot(f, pos);
+		m.m33 = 1;
 		return m;
-	}
-
-	// Gauss-Jordan elimination; a singular matrix gives the zero matrix, as in Unity.
-	public Matrix4x4 inverse {
-		get {
-			double[,] a = new double[4, 8];
-			for (int i = 0; i < 4; i++) {
-				for (int j = 0; j < 4; j++) a[i, j] = this[i, j];
-				a[i, 4 + i] = 1;
-			}
-			for (int c = 0; c < 4; c++) {
-				int p = c;
-				for (int i = c + 1; i < 4; i++) if (Math.Abs(a[i, c]) > Math.Abs(a[p, c])) p = i;
-				if (Math.Abs(a[p, c]) < 1e-12) return new Matrix4x4();
-				for (int j = 0; j < 8; j++) { double t = a[c, j]; a[c, j] = a[p, j]; a[p, j] = t; }
-				double d = a[c, c];
-				for (int j = 0; j < 8; j++) a[c, j] /= d;
-				for (int i = 0; i < 4; i++) {
-					if (i == c || a[i, c] == 0) continue;
-					double f = a[i, c];
-					for (int j = 0; j < 8; j++) a[i, j] -= f * a[c, j];
-				}
-			}
-			Matrix4x4 m = new Matrix4x4();
-			for (int i = 0; i < 4; i++)
-				for (int j = 0; j < 4; j++) m[i, j] = (float)a[i, 4 + j];
-			return m;
-		}
 	}
 
 	public Vector3 MultiplyVector(Vector3 v) {

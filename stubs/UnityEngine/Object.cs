@@ -32,25 +32,12 @@ public class Object {
 
 	// A GameObject (or a component's object) is copied with its children, components and their fields.
 	public static Object Instantiate(Object original) {
-		if (ReferenceEquals(original, null)) throw new ArgumentException("The Object you want to instantiate is null.");
-		Transform t = original is GameObject ? ((GameObject)original).transform : original is Component ? ((Component)original).transform : null;
-		return t != null ? Clone(original, t.position, t.rotation) : CloneAsset(original);
+		Transform t = Source(original).transform;
+		return Instantiate(original, t.position, t.rotation);
 	}
 
 	public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) {
-		if (ReferenceEquals(original, null)) throw new ArgumentException("The Object you want to instantiate is null.");
-		return original is GameObject || original is Component ? Clone(original, position, rotation) : CloneAsset(original);
-	}
-
-	static Object CloneAsset(Object original) {
-		Object copy = (Object)original.MemberwiseClone();
-		copy.destroyed = false;
-		copy.objName = original.objName + "(Clone)";
-		return copy;
-	}
-
-	static Object Clone(Object original, Vector3 position, Quaternion rotation) {
-		GameObject src = original as GameObject ?? ((Component)original).gameObject;
+		GameObject src = Source(original);
 		Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
 		List<Component> components = new List<Component>();
 		GameObject copy = CopyTree(src, null, map, components);
@@ -60,6 +47,11 @@ public class Object {
 		copy.transform.localRotation = rotation;
 		EngineCore.AwakeTree(copy);
 		return (Object)map[original];
+	}
+
+	static GameObject Source(Object original) {
+		if (ReferenceEquals(original, null)) throw new ArgumentException("The Object you want to instantiate is null.");
+		return original as GameObject ?? ((Component)original).gameObject;
 	}
 
 	// New objects and empty components for the tree; fields are filled once every copy exists.

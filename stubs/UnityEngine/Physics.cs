@@ -27,23 +27,8 @@ public class Collider : Component {
 	public bool enabled { get; set; } = true;
 	public bool isTrigger;
 
-	public Bounds bounds {
-		get {
-			Vector3 e = WorldHalfSize();
-			Vector3 r = transform.rotation * new Vector3(e.x, 0, 0), u = transform.rotation * new Vector3(0, e.y, 0), f = transform.rotation * new Vector3(0, 0, e.z);
-			Vector3 ext = new Vector3(Mathf.Abs(r.x) + Mathf.Abs(u.x) + Mathf.Abs(f.x), Mathf.Abs(r.y) + Mathf.Abs(u.y) + Mathf.Abs(f.y), Mathf.Abs(r.z) + Mathf.Abs(u.z) + Mathf.Abs(f.z));
-			return new Bounds(WorldCenter(), ext * 2f);
-		}
-	}
-
-	internal virtual Vector3 LocalCenter() { return Vector3.zero; }
-	internal virtual Vector3 WorldHalfSize() { return Vector3.zero; }
-
-	internal Vector3 WorldCenter() {
-		return transform.position + transform.rotation * Vector3.Scale(LocalCenter(), transform.lossyScale);
-	}
-
 	// Distance along the normalized ray to where it enters this collider; a ray starting inside does not hit.
+	// Only boxes and spheres are hit.
 	internal virtual bool Intersect(Vector3 origin, Vector3 dir, out float distance) { distance = 0; return false; }
 }
 
@@ -51,17 +36,12 @@ public class BoxCollider : Collider {
 	public Vector3 center = Vector3.zero;
 	public Vector3 size = Vector3.one;
 
-	internal override Vector3 LocalCenter() { return center; }
-	internal override Vector3 WorldHalfSize() {
-		Vector3 s = Vector3.Scale(size, transform.lossyScale) * 0.5f;
-		return new Vector3(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z));
-	}
-
 	// Slab test in the box's own axes.
 	internal override bool Intersect(Vector3 origin, Vector3 dir, out float distance) {
 		distance = 0;
 		Quaternion inv = Quaternion.Inverse(transform.rotation);
-		Vector3 o = inv * (origin - WorldCenter()), d = inv * dir, e = WorldHalfSize();
+		Vector3 s = Vector3.Scale(size, transform.lossyScale) * 0.5f;
+		Vector3 o = inv * (origin - transform.TransformPoint(center)), d = inv * dir, e = new Vector3(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z));
 		float tmin = float.NegativeInfinity, tmax = float.PositiveInfinity;
 		for (int i = 0; i < 3; i++) {
 			float oi = i == 0 ? o.x : i == 1 ? o.y : o.z, di = i == 0 ? d.x : i == 1 ? d.y : d.z, ei = i == 0 ? e.x : i == 1 ? e.y : e.z;
@@ -85,17 +65,10 @@ public class SphereCollider : Collider {
 	public Vector3 center = Vector3.zero;
 	public float radius = 0.5f;
 
-	internal override Vector3 LocalCenter() { return center; }
-	internal override Vector3 WorldHalfSize() {
-		Vector3 s = transform.lossyScale;
-		float r = Mathf.Abs(radius) * Mathf.Max(Mathf.Abs(s.x), Mathf.Max(Mathf.Abs(s.y), Mathf.Abs(s.z)));
-		return new Vector3(r, r, r);
-	}
-
 	internal override bool Intersect(Vector3 origin, Vector3 dir, out float distance) {
 		distance = 0;
-		Vector3 oc = origin - WorldCenter();
-		float r = WorldHalfSize().x;
+		Vector3 s = transform.lossyScale, oc = origin - transform.TransformPoint(center);
+		float r = Mathf.Abs(radius) * Mathf.Max(Mathf.Abs(s.x), Mathf.Max(Mathf.Abs(s.y), Mathf.Abs(s.z)));
 		float b = Vector3.Dot(oc, dir), c = oc.sqrMagnitude - r * r;
 		if (c < 0) return false;
 		float disc = b * b - c;
@@ -107,7 +80,6 @@ public class SphereCollider : Collider {
 
 // Not simulated: isGrounded is set by the host (Host.SetGrounded).
 public class WheelCollider : Collider {
-	public float radius = 0.5f;
 	public bool isGrounded { get; internal set; }
 }
 
@@ -132,7 +104,7 @@ public static class Physics {
 		bool found = false;
 		foreach (Object o in Object.FindObjectsOfType(typeof(Collider))) {
 			Collider c = (Collider)o;
-			if (!c.enabled || c.gameObject.layer == 2 || !(c is BoxCollider || c is SphereCollider)) continue;
+			if (!c.enabled || c.gameObject.layer == 2) continue;
 			float d;
 			if (c.Intersect(origin, dir, out d) && d <= distance && (!found || d < hitInfo.distance)) {
 				found = true;

@@ -6,38 +6,39 @@ using System.IO;
 namespace UnityEngine {
 
 public static class PlayerPrefs {
+	static readonly Dictionary<string, object> prefs = new Dictionary<string, object>();
 	static string FilePath { get { return Path.Combine(EngineCore.persistentFolder, "PlayerPrefs.txt"); } }
 
 	public static int GetInt(string key, int defaultValue = 0) {
 		object v;
-		return EngineCore.prefs.TryGetValue(key, out v) && v is int ? (int)v : defaultValue;
+		return prefs.TryGetValue(key, out v) && v is int ? (int)v : defaultValue;
 	}
 
 	public static string GetString(string key, string defaultValue = "") {
 		object v;
-		return EngineCore.prefs.TryGetValue(key, out v) && v is string ? (string)v : defaultValue;
+		return prefs.TryGetValue(key, out v) && v is string ? (string)v : defaultValue;
 	}
 
-	public static void SetInt(string key, int value) { EngineCore.prefs[key] = value; }
-	public static void SetString(string key, string value) { EngineCore.prefs[key] = value ?? ""; }
+	public static void SetInt(string key, int value) { prefs[key] = value; }
+	public static void SetString(string key, string value) { prefs[key] = value ?? ""; }
 
 	// One line per key: "i" or "s", the escaped key, the (escaped) value.
 	public static void Save() {
 		List<string> lines = new List<string>();
-		foreach (KeyValuePair<string, object> p in EngineCore.prefs)
+		foreach (KeyValuePair<string, object> p in prefs)
 			lines.Add((p.Value is int ? "i\t" : "s\t") + Uri.EscapeDataString(p.Key) + "\t" + Uri.EscapeDataString(p.Value.ToString()));
 		Directory.CreateDirectory(EngineCore.persistentFolder);
 		File.WriteAllLines(FilePath, lines);
 	}
 
 	internal static void Load() {
-		EngineCore.prefs.Clear();
+		prefs.Clear();
 		if (!File.Exists(FilePath)) return;
 		foreach (string line in File.ReadAllLines(FilePath)) {
 			string[] f = line.Split('\t');
 			if (f.Length != 3) continue;
 			string value = Uri.UnescapeDataString(f[2]);
-			EngineCore.prefs[Uri.UnescapeDataString(f[1])] = f[0] == "i" ? (object)int.Parse(value) : value;
+			prefs[Uri.UnescapeDataString(f[1])] = f[0] == "i" ? (object)int.Parse(value) : value;
 		}
 	}
 }

@@ -63,23 +63,15 @@ public class Renderer : Component {
 		set { mats = value != null ? (Material[])value.Clone() : new Material[0]; }
 	}
 
-	// World box: a TextMesh's text length times a fixed glyph size, else the mesh bounds.
+	// World box of a TextMesh: its text length times a fixed glyph size (other renderers: empty).
 	public Bounds bounds {
 		get {
 			Vector3 s = transform.lossyScale;
 			TextMesh tm = GetComponent<TextMesh>();
-			if (tm != null) {
-				string text = tm.text ?? "";
-				float w = text.Length * TextMesh.GlyphWidth * tm.characterSize, h = (text.Split('\n').Length) * TextMesh.GlyphHeight * tm.characterSize;
-				return new Bounds(transform.position, new Vector3(Mathf.Abs(w * s.x), Mathf.Abs(h * s.y), 0));
-			}
-			MeshFilter mf = GetComponent<MeshFilter>();
-			if (mf != null && mf.sharedMesh != null) {
-				Bounds b = mf.sharedMesh.bounds;
-				Vector3 size = Vector3.Scale(b.size, s);
-				return new Bounds(transform.position + transform.rotation * Vector3.Scale(b.center, s), new Vector3(Mathf.Abs(size.x), Mathf.Abs(size.y), Mathf.Abs(size.z)));
-			}
-			return new Bounds(transform.position, Vector3.zero);
+			if (tm == null) return new Bounds(transform.position, Vector3.zero);
+			string text = tm.text ?? "";
+			float w = text.Length * TextMesh.GlyphWidth * tm.characterSize, h = (text.Split('\n').Length) * TextMesh.GlyphHeight * tm.characterSize;
+			return new Bounds(transform.position, new Vector3(Mathf.Abs(w * s.x), Mathf.Abs(h * s.y), 0));
 		}
 	}
 }
@@ -107,7 +99,6 @@ public class Mesh : Object {
 	Vector3[] verts = new Vector3[0];
 	Vector2[] uvs = new Vector2[0];
 	int[] tris = new int[0];
-	public Bounds bounds;
 
 	// Like Unity, the arrays are handed out and taken in as copies.
 	public Vector3[] vertices { get { return (Vector3[])verts.Clone(); } set { verts = (Vector3[])value.Clone(); } }
@@ -115,18 +106,9 @@ public class Mesh : Object {
 	public int[] triangles { get { return (int[])tris.Clone(); } set { tris = (int[])value.Clone(); } }
 	public int vertexCount { get { return verts.Length; } }
 
-	// Nothing reads normals here, so none are kept.
+	// Nothing reads normals or bounds here, so none are kept.
 	public void RecalculateNormals() { }
-
-	public void RecalculateBounds() {
-		if (verts.Length == 0) { bounds = new Bounds(); return; }
-		Vector3 min = verts[0], max = verts[0];
-		foreach (Vector3 v in verts) {
-			min = new Vector3(Mathf.Min(min.x, v.x), Mathf.Min(min.y, v.y), Mathf.Min(min.z, v.z));
-			max = new Vector3(Mathf.Max(max.x, v.x), Mathf.Max(max.y, v.y), Mathf.Max(max.z, v.z));
-		}
-		bounds = new Bounds((min + max) * 0.5f, max - min);
-	}
+	public void RecalculateBounds() { }
 
 	// Reorders data for the graphics card in Unity.
 	public void Optimize() { }

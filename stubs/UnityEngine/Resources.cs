@@ -6,7 +6,7 @@ using System.Text;
 namespace UnityEngine {
 
 public static class Resources {
-	static readonly string[] textExtensions = { ".txt", ".bytes", ".xml", ".json", ".csv" };
+	static readonly string[] textExtensions = { ".txt", ".bytes" };
 
 	public static Object Load(string path) { return Load(path, typeof(Object)); }
 
@@ -49,11 +49,12 @@ public class TextAsset : Object {
 
 	internal TextAsset(byte[] data) { this.data = data; }
 
-	public string text {
-		get {
-			using (StreamReader reader = new StreamReader(new MemoryStream(data), Encoding.UTF8, true))
-				return reader.ReadToEnd();
-		}
+	public string text { get { return Decode(data); } }
+
+	// UTF-8, or the encoding its byte order mark names (WWW.text reads the same way).
+	internal static string Decode(byte[] data) {
+		using (StreamReader reader = new StreamReader(new MemoryStream(data), Encoding.UTF8, true))
+			return reader.ReadToEnd();
 	}
 
 	public byte[] bytes { get { return data; } }

@@ -3,15 +3,6 @@ using System;
 
 namespace UnityEngine {
 
-// The host's reset puts these settings back to their defaults.
-internal static class EngineSettings {
-	internal static void Reset() {
-		QualitySettings.Reset();
-		RenderSettings.Reset();
-		AudioListener.Reset();
-	}
-}
-
 public enum AnisotropicFiltering { Enable = 1, ForceEnable = 2 }
 public enum BlendWeights { OneBone = 1, TwoBones = 2, FourBones = 4 }
 public enum ShadowProjection { CloseFit, StableFit }

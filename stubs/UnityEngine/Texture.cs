@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): textures with real pixels (PNG decoded with StbImageSharp) and WWW for local files.
 using System;
 using System.IO;
-using System.Text;
 using StbImageSharp;
 
 namespace UnityEngine {
@@ -117,12 +116,7 @@ public class WWW {
 	public string error { get { return err; } }
 	public byte[] bytes { get { return data; } }
 
-	public string text {
-		get {
-			using (StreamReader reader = new StreamReader(new MemoryStream(data), Encoding.UTF8, true))
-				return reader.ReadToEnd();
-		}
-	}
+	public string text { get { return TextAsset.Decode(data); } }
 
 	public void LoadImageIntoTexture(Texture2D tex) { tex.LoadPng(data); }
 }

@@ -1,17 +1,16 @@
-// Stand-in for iTween (tweening library): Hash and RotateBy with linear easing and its loop types.
+// Stand-in for iTween (tweening library): Hash and RotateBy with linear easing, once or looping.
 using System;
 using System.Collections;
 using UnityEngine;
 
 public class iTween : MonoBehaviour {
-	public enum LoopType { none, loop, pingPong }
+	public enum LoopType { none, loop }
 	public enum EaseType { linear }
 
 	private Vector3 amount;
 	private float time;
 	private LoopType loopType;
 	private float elapsed;
-	private float direction = 1f;
 
 	public static Hashtable Hash(params object[] args) {
 		Hashtable hash = new Hashtable(args.Length / 2);
@@ -21,43 +20,26 @@ public class iTween : MonoBehaviour {
 		return hash;
 	}
 
-	// Rotates target by "amount" (or "x"/"y"/"z") full turns in its own space over "time" seconds
-	// (default 1). Keys are read case-insensitively, as iTween does; "easetype" and "islocal" are accepted.
+	// Rotates target by "x"/"y"/"z" full turns in its own space over "time" seconds (default 1), keys
+	// as the game writes them; "easeType" (linear) and "isLocal" are accepted.
 	public static void RotateBy(GameObject target, Hashtable args) {
-		Hashtable a = new Hashtable();
-		foreach (DictionaryEntry entry in args) {
-			a[((string)entry.Key).ToLowerInvariant()] = entry.Value;
-		}
-
-		Vector3 turns = a.Contains("amount") ? (Vector3)a["amount"] : Vector3.zero;
-		if (a.Contains("x")) { turns.x = Convert.ToSingle(a["x"]); }
-		if (a.Contains("y")) { turns.y = Convert.ToSingle(a["y"]); }
-		if (a.Contains("z")) { turns.z = Convert.ToSingle(a["z"]); }
-
 		iTween tween = target.AddComponent<iTween>();
-		tween.amount = turns * 360f;
-		tween.time = a.Contains("time") ? Convert.ToSingle(a["time"]) : 1f;
-		tween.loopType = a.Contains("looptype") ? (LoopType)a["looptype"] : LoopType.none;
+		tween.amount = new Vector3(Turns(args, "x"), Turns(args, "y"), Turns(args, "z")) * 360f;
+		tween.time = args.Contains("time") ? Convert.ToSingle(args["time"]) : 1f;
+		tween.loopType = args.Contains("loopType") ? (LoopType)args["loopType"] : LoopType.none;
 	}
 
+	private static float Turns(Hashtable args, string axis) {
+		return args.Contains(axis) ? Convert.ToSingle(args[axis]) : 0f;
+	}
+
+	// Linear: each frame turns its share of the amount; a single run stops at the end.
 	void Update() {
-		float dt = Time.deltaTime;
-		while (dt > 0f) {
-			float step = Mathf.Min(dt, time - elapsed);
-			transform.Rotate(amount * (direction * step / time));
-			elapsed += step;
-			dt -= step;
-			if (elapsed < time) {
-				return;
-			}
-			if (loopType == LoopType.none) {
-				Destroy(this);
-				return;
-			}
-			if (loopType == LoopType.pingPong) {
-				direction = -direction;
-			}
-			elapsed = 0f;
+		float step = loopType == LoopType.loop ? Time.deltaTime : Mathf.Min(Time.deltaTime, time - elapsed);
+		transform.Rotate(amount * (step / time));
+		elapsed += step;
+		if (loopType == LoopType.none && elapsed >= time) {
+			Destroy(this);
 		}
 	}
 }
