@@ -75,6 +75,7 @@ static class Program {
 	// Steps frames until the condition holds (or the game-time limit passes), printing what changes.
 	static void Watch(Func<bool> condition, float seconds) {
 		Scenes.RunUntil(() => {
+			Scenes.Physics();
 			if (condition()) {
 				return true;
 			}

@@ -58,6 +58,8 @@ public static class Scenes {
 
 	public static void Register() {
 		materials = Array.ConvertAll(specs, s => new Material(Shader.Find("Diffuse")) { name = s.name + "_Body" });
+		entered.Clear();
+		lastSphere = null;
 		Host.RegisterScene("Splash", BuildSplash);
 		Host.RegisterScene("Loading", BuildLoading);
 		Host.RegisterScene("MainMenu", BuildMainMenu);
@@ -67,6 +69,10 @@ public static class Scenes {
 			Spec spec = specs[i];
 			Material material = materials[i];
 			Host.RegisterPrefab("Aircraft/" + spec.name, () => BuildAircraft(spec, material));
+		}
+		// The terrain pieces TerrainStarter loads, 4 x 4 of 15000 m, named column x row.
+		foreach (string piece in TerrainPieces) {
+			Host.RegisterPrefab("TerrainRaw/Mobile/" + piece, () => TerrainPiece(piece));
 		}
 	}
 
@@ -98,6 +104,59 @@ public static class Scenes {
 			Host.Step();
 		}
 		return condition();
+	}
+
+	// What Unity's physics does after a frame and the engine stand-in leaves to the host: the menu's NPC aircraft falls
+	// onto the flat ground and the spawn-point triggers it enters reach the menu's TriggerListener (once the menu has
+	// added it) by name; a city tile's trigger gets OnTriggerEnter when the aircraft's sphere reaches it. Each trigger
+	// once per entry.
+	static readonly HashSet<BoxCollider> entered = new HashSet<BoxCollider>();
+	static SphereCollider lastSphere;
+	static Vector3 sphereAt;
+
+	public static void Physics() {
+		NPCController npc = UnityEngine.Object.FindObjectOfType<NPCController>();
+		TriggerListener listener = UnityEngine.Object.FindObjectOfType<TriggerListener>();
+		if (npc != null) {
+			Rigidbody body = npc.rigidbody;
+			Vector3 p = npc.transform.position, v = body.velocity;
+			if (!body.isKinematic) v.y -= 9.81f * Time.deltaTime;
+			if (p.y <= 0) {
+				p.y = 0;
+				v.y = Mathf.Max(v.y, 0);
+				npc.transform.position = p;
+			}
+			body.velocity = v;
+			Host.SetGrounded(npc.gameObject, p.y <= 0.01f);
+		}
+		GameObject aircraftSphere = GameObject.Find("AirplaneColisor");
+		SphereCollider sphere = aircraftSphere == null ? null : aircraftSphere.GetComponent<SphereCollider>();
+		// The tiles stand still: without the NPC, only a move of the sphere can make it enter one.
+		bool sphereMoved = sphere != null && (sphere != lastSphere || sphere.transform.position != sphereAt);
+		if (sphereMoved) {
+			lastSphere = sphere;
+			sphereAt = sphere.transform.position;
+		} else if (npc == null) {
+			return;
+		}
+		foreach (BoxCollider box in UnityEngine.Object.FindObjectsOfType<BoxCollider>()) {
+			bool npcIn = npc != null && listener != null && Reaches(box, npc.transform.position, 0);
+			bool sphereIn = sphere != null && Reaches(box, sphere.transform.position, sphere.radius);
+			if (!box.isTrigger || !(npcIn || sphereIn)) {
+				entered.Remove(box);
+			} else if (entered.Add(box)) {
+				if (npcIn) listener.gameObject.SendMessage("OnTrigger" + box.name, npc.gameObject);
+				else box.SendMessage("OnTriggerEnter", sphere);
+			}
+		}
+	}
+
+	// A sphere (a point at radius 0) reaches a box when the box's nearest point to its centre is within the radius.
+	static bool Reaches(BoxCollider box, Vector3 centre, float radius) {
+		Vector3 half = Vector3.Scale(box.size, box.transform.lossyScale) * 0.5f;
+		Vector3 d = Quaternion.Inverse(box.transform.rotation) * (centre - box.transform.TransformPoint(box.center));
+		Vector3 outside = new Vector3(Mathf.Max(Mathf.Abs(d.x) - half.x, 0), Mathf.Max(Mathf.Abs(d.y) - half.y, 0), Mathf.Max(Mathf.Abs(d.z) - half.z, 0));
+		return outside.magnitude <= radius;
 	}
 
 	public static GameObject Obj(string name, GameObject parent) {
@@ -160,6 +219,8 @@ public static class Scenes {
 		Obj("Splash", null).AddComponent<SplashController>();
 		// The store lives from the first scene on (DontDestroyOnLoad).
 		Obj("UnibillController", null).AddComponent<UnibillController>();
+		// The publishing settings, read once and kept across scenes.
+		Obj("PublishSettingsController", null).AddComponent<PublishSettingsController>();
 	}
 
 	public static void BuildLoading() {
@@ -223,6 +284,8 @@ public static class Scenes {
 		controller.buttonBuyNow = Button("ButtonBuyNow", ui, menu, "OnButtonBuyNowClicked");
 		Label("LabelPrice", controller.buttonBuyNow);
 		controller.buttonQuit = Button("ButtonQuit", ui, menu, "OnButtonQuitClicked");
+		// On a handheld the quit button hides; the device's back button quits.
+		Obj("DeviceBackButton", ui).AddComponent<DeviceBackButton>().action = DeviceBackButton.Action.exit;
 		controller.buttonMoreGas = Button("ButtonMoreGas", ui, menu, "OnButtonMoreGasClicked");
 		controller.fuelIndicator = Sprite("FuelIndicator", ui);
 		controller.lableAircraftName = Label("LabelAircraftName", ui);
@@ -258,7 +321,7 @@ public static class Scenes {
 		// The menu camera flies a sequence of shots around the aircraft shown.
 		GameObject player = Obj("CameraAnimationPlayer", null);
 		controller.cameraAnimationPlayer = player.AddComponent<CameraAnimationPlayer>();
-		controller.cameraAnimationPlayer.spawnPoint01 = spawnPoints.transform.GetChild(0).gameObject;
+		controller.cameraAnimationPlayer.spawnPoint01 = BuildTraffic();
 		CameraAnimator animator = Obj("CameraAnimator", null).AddComponent<CameraAnimator>();
 		animator.cameraToAnimate = mainCamera;
 		animator.eventChangeCameraTarget = player;
@@ -266,6 +329,69 @@ public static class Scenes {
 		foreach (Spec spec in specs) {
 			animator.listOfCameraPivotsController.Add(CameraSequence(spec));
 		}
+	}
+
+	// The NPC traffic's taxi paths, (metres along the runway, metres to its left) per waypoint: landing from SpawnPoint_2
+	// to the stand, takeoff from the stand to the runway's start.
+	static readonly float[,] landingPath = {
+		{ 400, 0 }, { 420, 20 }, { 430, 50 }, { 430, 80 }, { 400, 100 }, { 360, 100 }, { 320, 100 }, { 280, 100 }, { 240, 100 },
+		{ 200, 100 }, { 180, 130 }, { 180, 170 },
+	};
+	static readonly float[,] takeoffPath = {
+		{ 140, 170 }, { 110, 170 }, { 80, 170 }, { 50, 170 }, { 20, 170 }, { -10, 170 }, { -40, 170 }, { -70, 160 }, { -90, 140 },
+		{ -100, 110 }, { -100, 80 }, { -100, 50 }, { -95, 30 }, { -85, 15 }, { -75, 5 }, { -65, 0 }, { -60, 0 }, { -55, 0 },
+		{ -50, 0 }, { -45, 0 }, { -40, 0 }, { -30, 0 }, { -20, 0 },
+	};
+	// The spawn-point triggers SpawnPoint_01..17: where each sits, on SpawnPoint_1 (S) or on a waypoint of the landing (L)
+	// or takeoff (T) path, the one its TriggerListener handler starts the path from (02 so on SpawnPoint_2).
+	static readonly string[] triggers = { "S1", "L1", "L7", "L12", "T16", "T23", "T12", "T8", "T1", "T1", "T1", "T1", "T1", "T1", "T1", "T1", "T12" };
+
+	// An A320 lands, taxis to its stand, waits, taxis out and takes off, over and over, on a runway south of the terminal
+	// on heading 85.4 (NPCController holds it on takeoff). Returns SpawnPoint_1, where each lap starts, 20 m above the runway.
+	static GameObject BuildTraffic() {
+		Vector3 origin = new Vector3(-200, 0, -600), along = Quaternion.Euler(0, 85.4f, 0) * Vector3.forward, left = Quaternion.Euler(0, -4.6f, 0) * Vector3.forward;
+		Func<float, float, Vector3> at = (a, l) => origin + along * a + left * l;
+		GameObject spawnPoint1 = Obj("SpawnPoint_1", null, at(0, 0) + new Vector3(0, 20, 0));
+		spawnPoint1.transform.eulerAngles = new Vector3(0, 85.4f, 0);
+		Obj("SpawnPoint_2", null, at(400, 0));
+		Obj("ReferenceLandingPoint", null, at(2000, 0));
+		Obj("ReferenceTakeoffPoint", null, at(3000, 0) + new Vector3(0, 300, 0));
+
+		const string name = AircraftInfo.A320;
+		GameObject[] paths = { Obj("NPCPath_" + name + "_Landing", null), Obj("NPCPath_" + name + "_Takeoff", null) };
+		float[][,] points = { landingPath, takeoffPath };
+		for (int p = 0; p < 2; p++) {
+			paths[p].AddComponent<NPCPath>();
+			for (int i = 0; i < points[p].GetLength(0); i++) {
+				Obj("WayPoint_" + (i + 1), paths[p], at(points[p][i, 0], points[p][i, 1])).AddComponent<WayPoint>();
+			}
+		}
+		for (int i = 0; i < triggers.Length; i++) {
+			Transform on = triggers[i] == "S1" ? spawnPoint1.transform : paths[triggers[i][0] == 'L' ? 0 : 1].transform.Find("WayPoint_" + triggers[i].Substring(1));
+			GameObject trigger = Obj("SpawnPoint_" + (i + 1).ToString("00"), null, on.position);
+			BoxCollider box = trigger.AddComponent<BoxCollider>();
+			box.isTrigger = true;
+			box.size = new Vector3(20, 10, 20);
+		}
+
+		GameObject npc = Obj(name, null, spawnPoint1.transform.position);
+		npc.transform.rotation = spawnPoint1.transform.rotation;
+		npc.AddComponent<Rigidbody>();
+		AircraftInfo info = npc.AddComponent<AircraftInfo>();
+		info.aircraftName = "Airbus A320";
+		info.aircraftType = AircraftInfo.AircraftType.Medium;
+		npc.AddComponent<NPCController>();
+		Host.AddClip(Obj(name + "_Model", Obj("Model", npc)).AddComponent<Animation>(), "Gear", 1);
+		GameObject wheels = Obj("Wheels", npc);
+		SpiningWheels spin = wheels.AddComponent<SpiningWheels>();
+		spin.wheels = new Transform[3];
+		string[] wheelNames = { "Front", "Left", "Right" };
+		for (int i = 0; i < 3; i++) {
+			spin.wheels[i] = Obj(wheelNames[i], wheels, new Vector3(i == 0 ? 0 : i == 1 ? -3 : 3, -1, i == 0 ? 10 : 0)).transform;
+			spin.wheels[i].gameObject.AddComponent<WheelCollider>();
+		}
+		Obj("CG", Obj("Dynamics", npc));
+		return spawnPoint1;
 	}
 
 	// A pack's picture with its buy button: named after the product and tagged as a buy button, the menu buys it.
@@ -339,7 +465,51 @@ public static class Scenes {
 			config.runwayLanding = (AirportManager.AirportRunways)Enum.Parse(typeof(AirportManager.AirportRunways), route[1]);
 		}
 
+		// The control tower: its beacon turns; its floodlight and lamp follow the time of day.
+		GameObject tower = Obj("ControlTower", null, new Vector3(300, 0, 300));
+		Obj("Beacon", tower, new Vector3(0, 60, 0)).AddComponent<TowerRotatingLight>().rotation = new Vector3(0, 3, 0);
+		GameObject floodlight = Obj("Floodlight", tower, new Vector3(0, 50, 0));
+		floodlight.AddComponent<Light>();
+		floodlight.AddComponent<TimeOfTheDay>();
+		Obj("Lamp", floodlight);
+
 		BuildHud(missionCreator);
+		BuildCity();
+	}
+
+	public static readonly string[] TerrainPieces = {
+		"0x0", "0x1", "0x2", "0x3", "1x0", "1x1", "1x2", "1x3", "2x0", "2x1", "2x2", "2x3", "3x0", "3x1", "3x2", "3x3",
+	};
+
+	// The city: building tiles (BuildingCreator lays them out and makes the aircraft's sphere), a street tile,
+	// and the terrain placeholders TerrainStarter fills with the pieces, one every 0.25 s.
+	static void BuildCity() {
+		// On the "Ignore Raycast" layer, which the tiles and the aircraft's sphere take from it: the shadow's ray down passes them.
+		BuildingCreator buildings = Obj("BuildingCreator", null).AddComponent<BuildingCreator>();
+		buildings.gameObject.layer = LayerMask.NameToLayer("Ignore Raycast");
+		buildings.listOfMaterials = new Material[3];
+		for (int i = 0; i < 3; i++) {
+			buildings.listOfMaterials[i] = new Material(Shader.Find("Diffuse")) { name = "Building_" + i };
+		}
+		StreetCreator streets = Obj("StreetCreator", null).AddComponent<StreetCreator>();
+		streets.listOfMaterials = new[] { new Material(Shader.Find("Diffuse")) { name = "Street" } };
+		// The street tile near LFPG (tile 193 of the building grid: column 12, row 13).
+		StreetColisor street = Obj("Streets-193", streets.gameObject, new Vector3(3752.7f * 12.5f - 30023, 0, 3780.7f * 13.5f - 30301)).AddComponent<StreetColisor>();
+		street.gameObject.layer = LayerMask.NameToLayer("Ignore Raycast");
+		street.filename = "OSM/Streets-193.bytes";
+		street.tamanhoBox = new Vector3(3752.7f, 1, 3780.7f);
+		street.createBoxColider();
+
+		GameObject terrains = Obj("Terrains", null);
+		TerrainStarter starter = terrains.AddComponent<TerrainStarter>();
+		starter.terrains = Array.ConvertAll(TerrainPieces, piece => Obj(piece, terrains,
+			new Vector3(-30000 + 15000 * (piece[0] - '0'), 0, -30000 + 15000 * (3 - (piece[2] - '0')))));
+	}
+
+	static GameObject TerrainPiece(string name) {
+		GameObject piece = Obj(name, null);
+		piece.AddComponent<Terrain>().terrainData = new TerrainData();
+		return piece;
 	}
 
 	static GameObject Asset(GameObject go) {
@@ -461,15 +631,32 @@ public static class Scenes {
 			zoom.waypoint = waypointPin;
 		}
 
+		// The tips: one typed on the first starts, the mission tip scrolled across the HUD camera's view on a bar.
+		TipWheaterController tip = Obj("LabelTip", hud).AddComponent<TipWheaterController>();
+		tip.label = tip.gameObject.AddComponent<UILabel>();
+		tip.toWrite = "Tip: press the camera button to change the view";
+		MissionTip missionTip = Obj("MissionTip", hud).AddComponent<MissionTip>();
+		missionTip.cam = hud.transform.Find("HUD Camera").GetComponent<Camera>();
+		missionTip.text = Obj("MissionTipText", missionTip.gameObject).AddComponent<TextMesh>();
+		missionTip.text.gameObject.AddComponent<MeshRenderer>();
+		missionTip.text.text = "Aqui vem o texto falando sobre a missao atual";
+		missionTip.tipBar = Obj("MissionTipBar", missionTip.gameObject);
+
 		GameObject pauseObject = Obj("Pause", hud);
 		PauseController pause = pauseObject.AddComponent<PauseController>();
 		Button("ButtonPause", controls, pauseObject, "enablePause");
+		// On a handheld the device's back button pauses and resumes.
+		DeviceBackButton back = pauseObject.AddComponent<DeviceBackButton>();
+		back.action = DeviceBackButton.Action.custom;
+		back.targetObject = pauseObject;
+		back.functionTarget = "enablePause";
 		pause.pauseMenu = Inactive(Obj("PauseMenu", hud));
 		pause.labelAccelerometer = Sprite("LabelAccelerometer", pause.pauseMenu);
 		pause.labelVirtualJoystick = Sprite("LabelVirtualJoystick", pause.pauseMenu);
 		pause.changeControlButton = Button("ButtonChangeControl", pause.pauseMenu, pauseObject, "changeControl");
 		Button("ButtonResume", pause.pauseMenu, pauseObject, "resumeGame");
 		Button("ButtonExit", pause.pauseMenu, pauseObject, "exit");
+		Obj("LabelMissionDescription", pause.pauseMenu).AddComponent<UILabel>().gameObject.AddComponent<MissionDescription>();
 		pause.buttonCalibrateAccelerometerAndResume = Inactive(Button("ButtonCalibrate", hud, pauseObject, "recalibrate"));
 		pause.minimap = minimap;
 		pause.mancheBkg = mancheBkg;

@@ -43,6 +43,11 @@ public class NPCController : MonoBehaviour {
 		npcPathFollow.speed = 10f;
 	}
 
+	void Start(){
+		Setup ();
+		SetupLanding ();
+	}
+
 	public void Setup(){
 		Time.timeScale = MainMenuController.MENU_TIMESCALE;
 

@@ -43,7 +43,7 @@ public class TimeOfTheDay : MonoBehaviour {
 		
 		// The result includes this object's own transform, so the check below keeps the light
 		// object itself active.
-		Transform[] children =	gameObject.GetComponentsInChildren<Transform>();
+		Transform[] children =	gameObject.GetComponentsInChildren<Transform>(true);
 		foreach (Transform child in children){
 			if(child.gameObject != gameObject)
 				child.gameObject.SetActive(on);

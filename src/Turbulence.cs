@@ -20,6 +20,8 @@ public class Turbulence : MonoBehaviour {
         aircraft = FindObjectOfType<Aircraft>();
 
         firstPosition = transform.localPosition;
+
+        turbulence();
 	}
 
 

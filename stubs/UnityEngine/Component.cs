@@ -7,6 +7,8 @@ namespace UnityEngine {
 public class Component : Object {
 	internal GameObject go;
 	internal bool awoken, started;
+	// FixedUpdate, Update, LateUpdate of its type (null where it has none), once the frame loop has looked.
+	internal System.Reflection.MethodInfo[] frameCalls;
 
 	public GameObject gameObject { get { return go; } }
 	public Transform transform { get { return go.transform; } }

@@ -20,6 +20,7 @@ internal static class EngineCore {
 	internal static float time, deltaTime, fixedDeltaTime, timeScale, frameTime;
 	internal static RuntimePlatform platform;
 	internal static int screenWidth, screenHeight, sleepTimeout, targetFrameRate;
+	internal static int processorCount, graphicsMemorySize;
 
 	class Routine {
 		public MonoBehaviour owner;
@@ -69,6 +70,8 @@ internal static class EngineCore {
 		screenHeight = 720;
 		sleepTimeout = SleepTimeout.SystemSetting;
 		targetFrameRate = -1;
+		processorCount = Environment.ProcessorCount;
+		graphicsMemorySize = 512;
 		Input.Clear();
 		QualitySettings.Reset();
 		RenderSettings.Reset();
@@ -95,11 +98,12 @@ internal static class EngineCore {
 
 	internal static List<Object> FindAll(Type type, bool firstOnly) {
 		List<Object> found = new List<Object>();
+		bool objects = type.IsAssignableFrom(typeof(GameObject));
 		foreach (GameObject go in scene) {
-			if (go.destroyed || !go.activeInHierarchy) continue;
-			if (type.IsInstanceOfType(go)) found.Add(go);
+			if (go.destroyed) continue;
+			if (objects && go.activeInHierarchy) found.Add(go);
 			foreach (Component c in go.components)
-				if (type.IsInstanceOfType(c)) found.Add(c);
+				if (type.IsInstanceOfType(c) && go.activeInHierarchy) found.Add(c);
 			if (firstOnly && found.Count > 0) break;
 		}
 		return found;
@@ -207,7 +211,8 @@ internal static class EngineCore {
 		for (bool any = true; any;) {
 			any = false;
 			foreach (GameObject go in scene.ToArray())
-				foreach (Component c in go.components.ToArray()) {
+				for (int i = 0, n = go.components.Count; i < n; i++) {
+					Component c = go.components[i];
 					if (c.started || !c.awoken || !Runs(c)) continue;
 					c.started = any = true;
 					MethodInfo m = Method(c.GetType(), "Start");
@@ -218,12 +223,17 @@ internal static class EngineCore {
 		}
 	}
 
+	static readonly string[] frameMethods = { "FixedUpdate", "Update", "LateUpdate" };
+
+	// Each component keeps its type's frame methods, looked up once, so the many objects that have none (the city's
+	// tiles) cost little.
 	static void Each(string method) {
+		int k = Array.IndexOf(frameMethods, method);
 		foreach (GameObject go in scene.ToArray())
-			foreach (Component c in go.components.ToArray()) {
-				if (!c.started || !Runs(c)) continue;
-				MethodInfo m = Method(c.GetType(), method);
-				if (m != null) Call(c, m, null);
+			for (int i = 0, n = go.components.Count; i < n; i++) {
+				Component c = go.components[i];
+				if (c.frameCalls == null) c.frameCalls = Array.ConvertAll(frameMethods, name => Method(c.GetType(), name));
+				if (c.frameCalls[k] != null && c.started && Runs(c)) Call(c, c.frameCalls[k], null);
 			}
 	}
 

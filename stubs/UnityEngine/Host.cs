@@ -31,6 +31,10 @@ public static class Host {
 
 	public static RuntimePlatform Platform { get { return EngineCore.platform; } set { EngineCore.platform = value; } }
 
+	// What SystemInfo reports: the machine's processor count and 512 MB of video memory until set.
+	public static int ProcessorCount { get { return EngineCore.processorCount; } set { EngineCore.processorCount = value; } }
+	public static int GraphicsMemorySize { get { return EngineCore.graphicsMemorySize; } set { EngineCore.graphicsMemorySize = value; } }
+
 	// As Application.LoadLevel from outside a frame: at once.
 	public static void LoadLevel(string name) { Application.LoadLevel(name); }
 
@@ -57,6 +61,12 @@ public static class Host {
 	public static void SetAxis(string name, float value) { Input.axes[name] = value; }
 	public static Touch[] Touches { get; set; } = new Touch[0];
 	public static Vector3 Acceleration { get; set; }
+
+	// A clip of the given length (seconds) on an Animation, as the editor gives a model its clips.
+	public static void AddClip(Animation animation, string name, float length) { animation.states[name] = new AnimationState { length = length }; }
+
+	// A terrain piece's heightmap, as its asset holds it: world heights, [y, x] samples evenly across the piece.
+	public static void SetTerrainHeights(TerrainData terrain, float[,] heights) { terrain.heights = heights; }
 
 	// Every WheelCollider under root, inactive ones too.
 	public static void SetGrounded(GameObject root, bool grounded) {

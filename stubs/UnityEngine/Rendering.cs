@@ -1,4 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): renderers, materials, meshes, lights, text meshes, particles, GUI textures, animation and terrain; nothing is drawn, the values set are kept and read back.
+using System.Collections.Generic;
+
 namespace UnityEngine {
 
 public enum PrimitiveType { Cube = 3 }
@@ -184,21 +186,41 @@ public class GUIStyle {
 public class AnimationState {
 	public float normalizedTime;
 	public float speed = 1;
+	internal float length = 1;
 
 	// Unity's tracked references test as false when missing.
 	public static implicit operator bool(AnimationState s) { return s != null; }
 }
 
-// Has no clips (nothing adds one): every state is missing and nothing plays.
+// Holds the clips the host gave it (Host.AddClip), as the editor does; a missing clip's state is null.
+// Play runs the state's normalizedTime by speed / length per second until it stops at 0 or 1 (clamped, as ClampForever).
 public class Animation : Behaviour {
-	public AnimationState this[string name] { get { return null; } }
+	internal readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
+	AnimationState playing;
 
-	public bool Play(string animation) { return false; }
+	public AnimationState this[string name] { get { AnimationState state; states.TryGetValue(name, out state); return state; } }
+
+	public bool Play(string animation) {
+		playing = this[animation];
+		return playing != null;
+	}
+
+	void Update() {
+		if (playing != null) playing.normalizedTime = Mathf.Clamp01(playing.normalizedTime + playing.speed * Time.deltaTime / playing.length);
+	}
 }
 
-// Flat ground: nothing sets heights.
+// Flat until the host gives it a heightmap (Host.SetTerrainHeights): world heights, [y, x] samples across the piece.
 public class TerrainData : Object {
-	public float GetInterpolatedHeight(float x, float y) { return 0; }
+	internal float[,] heights = new float[1, 1];
+
+	// Bilinear between the samples; x and y run 0..1 across the piece (clamped).
+	public float GetInterpolatedHeight(float x, float y) {
+		float fx = Mathf.Clamp01(x) * (heights.GetLength(1) - 1), fy = Mathf.Clamp01(y) * (heights.GetLength(0) - 1);
+		int x0 = (int)fx, y0 = (int)fy, x1 = System.Math.Min(x0 + 1, heights.GetLength(1) - 1), y1 = System.Math.Min(y0 + 1, heights.GetLength(0) - 1);
+		float a = Mathf.Lerp(heights[y0, x0], heights[y0, x1], fx - x0), b = Mathf.Lerp(heights[y1, x0], heights[y1, x1], fx - x0);
+		return Mathf.Lerp(a, b, fy - y0);
+	}
 }
 
 public class Terrain : Behaviour {

@@ -51,10 +51,10 @@ public static class RenderSettings {
 }
 
 public static class SystemInfo {
-	public static int processorCount { get { return Environment.ProcessorCount; } }
+	public static int processorCount { get { return EngineCore.processorCount; } }
 	// In MB.
 	public static int systemMemorySize { get { return (int)(GC.GetGCMemoryInfo().TotalAvailableMemoryBytes / (1024 * 1024)); } }
-	public static int graphicsMemorySize { get { return 512; } }
+	public static int graphicsMemorySize { get { return EngineCore.graphicsMemorySize; } }
 }
 
 public class AudioListener : Behaviour {
