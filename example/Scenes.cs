@@ -473,6 +473,9 @@ public static class Scenes {
 		floodlight.AddComponent<TimeOfTheDay>();
 		Obj("Lamp", floodlight);
 
+		// The sound Loading paused comes back 3 s into the flight.
+		Obj("AudioListenerDelay", null).AddComponent<AudioListenerDelay>();
+
 		BuildHud(missionCreator);
 		BuildCity();
 	}
