@@ -480,7 +480,7 @@ public static class Scenes {
 		BuildCity();
 	}
 
-	public static readonly string[] TerrainPieces = {
+	static readonly string[] TerrainPieces = {
 		"0x0", "0x1", "0x2", "0x3", "1x0", "1x1", "1x2", "1x3", "2x0", "2x1", "2x2", "2x3", "3x0", "3x1", "3x2", "3x3",
 	};
 

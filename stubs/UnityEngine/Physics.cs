@@ -102,17 +102,15 @@ public static class Physics {
 		Vector3 dir = direction.normalized;
 		if (dir == Vector3.zero) return false;
 		bool found = false;
-		foreach (GameObject go in EngineCore.scene) {
-			if (go.destroyed || go.layer == 2 || !go.activeInHierarchy) continue;
-			foreach (Component comp in go.components) {
-				Collider c = comp as Collider;
-				float d;
-				if (c != null && c.enabled && c.Intersect(origin, dir, out d) && d <= distance && (!found || d < hitInfo.distance)) {
-					found = true;
-					hitInfo.distance = d;
-					hitInfo.point = origin + dir * d;
-					hitInfo.collider = c;
-				}
+		foreach (Object o in EngineCore.FindAll(typeof(Collider), false)) {
+			Collider c = (Collider)o;
+			if (!c.enabled || c.gameObject.layer == 2) continue;
+			float d;
+			if (c.Intersect(origin, dir, out d) && d <= distance && (!found || d < hitInfo.distance)) {
+				found = true;
+				hitInfo.distance = d;
+				hitInfo.point = origin + dir * d;
+				hitInfo.collider = c;
 			}
 		}
 		return found;
