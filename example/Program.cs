@@ -62,7 +62,17 @@ static class Program {
 			Console.WriteLine("== the player pulls the throttle slider back to 20%");
 			Scenes.Slide("ThrottleSlider", "Throttle", 0.2f);
 		}
-		Watch(() => !Flying, 300);
+		// A recorded flight ends in its replay: the player watches a few seconds, touches SPEED, then MAIN MENU.
+		Watch(() => !Flying || GameObject.Find("ReplayCamera") != null, 300);
+		if (Flying) {
+			Report("the mission ends in its replay");
+			Watch(() => false, 3);
+			Console.WriteLine("== the player touches SPEED");
+			Scenes.Tap(ReplayManager.sharedInstance().buttonSpeed);
+			Watch(() => false, 3);
+			Console.WriteLine("== the player touches MAIN MENU");
+			Scenes.Tap(GameObject.Find("Replay_onButtonMainMenuClicked").transform);
+		}
 	}
 
 	static void Press(string key, float seconds) {
@@ -116,6 +126,9 @@ static class Program {
 		if (Flying && MissionCreator.mission != null && UnityEngine.Object.FindObjectOfType<Aircraft>() != null) {
 			state += " | mission " + MissionCreator.mission.aircraft + "_" + PlayerPrefs.GetInt(MainMenuController.MISSION_INDEX)
 				+ " (" + MissionCreator.mission.missionType + "): " + MissionCreator.mission.textMission;
+		}
+		if (Flying && GameObject.Find("ReplayCamera") != null) {
+			state += " | " + ReplayManager.sharedInstance().labelReplay.text;
 		}
 		return state + " | fuel " + Unibiller.GetCurrencyBalance(UnibillController.CURRENCY_GAS);
 	}

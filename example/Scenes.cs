@@ -89,6 +89,23 @@ public static class Scenes {
 		GameObject.Find(receiver).SendMessage("onValueChange");
 	}
 
+	// A click (or, on a handheld, a touch) on a replay button, where the replay camera shows it.
+	public static void Tap(Transform button, bool touch = false) {
+		Camera camera = ReplayManager.sharedInstance().currentCamera;
+		Vector3 v = button.position - camera.transform.position;
+		float tan = Mathf.Tan(camera.fieldOfView * 0.5f * Mathf.Deg2Rad);
+		Vector2 point = new Vector2((v.x / (v.z * tan * camera.aspect) + 1) / 2 * Screen.width, (v.y / (v.z * tan) + 1) / 2 * Screen.height);
+		if (touch) {
+			Host.Touches = new[] { new Touch { position = point, phase = TouchPhase.Began } };
+		} else {
+			Host.MousePosition = point;
+			Host.SetMouseButton(0, true);
+		}
+		Host.Step();
+		Host.Touches = new Touch[0];
+		Host.SetMouseButton(0, false);
+	}
+
 	// The menu is up once it shows the saved aircraft.
 	public static bool MenuReady() {
 		MainMenuController menu = UnityEngine.Object.FindObjectOfType<MainMenuController>();
@@ -673,6 +690,7 @@ public static class Scenes {
 		replay.currentCamera = NewCamera("ReplayCamera", hud, true);
 		GameObject replayScreen = Inactive(replay.currentCamera.gameObject);
 		replay.labelReplay = Obj("LabelReplay", replayScreen).AddComponent<TextMesh>();
+		replay.labelReplay.text = "Replay";
 		ButtonsController buttons = replayScreen.AddComponent<ButtonsController>();
 		buttons.currentCamera = replay.currentCamera;
 		buttons.enabled = false;

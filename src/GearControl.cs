@@ -26,6 +26,10 @@ public class GearControl : MonoBehaviour {
 		if(animating)
 			return;
 		animating = true;
+		// A change made while the flight is recorded is flagged for the replay.
+		ReplayManager replay = ReplayManager.sharedInstance();
+		if(replay != null && replay.isRecording())
+			replay.landingGear = 1;
 		Invoke("finishAnimation", animationTime);
 	}
 

@@ -337,6 +337,11 @@ public class MainMenuController : MonoBehaviour
 		foreach (Transform child in instance.mainBarGrid.transform)
 		{
 			// The button name is used as the product id, so main bar names must match product ids.
+			// The restore button keeps both marks hidden.
+			if (child.GetComponent<NGUIButtonListener>().buttonType == ButtonType.restore_purchase)
+			{
+				continue;
+			}
 			if (InAppManager.OwnProduct(child.name))
 			{
 				child.FindChild("SpriteBuy").GetComponent<UISprite>().enabled = false;
@@ -476,14 +481,18 @@ public class MainMenuController : MonoBehaviour
 		
 		nextMission = 0;
 		// MISSION_INDEX is one value shared by all aircraft, not saved per aircraft. A missing key
-		// gives 0.
+		// gives 0, and an index past this aircraft's missions falls back to its first mission.
+		if (PlayerPrefs.GetInt(MISSION_INDEX) >= arrayOfMissions.Count)
+		{
+			PlayerPrefs.SetInt(MISSION_INDEX, 0);
+		}
 		string currentMissionId = prefabName + "_" + PlayerPrefs.GetInt(MISSION_INDEX);
 		
 		// set current mission name and index
 		if (missionsGrid.transform.childCount > 0)
 		{
 			// Reuses the existing buttons first, then adds new ones for missions that are left
-			// over. Extra old buttons are kept, showing their earlier data.
+			// over. Extra old buttons are removed below.
 			for(; nextMission < missionsGrid.transform.childCount && nextMission < arrayOfMissions.Count; nextMission++)
 			{
 				string missionId = prefabName + "_" + nextMission;
@@ -506,6 +515,12 @@ public class MainMenuController : MonoBehaviour
 			nextMission++;
 		}
 		
+		while(missionsGrid.transform.childCount > arrayOfMissions.Count)
+		{
+			Transform extraButton = missionsGrid.transform.GetChild(arrayOfMissions.Count);
+			extraButton.parent = null;
+			Destroy(extraButton.gameObject);
+		}
 
 		missionsGrid.Reposition();
 	}

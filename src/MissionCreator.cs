@@ -77,9 +77,11 @@ public class MissionCreator : MonoBehaviour {
 		MissionTutorial.isOnTutorial=false;
 
 		// Static, so it must be reset each scene; otherwise a previous flight would skip the taxi
-		// pathfinding, or leave SKIP active (ending the mission) where no taxi route runs.
+		// pathfinding, leave SKIP active (ending the mission) where no taxi route runs, or keep
+		// the altimeter zero of its landing runway (only landing missions set it).
 		alreadyTakeOff=false;
 		SkipTaxingController.isPathFindingActive=false;
+		AltimeterScript.altimeterCorrectionValue=0;
 		Resources.UnloadUnusedAssets();
 		forceAircraft=false;
 		forceMission=-1;
@@ -514,6 +516,12 @@ public class MissionCreator : MonoBehaviour {
 		PlayerPrefs.SetInt(missionLastPlayed,1);
 
 		UpdateGas();
+		// A recorded flight ends in its replay, whose MAIN MENU button goes on to the menu.
+		ReplayManager replay=ReplayManager.sharedInstance();
+		if(replay!=null && replay.isRecording()) {
+			replay.showReplayScreen(true);
+			return;
+		}
 		PlayerPrefs.SetString("TO_LOAD","MainMenu");
 		PlayerPrefs.Save();
 		Application.LoadLevel("Loading");

@@ -19,7 +19,7 @@ public class MissionDescription : MonoBehaviour
 				return;
 			}
 			
-			label.text = "Your mission is fly a airplane";
+			label.text = mission.textMission;
 			
 			// Only replaces a name that appears in the text.
 			label.text = label.text.Replace("Fighter-86", "Space Bus");

@@ -37,8 +37,6 @@ public class MissionTip : MonoBehaviour
         tipBar.transform.localScale = new Vector3(width, 0.5f, 1);
 
         startPos = new Vector3(width / 2, text.transform.localPosition.y, text.transform.localPosition.z);
-        // The text ends fully off the left edge, one text width past the screen border.
-        endPos = new Vector3((width / -2) - getTextSize(), text.transform.localPosition.y, text.transform.localPosition.z);
 
         // Sets the text before hiding it, so the tip starts hidden and first appears after
         // secondsOff.
@@ -51,7 +49,10 @@ public class MissionTip : MonoBehaviour
         text.gameObject.SetActive(true);
         tipBar.gameObject.SetActive(true);
 
-        text.text = "Aqui vem o texto falando sobre a missao atual";
+        // The running mission's text; the placeholder only where there is no mission.
+        text.text = MissionCreator.mission != null ? MissionCreator.mission.textMission : "Aqui vem o texto falando sobre a missao atual";
+        // The text ends fully off the left edge, one text width past the screen border.
+        endPos = new Vector3(-startPos.x - getTextSize(), text.transform.localPosition.y, text.transform.localPosition.z);
 
         this.text.transform.localPosition = startPos;
         visible = true;

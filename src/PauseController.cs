@@ -190,6 +190,7 @@ public class PauseController : MonoBehaviour
     {
         pauseMenu.SetActive(false);
         MissionTutorial.isOnTutorial = false;
+        setPause(false);
 
         // The loading scene reads TO_LOAD to decide which scene follows.
         PlayerPrefs.SetString("TO_LOAD", "MainMenu");

@@ -48,6 +48,10 @@ public class ReplayManager : MonoBehaviour {
 		return instance;
 	}
 
+	public bool isRecording(){
+		return action == Action.record;
+	}
+
 	private void hideMissionCompleted(){
 		GameObject missioncompleted = GameObject.Find ("MissionCompleted");
 		if (missioncompleted != null) {

@@ -187,6 +187,10 @@ public class CockpitTests : GameTest {
 		Press("c");
 		Assert.Equal("CockpitCam0* ClearviewCam1 OrbitCam2 VelocityCam3", Cameras(a));
 		Assert.Null(flare.flare);
+
+		// The cockpit view left on does not outlive its flight: the Space Bus has none to centre.
+		Fly(AircraftInfo.SPACEBUS);
+		Scenes.Click("ButtonCenterView");
 		NoErrors();
 	}
 
@@ -260,14 +264,15 @@ public class CockpitTests : GameTest {
 		Host.Step(10);
 		Assert.Equal(new[] { false, true, true, true }, exhausts.Select(e => e.gameObject.activeSelf));
 
+		// Half a roll on the stick turns the main ailerons 10 degrees; the inner ones follow.
 		MirrorAileron mirror = a.GetComponentInChildren<MirrorAileron>();
-		mirror.leftAilerons[1].transform.localEulerAngles = new Vector3(10, 0, 0);
-		mirror.rightAilerons[1].transform.localEulerAngles = new Vector3(-10, 0, 0);
+		Host.Touches = new[] { new Touch { position = new Vector2(170, 80), phase = TouchPhase.Moved } };
 		Host.Step(4);
+		Assert.Equal(10f, mirror.leftAilerons[1].transform.localEulerAngles.x, 2);
 		Assert.Equal(2f, mirror.leftAilerons[0].transform.localEulerAngles.x, 2);
 		Host.Step(60);
 		Assert.Equal(9f, mirror.leftAilerons[0].transform.localEulerAngles.x, 2);
-		Assert.Equal(351f, mirror.rightAilerons[0].transform.localEulerAngles.x, 2);
+		Assert.Equal(9f, mirror.rightAilerons[0].transform.localEulerAngles.x, 2);
 		NoErrors();
 	}
 

@@ -25,7 +25,9 @@ public class FlightTests : GameTest {
 	}
 
 	[Fact]
-	public void TakeoffMissionSkipsTheTaxiAndEndsAboveTheTargetAltitude() {
+	public void TakeoffMissionSkipsTheTaxiEndsAboveTheTargetAltitudeAndShowsItsReplayBeforeTheMenu() {
+		Fly(AircraftInfo.C172, 2);   // a landing mission at LFPO first: its altimeter zero does not carry over
+		Run(1);
 		Aircraft plane = Fly(AircraftInfo.C172, 0);   // LFPG_27L, climb to 1500 ft
 		MissionCreator creator = Creator;
 		Assert.Equal(Runway("LFPG_27L").eulerAngles.y, plane.transform.eulerAngles.y, 2);
@@ -50,12 +52,15 @@ public class FlightTests : GameTest {
 		Assert.Empty(Named("LFPG_Astar(Clone)"));
 		Assert.True(MissionCreator.alreadyTakeOff);
 
-		Assert.True(Scenes.RunUntil(() => Application.loadedLevelName != "CenaBoeing", 120));
-		Assert.Equal("Loading", Application.loadedLevelName);
-		Assert.True(AltimeterScript.y > 1500);
+		// The recorded flight ends in its replay, written out and marked finished; MAIN MENU leads on.
+		Assert.True(Scenes.RunUntil(() => Shown("ReplayCamera"), 120));
+		Assert.InRange(plane.transform.position.y * 3.28084f, 1500f, 1520f);
 		NoErrors();
 		Assert.Equal(1, PlayerPrefs.GetInt("C172_1"));
 		Assert.Equal(2, Unibiller.GetCurrencyBalance(UnibillController.CURRENCY_GAS));
+		Assert.True(new FileInfo(Path.Combine(persistent, "C1720_0.dat")).Length > 4 && File.Exists(Path.Combine(persistent, "C1720.dat")));
+		Scenes.Tap(GameObject.Find("Replay_onButtonMainMenuClicked").transform);
+		Assert.Equal("Loading", Application.loadedLevelName);
 		Assert.True(Scenes.RunUntil(() => Application.loadedLevelName == "MainMenu", 30));
 	}
 
@@ -117,7 +122,7 @@ public class FlightTests : GameTest {
 		Run(0.4f);
 		Assert.True(creator.missionCompletedText.activeSelf);
 		Scenes.Click("ButtonSkip");
-		Assert.Equal("Loading", Application.loadedLevelName);
+		Assert.True(Shown("ReplayCamera"));
 		Assert.Equal(1, PlayerPrefs.GetInt("C172_3"));
 		NoErrors();
 	}

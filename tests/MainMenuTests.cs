@@ -46,6 +46,8 @@ public class MainMenuTests : GameTest {
 		Assert.True(Shown(c172, "SpriteOwned") && !Shown(c172, "SpriteBuy"));
 		Assert.True(Shown(b747, "SpriteBuy") && !Shown(b747, "SpriteOwned"));
 		Assert.Equal(new[] { 0f, 200f, 1000f }, new[] { c172, b747, Item("MainBarGrid", "RestorePurchases") }.Select(t => t.localPosition.x));
+		// The restore button shows neither mark.
+		Assert.False(Shown(Item("MainBarGrid", "RestorePurchases"), "SpriteBuy") || Shown(Item("MainBarGrid", "RestorePurchases"), "SpriteOwned"));
 		Assert.False(GameObject.Find("Main Camera").GetComponent<Camera>().enabled);
 
 		Run(1.1f);
@@ -83,7 +85,7 @@ public class MainMenuTests : GameTest {
 
 		Assert.True(Scenes.RunUntil(() => Label("LabelAircraftName") == "Boeing 747", 2));
 		Assert.Equal(AircraftInfo.B747, PlayerPrefs.GetString(MainMenuController.LAST_SELECTED_AIRCRAFT));
-		Assert.Equal(new[] { "B747_0", "B747_1" }, Names("MissionsGrid").Take(2));
+		Assert.Equal(new[] { "B747_0", "B747_1" }, Names("MissionsGrid"));
 		Assert.Equal("Fly the 747 from Paris-CDG to Paris-Orly", Item("MissionsGrid", "B747_0").Find("LabelFlight").GetComponent<UILabel>().text);
 		Assert.Equal(new[] { "B747_0", "B747_1" }, Names("LiveryBarGrid"));
 		GameObject aircraft = MainMenuController.GetCurrentAircraft();
@@ -162,13 +164,24 @@ public class MainMenuTests : GameTest {
 	}
 
 	[Fact]
-	public void ChoosingAMissionSavesItsIndexAndMovesTheSelectionMark() {
+	public void ChoosingAMissionSavesItsIndexAndAnotherAircraftListsOnlyItsOwnMissions() {
 		OpenMenu();
 		Assert.True(Shown(Item("MissionsGrid", "C172_0"), MainMenuController.MISSION_SELECTION_MARK));
 		Click(Item("MissionsGrid", "C172_3"));
 		Assert.Equal(3, PlayerPrefs.GetInt(MainMenuController.MISSION_INDEX));
 		Assert.True(Shown(Item("MissionsGrid", "C172_3"), MainMenuController.MISSION_SELECTION_MARK));
 		Assert.False(Shown(Item("MissionsGrid", "C172_0"), MainMenuController.MISSION_SELECTION_MARK));
+
+		// On an aircraft with fewer missions the list holds only its own, and the index past them falls back to its first.
+		Record(InAppManager.IAP_UNLOCK_ALL_AIRCRAFT_LIVERIES_AND_MISSION);
+		Unibiller.CreditBalance(UnibillController.CURRENCY_GAS, 1);
+		Click(Item("MainBarGrid", "B747"));
+		Assert.True(Scenes.RunUntil(() => Label("LabelAircraftName") == "Boeing 747", 2));
+		Assert.Equal(new[] { "B747_0", "B747_1" }, Names("MissionsGrid"));
+		Assert.True(Shown(Item("MissionsGrid", "B747_0"), MainMenuController.MISSION_SELECTION_MARK));
+		Scenes.Click("ButtonFlyNow");
+		Assert.True(Scenes.RunUntil(() => Plane != null, 30));
+		Assert.Equal(AircraftInfo.B747 + "_0", MissionCreator.mission.aircraft + "_" + PlayerPrefs.GetInt(MainMenuController.MISSION_INDEX));
 		NoErrors(NoReceiver);
 	}
 

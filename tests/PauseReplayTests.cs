@@ -15,8 +15,8 @@ public class PauseReplayTests : GameTest {
 		return Plane;
 	}
 
-	// The C172 of mission 1 skips the taxi and takes off with the throttle slider full, recorded with one gear change.
-	// The throttle controller starts the recording once the throttle opens.
+	// The C172 of mission 1 skips the taxi and takes off with the throttle slider full, recorded with one gear change
+	// (a second request while the gear moves is dropped). The throttle controller starts the recording once the throttle opens.
 	int recordedFrom;
 
 	Aircraft RecordFlight(float seconds) {
@@ -25,7 +25,9 @@ public class PauseReplayTests : GameTest {
 		Scenes.Slide("ThrottleSlider", "Throttle", 1);
 		recordedFrom = Host.Frame;
 		Host.Step(6);
-		Replay.landingGear = 1;
+		GearControl.changeState = true;
+		Host.Step();
+		GearControl.changeState = true;
 		Run(seconds);
 		return aircraft;
 	}
@@ -46,25 +48,13 @@ public class PauseReplayTests : GameTest {
 		return samples;
 	}
 
-	// A click (or, on a handheld, a touch) on the replay button, where the replay camera shows it.
-	static void Tap(Transform button, bool touch = false) {
-		Camera camera = Replay.currentCamera;
-		Vector3 v = button.position - camera.transform.position;
-		float tan = Mathf.Tan(camera.fieldOfView * 0.5f * Mathf.Deg2Rad);
-		Vector2 point = new Vector2((v.x / (v.z * tan * camera.aspect) + 1) / 2 * Screen.width, (v.y / (v.z * tan) + 1) / 2 * Screen.height);
-		if (touch) {
-			Host.Touches = new[] { new Touch { position = point, phase = TouchPhase.Began } };
-		} else {
-			Host.MousePosition = point;
-			Host.SetMouseButton(0, true);
-		}
-		Host.Step();
-		Host.Touches = new Touch[0];
-		Host.SetMouseButton(0, false);
-	}
+	static void Tap(Transform button, bool touch = false) { Scenes.Tap(button, touch); }
+
+	// The recorded flight's mission ends, as SKIP after landing ends it.
+	static void EndMission() { Object.FindObjectOfType<MissionCreator>().endMission(); }
 
 	[Fact]
-	public void PauseButtonFreezesTheFlightResumeUndoesItAndTheControlTypeIsKeptAcrossExit() {
+	public void PauseButtonFreezesTheFlightResumeUndoesItAndExitKeepsTheControlTypeButNotThePause() {
 		Fly(0, 0);
 		// The saved accelerometer control: no stick, and the flight waits frozen for a calibration.
 		Assert.True(Pause.labelAccelerometer.enabled && !Pause.labelVirtualJoystick.enabled);
@@ -95,10 +85,13 @@ public class PauseReplayTests : GameTest {
 		Assert.Equal("MainMenu", PlayerPrefs.GetString("TO_LOAD"));
 		Assert.True(Scenes.RunUntil(() => Application.loadedLevelName == "MainMenu", 30));
 
+		// The next flight starts unpaused: its first P pauses.
 		Host.LoadLevel("CenaBoeing");
 		Host.Step(30);
 		Assert.True(Pause.labelVirtualJoystick.enabled && Pause.mancheBkg.enabled && Pause.mancheLever.enabled);
 		Assert.False(Frozen || Shown("ButtonCalibrate"));
+		Press("p", 1);
+		Assert.True(PauseController.isPaused && Frozen);
 		NoErrors();
 	}
 
@@ -124,7 +117,7 @@ public class PauseReplayTests : GameTest {
 	[Fact]
 	public void PauseKeyTogglesButPausesAgainOnlyAfterFiveFramesSinceItsLastPause() {
 		Fly(0, 1);
-		// The pause flag outlives a flight left through the menu: the menu's resume sets it back.
+		// The pause flag is static: the menu's resume sets it back from what an earlier test left.
 		Scenes.Click("ButtonPause");
 		Scenes.Click("ButtonResume");
 		Host.Step(10);
@@ -140,9 +133,9 @@ public class PauseReplayTests : GameTest {
 	}
 
 	[Fact]
-	public void ReplayScreenPlaysTheRecordedFlightAndItsButtonsPauseResumeAndLeave() {
+	public void ReplayScreenPlaysTheRecordedFlightAndItsButtonsPauseAndResume() {
 		Aircraft aircraft = RecordFlight(8);
-		Replay.showReplayScreen(true);
+		EndMission();
 		Assert.False(Shown("Instruments") || Shown("Controls") || Shown("Minimap"));
 		Assert.True(Shown("ReplayCamera") && aircraft.rigidbody.isKinematic);
 		List<Sample> samples = ReadChunk(0);
@@ -150,13 +143,13 @@ public class PauseReplayTests : GameTest {
 
 		// The gear flips, and the propeller follows the recorded speed, at the sample that holds the flag.
 		int flag = samples.FindIndex(s => s.landingGear == 1);
-		Assert.True(GearControl.gearDown);
+		Assert.False(GearControl.gearDown);
 		Assert.True(Scenes.RunUntil(() => GearControl.animating, 2));
 		Assert.Equal(samples[flag].getPosition(), t.position);
 		PropelerController propeller = aircraft.GetComponentInChildren<PropelerController>();
 		Assert.Equal(Mathf.Min(samples[flag].speed / 5, 0.7f), propeller.propelerFast.color.a, 4);
 		Assert.Equal(0.9f - samples[flag].speed / 5, propeller.propeler.color.a, 4);
-		Assert.True(Scenes.RunUntil(() => !GearControl.gearDown, 3));
+		Assert.True(Scenes.RunUntil(() => GearControl.gearDown, 3));
 
 		Tap(Replay.buttonPause);
 		Assert.True(AudioListener.pause);
@@ -177,10 +170,6 @@ public class PauseReplayTests : GameTest {
 		Replay.setAction(ReplayManager.Action.play_backward);
 		Assert.True(Scenes.RunUntil(() => t.position == samples[samples.Count - 1].getPosition(), 1));
 		Assert.True(Scenes.RunUntil(() => t.position == samples[samples.Count - 2].getPosition(), 1));
-
-		Tap(GameObject.Find("Replay_onButtonMainMenuClicked").transform);
-		Assert.Equal("Loading", Application.loadedLevelName);
-		Assert.True(Scenes.RunUntil(() => Application.loadedLevelName == "MainMenu", 30));
 		NoErrors();
 	}
 
@@ -189,7 +178,7 @@ public class PauseReplayTests : GameTest {
 		Aircraft aircraft = RecordFlight(65);
 		Vector3 end = aircraft.transform.position;
 		int steps = Host.Frame - recordedFrom;
-		Replay.showReplayScreen(true);
+		EndMission();
 
 		Assert.Equal(4 + 1500 * 32, new FileInfo(ChunkPath("_0")).Length);
 		Assert.Equal(0, new FileInfo(ChunkPath("")).Length);
@@ -216,7 +205,7 @@ public class PauseReplayTests : GameTest {
 	[Fact]
 	public void PlayForwardCrossesIntoTheNextChunkAndBackwardStaysInTheLoadedOne() {
 		Aircraft aircraft = RecordFlight(65);
-		Replay.showReplayScreen(true);
+		EndMission();
 		List<Sample> first = ReadChunk(0), second = ReadChunk(1);
 		Transform t = aircraft.transform;
 
@@ -237,7 +226,7 @@ public class PauseReplayTests : GameTest {
 	public void SpeedButtonCyclesOneToFourSkippingSamplesAndPlayDuringPlaySetsItBackToOne() {
 		Host.Platform = RuntimePlatform.Android;
 		Aircraft aircraft = RecordFlight(10);
-		Replay.showReplayScreen(true);
+		EndMission();
 		List<Sample> samples = ReadChunk(0);
 		Transform t = aircraft.transform;
 		Host.Step(30);

@@ -93,11 +93,23 @@ public class SceneFlowTests : GameTest {
 		Assert.Equal(typed ? text : "", tip.text);
 		Run(0.2f);
 		Assert.Equal("", tip.text);
+	}
 
-		// The pause menu tells the mission once it is loaded.
-		Scenes.Click("ButtonPause");
-		Host.Step();
-		Assert.Equal("Your mission is fly a airplane", GameObject.Find("LabelMissionDescription").GetComponent<UILabel>().text);
+	// The mission tip and the pause menu's description tell the running mission, one flight after another.
+	[Fact]
+	public void MissionTipAndDescriptionTellEachFlightsOwnMission() {
+		foreach (var (mission, text) in new[] { (1, "Fly from Paris-CDG to Paris-Orly"), (2, "Land at Paris-Orly on runway 26") }) {
+			LoadFlight(AircraftInfo.C172, mission, 1);
+			MissionTip missionTip = Object.FindObjectOfType<MissionTip>();
+			missionTip.secondsOff = 1;
+			Host.Step();
+			Assert.True(Scenes.RunUntil(() => Shown("MissionTipText"), 2));
+			Assert.Equal(text, missionTip.text.text);
+			Scenes.Click("ButtonPause");
+			Host.Step();
+			Assert.Equal(text, GameObject.Find("LabelMissionDescription").GetComponent<UILabel>().text);
+		}
+		NoErrors();
 	}
 
 	// Without a mission the description keeps its text.

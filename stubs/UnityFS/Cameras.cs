@@ -15,25 +15,31 @@ public class AircraftCamera : MonoBehaviour {
 }
 
 public class CockpitCam : AircraftCamera {
-	public static bool cockpitCamIsActive;
+	// The active camera of this kind; one that is destroyed (scene change) no longer counts.
+	static CockpitCam activeCamera;
+	public static bool cockpitCamIsActive { get { return activeCamera != null; } }
 
 	public override void SetCameraActive(bool active) {
 		base.SetCameraActive(active);
-		cockpitCamIsActive = active;
+		activeCamera = active ? this : null;
 	}
 }
 
 public class ClearviewCam : AircraftCamera {
-	public static bool clearCamIsActive;
+	// The active camera of this kind; one that is destroyed (scene change) no longer counts.
+	static ClearviewCam activeCamera;
+	public static bool clearCamIsActive { get { return activeCamera != null; } }
 
 	public override void SetCameraActive(bool active) {
 		base.SetCameraActive(active);
-		clearCamIsActive = active;
+		activeCamera = active ? this : null;
 	}
 }
 
 public class OrbitCam : AircraftCamera {
-	public static bool orbitCamIsActive;
+	// The active camera of this kind; one that is destroyed (scene change) no longer counts.
+	static OrbitCam activeCamera;
+	public static bool orbitCamIsActive { get { return activeCamera != null; } }
 
 	private Vector3 startLocalPosition;
 	private Quaternion startLocalRotation;
@@ -45,7 +51,7 @@ public class OrbitCam : AircraftCamera {
 
 	public override void SetCameraActive(bool active) {
 		base.SetCameraActive(active);
-		orbitCamIsActive = active;
+		activeCamera = active ? this : null;
 	}
 
 	// Back to where the camera was placed on the aircraft.

@@ -3,6 +3,18 @@ using UnityEngine;
 
 public class ControlSurface : MonoBehaviour {
 	public InputController Controller = new InputController();
+	// Degrees about the hinge (local x) at full input.
+	public float maxDeflection = 20f;
+
+	private Quaternion startLocalRotation;
+
+	void Awake() {
+		startLocalRotation = transform.localRotation;
+	}
+
+	void Update() {
+		transform.localRotation = startLocalRotation * Quaternion.Euler(Controller.GetInputMinusOneToOne() * maxDeflection, 0f, 0f);
+	}
 }
 
 public class Wing : MonoBehaviour {
