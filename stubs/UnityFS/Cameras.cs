@@ -14,32 +14,29 @@ public class AircraftCamera : MonoBehaviour {
 	}
 }
 
-public class CockpitCam : AircraftCamera {
-	// The active camera of this kind; one that is destroyed (scene change) no longer counts.
-	static CockpitCam activeCamera;
-	public static bool cockpitCamIsActive { get { return activeCamera != null; } }
+// A kind of camera that reports whether one of its own is the active camera; one that is destroyed (scene change)
+// no longer counts.
+public class ReportingCamera<T> : AircraftCamera where T : ReportingCamera<T> {
+	static T activeCamera;
+
+	protected static bool isActive { get { return activeCamera != null; } }
 
 	public override void SetCameraActive(bool active) {
 		base.SetCameraActive(active);
-		activeCamera = active ? this : null;
+		activeCamera = active ? (T)this : null;
 	}
 }
 
-public class ClearviewCam : AircraftCamera {
-	// The active camera of this kind; one that is destroyed (scene change) no longer counts.
-	static ClearviewCam activeCamera;
-	public static bool clearCamIsActive { get { return activeCamera != null; } }
-
-	public override void SetCameraActive(bool active) {
-		base.SetCameraActive(active);
-		activeCamera = active ? this : null;
-	}
+public class CockpitCam : ReportingCamera<CockpitCam> {
+	public static bool cockpitCamIsActive { get { return isActive; } }
 }
 
-public class OrbitCam : AircraftCamera {
-	// The active camera of this kind; one that is destroyed (scene change) no longer counts.
-	static OrbitCam activeCamera;
-	public static bool orbitCamIsActive { get { return activeCamera != null; } }
+public class ClearviewCam : ReportingCamera<ClearviewCam> {
+	public static bool clearCamIsActive { get { return isActive; } }
+}
+
+public class OrbitCam : ReportingCamera<OrbitCam> {
+	public static bool orbitCamIsActive { get { return isActive; } }
 
 	private Vector3 startLocalPosition;
 	private Quaternion startLocalRotation;
@@ -47,11 +44,6 @@ public class OrbitCam : AircraftCamera {
 	void Awake() {
 		startLocalPosition = transform.localPosition;
 		startLocalRotation = transform.localRotation;
-	}
-
-	public override void SetCameraActive(bool active) {
-		base.SetCameraActive(active);
-		activeCamera = active ? this : null;
 	}
 
 	// Back to where the camera was placed on the aircraft.
