@@ -38,8 +38,14 @@ public class FileSerializableManager
 		{
 			BinaryFormatter bf = new BinaryFormatter();
 			FileStream file = File.Open(filePath, FileMode.Open);
-			listOfData = (ArrayList)bf.Deserialize(file);
-			file.Close();
+			try
+			{
+				listOfData = (ArrayList)bf.Deserialize(file);
+			}
+			finally
+			{
+				file.Close();
+			}
 			return listOfData;
 		}
 

@@ -404,15 +404,10 @@ public class MainMenuController : MonoBehaviour
 	{
 		CustomAircraft customAircraft = CustomAircraftController.GetCustomAircraft(prefabName);
 		
-		// check if aircraft use embedded textures or external textures
-		if (customAircraft.fromResources)
+		// Slots are hidden for embedded and external textures alike, so that each can be reused.
+		for (int index = 0; index < liveryBarGrid.transform.childCount; index++)
 		{
-			// Slots are hidden only for built-in liveries. For external textures, slots that are
-			// still active are not reused.
-			for (int index = 0; index < liveryBarGrid.transform.childCount; index++)
-			{
-				liveryBarGrid.transform.GetChild(index).gameObject.SetActive(false);
-			}
+			liveryBarGrid.transform.GetChild(index).gameObject.SetActive(false);
 		}
 		
 		Texture2D[] buffer = CustomAircraftController.CreateTextureBuffer(customAircraft.listOfLiveryIcons.Length);

@@ -1,6 +1,7 @@
 using System;
 using System.Text;
 using System.Collections;
+using System.Globalization;
 using UnityEngine;
 
 ///<summary>
@@ -152,6 +153,12 @@ public class MissionCreator : MonoBehaviour {
 			}
 
 			mission=loadMission(nomeAviao,missionIndex);
+			// An index past this aircraft's missions falls back to its first one and saves it, as
+			// the menu does, so that the unlock and the replay go by that mission.
+			if(mission==null) {
+				PlayerPrefs.SetInt(MainMenuController.MISSION_INDEX,0);
+				mission=loadMission(nomeAviao,0);
+			}
 			if(mission.missionType.Equals("normal")) {
 				airportManager.setTakeoffRunway(mission.aeroportoInicial);
 				airportManager.setLandingRunway(mission.aeroportoFinal);
@@ -209,7 +216,7 @@ public class MissionCreator : MonoBehaviour {
 			// Computed once on the first tick. The event value is a percentage of the
 			// takeoff-to-landing distance: with 40 and a 50000-unit route, the engine fails once
 			// the plane is within 20000 units of the landing point.
-			distanceToExplode=(float.Parse(mission.variavelEvento)/100f)*distance;
+			distanceToExplode=(float.Parse(mission.variavelEvento,CultureInfo.InvariantCulture)/100f)*distance;
 		}
 		else {
 			float distanceToPlane=Vector3.Distance(aircraft.transform.position,landingPosition);
@@ -248,7 +255,7 @@ public class MissionCreator : MonoBehaviour {
 		Vector3 pos=new Vector3(startPos[0],(startPos[1]+this.planeToSpawn.transform.position.y),startPos[2]);
 
 		GameObject plane=Instantiate(planeToSpawn,pos,Quaternion.identity) as GameObject;
-		float angle=float.Parse(mission.angle);
+		float angle=float.Parse(mission.angle,CultureInfo.InvariantCulture);
 		angle=angle==-999?startPos[3]:angle;
 		plane.transform.localEulerAngles=new Vector3(0,angle,0);
 		aircraft=plane.GetComponent<Aircraft>();
@@ -295,7 +302,7 @@ public class MissionCreator : MonoBehaviour {
 		mw.position.y=mw.position.y/Conversions.MetersToFeet+AltimeterScript.altimeterCorrectionValue;
 		GameObject plane=Instantiate(planeToSpawn,mw.position,Quaternion.identity) as GameObject;
 
-		float angle=float.Parse(mission.angle);
+		float angle=float.Parse(mission.angle,CultureInfo.InvariantCulture);
 		if(angle!=-999) {
 			plane.transform.localEulerAngles=new Vector3(0,angle,0);
 		}
@@ -336,7 +343,7 @@ public class MissionCreator : MonoBehaviour {
 		Vector3 pos=new Vector3(startPosTakeOff[0],(startPosTakeOff[1]+this.planeToSpawn.transform.position.y),startPosTakeOff[2]);
 
 		GameObject plane=Instantiate(planeToSpawn,pos,Quaternion.identity) as GameObject;
-		float angle=float.Parse(mission.angle);
+		float angle=float.Parse(mission.angle,CultureInfo.InvariantCulture);
 		angle=angle==-999?startPosTakeOff[3]:angle;
 		plane.transform.localEulerAngles=new Vector3(0,angle,0);
 		aircraft=plane.GetComponent<Aircraft>();
@@ -422,8 +429,8 @@ public class MissionCreator : MonoBehaviour {
 				MissionWaypoint wayponit=new MissionWaypoint();
 				string[] elementos=ponts[i].Split(',');
 				if(elementos.Length==3) {
-					Mission.GetRealWorldPoint(out wayponit.position,float.Parse(elementos[0]),float.Parse(elementos[1]));
-					wayponit.position.y=float.Parse(elementos[2]);
+					Mission.GetRealWorldPoint(out wayponit.position,float.Parse(elementos[0],CultureInfo.InvariantCulture),float.Parse(elementos[1],CultureInfo.InvariantCulture));
+					wayponit.position.y=float.Parse(elementos[2],CultureInfo.InvariantCulture);
 				}
 				newMission.waypoints.Add(wayponit);
 			}

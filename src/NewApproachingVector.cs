@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Globalization;
 
 /// <summary>
 /// Builds ring waypoints along the mission's route from the ConfigBezier children and shows a
@@ -123,7 +124,7 @@ public class NewApproachingVector : MonoBehaviour
 
             int ctd = 0;
             // variavelEvento is parsed as the target altitude; a non-numeric value throws here.
-            float target = float.Parse(MissionCreator.mission.variavelEvento);
+            float target = float.Parse(MissionCreator.mission.variavelEvento, CultureInfo.InvariantCulture);
             // Steps the ring forward 100 units at a time until it reaches the target altitude,
             // stopping after 1000 steps so a path that never climbs cannot loop forever.
             while (AltimeterScript.getAltitudeByUnityY(g.transform.position.y) < target)
@@ -231,6 +232,8 @@ public class NewApproachingVector : MonoBehaviour
     private void createPositionings()
     {
         float walk = 600f;
+        // A rebuild numbers its positionings from 0 again, to match the new lstPositions.
+        indCreation = 0;
 
         GameObject walker = new GameObject("WaypointHelper");
         GameObject wGameObject = new GameObject("Waypoits");
@@ -278,6 +281,7 @@ public class NewApproachingVector : MonoBehaviour
         }
         // The route line is only shown when debug is set.
         lineRenderer.enabled = debug;
+        Destroy(walker);
 
         lstPositions = new Positioning[lstAux.Count];
         for (int i = 0; i < lstAux.Count; i++)

@@ -114,21 +114,23 @@ public class ReplayManager : MonoBehaviour {
 		Action oldAction = this.action;
 		this.action = action;
 		
-		// Pressing play again during playback sets the speed back to 1; coming from anything but
-		// pause starts the current chunk from the start.
+		// Pressing play again during playback sets the speed back to 1; after the end the whole
+		// replay starts again from its first chunk, and coming from anything but pause starts the
+		// current chunk from the start.
 		if(this.action == Action.play_forward){
 			if(oldAction == Action.play_forward){
 				speed = 1;
-			}else if(oldAction != Action.pause){
-				sampleIndex = 0;
 			}else if(oldAction == Action.done){
-				sampleIndex = 0;
 				replayFileIndex = 0;
+				loadReplay();
+				sampleIndex = 0;
+			}else if(oldAction != Action.pause || sampleIndex < 0){
+				sampleIndex = 0;
 			}
 		}else if(this.action == Action.play_backward){
 			if(oldAction == Action.play_backward){
 				speed = 1;
-			}else if(oldAction != Action.pause){
+			}else if(oldAction != Action.pause || sampleIndex >= listOfSamples.Count){
 				sampleIndex = listOfSamples.Count-1;
 			}			
 		}else if(this.action == ReplayManager.Action.record){
@@ -284,8 +286,10 @@ public class ReplayManager : MonoBehaviour {
 			Sample sample = (Sample)listOfSamples[sampleIndex];		
 			target.position = sample.getPosition();
 			target.eulerAngles = sample.getEulerAngles();
-			if(sample.landingGear!=0)
-				GearControl.changeState = true;
+			// A speed of 2 to 4 still flips the gear for a change on a sample it skips.
+			for(int i = sampleIndex; i < sampleIndex + speed && i < listOfSamples.Count; i++)
+				if(((Sample)listOfSamples[i]).landingGear!=0)
+					GearControl.changeState = true;
 
 			animatePropeler(sample.speed);
 			

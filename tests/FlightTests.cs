@@ -88,6 +88,11 @@ public class FlightTests : GameTest {
 			}
 		}
 
+		// A second build of the route numbers its rings afresh.
+		Object.FindObjectOfType<NewApproachingVector>().createWaypoints(NewApproachingVector.MissionType.Normal);
+		Run(1);
+		Assert.Equal(route.Length, NewApproachingVector.lstPositions.Length);
+
 		Scenes.Click("ButtonWarp");
 		Assert.True(Near(new Vector3(-1599.061f, 227.0f, -10061.241f), plane.transform.position));
 		NoErrors();

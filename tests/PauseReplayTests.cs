@@ -219,6 +219,10 @@ public class PauseReplayTests : GameTest {
 		Assert.True(Scenes.RunUntil(() => t.position == second[0].getPosition(), 20));
 		Host.Step(30);
 		Assert.Equal(second[0].getPosition(), t.position);
+
+		// Play after the end starts the whole replay again, from the first chunk.
+		Tap(Replay.buttonPlay);
+		Assert.True(Scenes.RunUntil(() => t.position == first[0].getPosition(), 1));
 		NoErrors();
 	}
 
