@@ -28,8 +28,9 @@ public class BuildingColisor : MonoBehaviour {
  
 	void OnTriggerEnter (Collider other) 
 	{
-		// Only the sphere named AirplaneColisor, created by BuildingCreator, starts loading.
-		if(other.name.Equals("AirplaneColisor"))
+		// Only the sphere named AirplaneColisor, created by BuildingCreator, starts loading, and
+		// only while the tile's buildings are not built yet.
+		if(other.name.Equals("AirplaneColisor") && buildings == null)
 		{
 			 loadBuildings(filename);
 			

@@ -179,7 +179,7 @@ public class BuildingCreator : MonoBehaviour {
 				float normalizedY= gameObj.transform.localPosition.z/15000;
 				 
 				float height = terrenos[ctd].terrainData.GetInterpolatedHeight(normalizedX,normalizedY);
-				
+				Destroy(gameObj);
 				return height;
 			}
 		}

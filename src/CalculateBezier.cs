@@ -19,9 +19,8 @@ using UnityEngine;
 			// Update is called once per frame
 			void Update () 
 			{
-				// c advances by 0.01 per frame, about 10000 frames to reach 100, while the Bezier
-				// is only meaningful for c in 0 to 1.
-				if(c <= 100)
+				// c advances by 0.01 per frame and stops once it reaches the curve's end at 1.
+				if(c < 1)
 				{
 					c += 0.01f; 	
 					q1 = CalculateBezierPoint(c, start.position, handle1.position, handle2.position, end.position);

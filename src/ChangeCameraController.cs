@@ -57,7 +57,7 @@ public class ChangeCameraController : MonoBehaviour
     private void setFirstCam()
     {
         AircraftCameras = FindObjectsOfType(typeof(AircraftCamera)) as AircraftCamera[];
-        if (AircraftCameras != null)
+        if (AircraftCameras != null && AircraftCameras.Length > 0)
         {
             CockpitCam cockpit = FindObjectOfType<CockpitCam>();
             ClearviewCam clear = FindObjectOfType<ClearviewCam>();

@@ -13,8 +13,8 @@ public class EnableRandom : MonoBehaviour {
 	
 	void enableGameObject(){
 		transform.renderer.enabled = !transform.renderer.enabled;
-		// The bound never grows, so the extra delay can only shrink toward zero.
-		randomTime = Random.Range(0,randomTime);
-		Invoke("enableGameObject",time+randomTime);   
+		// The extra delay is drawn again each time, from 0 to randomTime.
+		float delay = Random.Range(0,randomTime);
+		Invoke("enableGameObject",time+delay);   
 	}
 }

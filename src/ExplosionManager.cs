@@ -124,9 +124,12 @@ public class ExplosionManager : MonoBehaviour {
 	/// <param name='pool'>
 	/// Pool.
 	/// </param>
-	bool checkValidPosition(Vector3 pos,Vector3[]pool)
+	/// <param name='used'>
+	/// Entries filled so far.
+	/// </param>
+	bool checkValidPosition(Vector3 pos,Vector3[]pool,int used)
 	{
-		for(int ctdPool=0;ctdPool < pool.Length;ctdPool++)
+		for(int ctdPool=0;ctdPool < used;ctdPool++)
 		{			
 			if(Vector3.Distance(pos,pool[ctdPool]) <= maxDistance)
 			{
@@ -144,7 +147,7 @@ public class ExplosionManager : MonoBehaviour {
 		if(particula == flame){
 			//Use particule of type flame
 			
-			if(checkValidPosition(pos,poolFlame) && indFlame < poolFlame.Length ){
+			if(checkValidPosition(pos,poolFlame,indFlame) && indFlame < poolFlame.Length ){
 				sucess=true;
 				poolFlame[indFlame]=pos;
 				indFlame++;
@@ -154,7 +157,7 @@ public class ExplosionManager : MonoBehaviour {
 			
 			// After an explosion spawns, further ones are refused for 0.25 seconds until
 			// unblockExplosion runs.
-			if(checkValidPosition(pos,poolExplosion) && indExplosion < poolExplosion.Length ){
+			if(checkValidPosition(pos,poolExplosion,indExplosion) && indExplosion < poolExplosion.Length ){
 				canCreateExplosion=false;
 				sucess=true;
 				poolExplosion[indExplosion]=pos;
@@ -295,6 +298,7 @@ public class ExplosionManager : MonoBehaviour {
 				MissionCreator gm= FindObjectOfType<MissionCreator>();					
 				if(gm == null)
 				{
+					lockColisao = false;
 					return;
 				}
 				gm.checkMissionCompleted (collision.gameObject);

@@ -5,12 +5,12 @@ public class LinearMove : MonoBehaviour {
 	void FixedUpdate ()
 	{
 		if(linearSpeed.z != 0)
-			transform.localPosition += transform.worldToLocalMatrix.MultiplyVector( transform.forward ) * linearSpeed.z * Time.fixedDeltaTime;
+			transform.position += transform.forward * linearSpeed.z * Time.fixedDeltaTime;
 
 		if(linearSpeed.y != 0)
-			transform.localPosition += transform.worldToLocalMatrix.MultiplyVector( transform.up ) * linearSpeed.y * Time.fixedDeltaTime;
+			transform.position += transform.up * linearSpeed.y * Time.fixedDeltaTime;
 
 		if(linearSpeed.x != 0)
-			transform.localPosition += transform.worldToLocalMatrix.MultiplyVector( transform.right ) * linearSpeed.x * Time.fixedDeltaTime;
+			transform.position += transform.right * linearSpeed.x * Time.fixedDeltaTime;
 	}
 }

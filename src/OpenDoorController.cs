@@ -65,6 +65,7 @@ public class OpenDoorController : MonoBehaviour
         if (ctdRepeating >= maxRepeating)
         {
             ctdRepeating = 0;
+            CancelInvoke("move");
         }
 	}
 

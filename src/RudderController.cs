@@ -104,6 +104,7 @@ public class RudderController : MonoBehaviour
 			}
 			catch
 			{
+				rudder = null;
 			}
 		}
 	}

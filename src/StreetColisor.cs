@@ -19,9 +19,8 @@ public class StreetColisor : MonoBehaviour {
 	}
 	
 	void OnTriggerEnter (Collider other) {
-		if(other.gameObject.name == "AirplaneColisor"){
-		// Each entry builds a new "streets" object, so re-entering the zone builds the strips
-		// again.
+		// Only the first entry builds the "streets" object; re-entering the zone keeps it.
+		if(other.gameObject.name == "AirplaneColisor" && streets == null){
 		loadStreets(filename,5);
 		}
 	}

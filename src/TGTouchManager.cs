@@ -35,12 +35,12 @@ public class TGTouchManager : MonoBehaviour {
 			//Just Began
 			if (touch.phase == TouchPhase.Began)
 			{
-				// A Stationary touch leaves the previous state as it was.
+				// BEGAN lasts one frame: a touch held still then reports MOVING, as a held mouse does.
 				state = STATE_BEGAN;
 			}
 			
-			//Just Moved
-			if (touch.phase == TouchPhase.Moved)
+			//Just Moved or held
+			if (touch.phase == TouchPhase.Moved || touch.phase == TouchPhase.Stationary)
 			{
 				state = STATE_MOVING;
 			}

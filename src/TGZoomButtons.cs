@@ -23,11 +23,11 @@ public class TGZoomButtons : TG_ACT_BUTTON {
 
 	public override void onBegan ()
 	{
-		// x never drops to 1 or below. With increment 0.5, growth stops once x reaches 6.5.
+		// x never drops to 1 or below, nor grows to 6 or above.
 		if (terrain.transform.localScale.x + increment <= 1.0f && increment < 0)
 			return;
 		
-		if (terrain.transform.localScale.x - increment >= 6.0f && increment > 0)
+		if (terrain.transform.localScale.x + increment >= 6.0f && increment > 0)
 			return;
 		
 		terrain.transform.localScale = new Vector3(terrain.transform.localScale.x + increment, terrain.transform.localScale.y + (increment / multiplier), terrain.transform.localScale.z);

@@ -9,7 +9,7 @@ public class TowerRotatingLight : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-	    var step =  new Vector3( transform.rotation.x + rotation.x , transform.rotation.y + rotation.y, transform.rotation.z + rotation.z);
+	    var step = rotation;
 		// The step is applied each frame, so the spin speed follows the frame rate.
 		transform.Rotate(step);
 	}

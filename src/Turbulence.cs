@@ -65,7 +65,7 @@ public class Turbulence : MonoBehaviour {
         float direcionalX = (negativo ? -1 : 1) * retificadorXY;
 
         //Aplica a rotina de turbulencia em direcao aleatoria
-		transform.localPosition = new Vector3(direcionalX, //Eixo x
+		transform.localPosition = new Vector3(transform.localPosition.x + direcionalX, //Eixo x
 										      transform.localPosition.y + direcionalX, //Center y
 										      transform.localPosition.z); //z
 

@@ -21,12 +21,12 @@ public class ZoomButtons : MonoBehaviour
 
     public void onBegan()
     {
-        // The x scale is kept roughly between 1 and 6; steps past those bounds are ignored.
+        // The x scale is kept above 1 and below 6; steps that would reach those bounds are ignored.
         if (terrain.transform.localScale.x + increment <= 1 && increment < 0)
         {
             return;
         }
-        else if (terrain.transform.localScale.x - increment >= 6 && increment > 0)
+        else if (terrain.transform.localScale.x + increment >= 6 && increment > 0)
         {
             return;
         }

@@ -46,6 +46,7 @@ public class CityTests : GameTest {
 		Enter(tile, Plane.GetComponentInChildren<WheelCollider>());
 		Assert.Equal(0, tile.transform.childCount);
 		Enter(tile, sphere);
+		Enter(tile, sphere);   // entering again builds nothing more
 		Enter(BuildingTile(NoRecords), sphere);
 		Assert.Equal(0, BuildingTile(NoRecords).transform.childCount);
 

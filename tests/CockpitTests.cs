@@ -204,6 +204,18 @@ public class CockpitTests : GameTest {
 	}
 
 	[Fact]
+	public void CamerasSpawnedAfterTheFirstPollAreStillNumberedAndTurnedOn() {
+		new GameObject("ChangeCamera").AddComponent<ChangeCameraController>();
+		Host.Step(10);
+		Camera camera = new GameObject("Orbit").AddComponent<Camera>();
+		camera.enabled = false;
+		camera.gameObject.AddComponent<OrbitCam>().cameraIndex = 3;
+		Host.Step(10);
+		Assert.True(camera.enabled);
+		Assert.Equal(0, camera.GetComponent<OrbitCam>().cameraIndex);
+	}
+
+	[Fact]
 	public void VerticalSpeedNeedlesClampAt2000Fpm() {
 		Aircraft a = Fly(AircraftInfo.C172);
 		a.rigidbody.isKinematic = true;

@@ -134,7 +134,10 @@ public class EnvironmentTests : GameTest, IDisposable {
 		fan.speed = 90;
 		TowerRotatingLight beacon = Add<TowerRotatingLight>("Beacon");
 		beacon.rotation = new Vector3(0, 2, 0);
-		LinearMove mover = Add<LinearMove>("Mover");
+		// Turned and scaled against its parent, the mover goes along its own forward, 5 m/s.
+		LinearMove mover = Add<LinearMove>("Mover", Scenes.Obj("Rig", null));
+		mover.transform.parent.localScale = new Vector3(2, 2, 2);
+		mover.transform.localEulerAngles = new Vector3(0, 90, 0);
 		mover.linearSpeed = new Vector3(0, 0, 5);
 		RandomBar bar = Add<RandomBar>("Bar");
 		bar.maxScale = 2;
@@ -150,8 +153,8 @@ public class EnvironmentTests : GameTest, IDisposable {
 		bool signShown = sign.renderer.enabled;
 		Host.Step(49);
 		Assert.Equal(90f, fan.transform.eulerAngles.y, 1);
-		Assert.InRange(beacon.transform.eulerAngles.y, 100f, 150f);
-		Near(new Vector3(0, 0, 5), mover.transform.position);
+		Assert.Equal(100f, beacon.transform.eulerAngles.y, 1);
+		Near(new Vector3(5, 0, 0), mover.transform.position);
 		Near(new Vector3(0, 0, 10), car.velocity);
 		Assert.False(text.renderer.enabled);
 		Host.Step(25);

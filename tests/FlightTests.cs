@@ -235,4 +235,14 @@ public class FlightTests : GameTest {
 
 		Assert.Equal(45f, Fly(AircraftInfo.C172, 12).transform.eulerAngles.y, 2);
 	}
+	[Fact]
+	public void ATouchdownWithNoMissionCreatorLeavesLaterCollisionsJudged() {
+		Aircraft plane = Fly(AircraftInfo.C172, 2);
+		Run(0.3f);
+		Creator.gameObject.SetActive(false);
+		Touch(plane, "LFPO_26", true, 20, 0);
+		Assert.False(plane.rigidbody.isKinematic);
+		Touch(plane, "LFPO_26", false, 20, 0);
+		Assert.True(plane.rigidbody.isKinematic);
+	}
 }

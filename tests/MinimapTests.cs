@@ -143,8 +143,8 @@ public class MinimapTests : GameTest {
 
 	[Fact]
 	public void ZoomStepsKeepTheRatioAndStopAtTheirBounds() {
-		// (increment, presses, final x) on a 2:1 terrain; x stops at 6.5 growing and above 1 shrinking.
-		float[][] cases = { new[] { 0.5f, 20, 6.5f }, new[] { -0.5f, 20, 1.5f }, new[] { 1f, 1, 3f } };
+		// (increment, presses, final x) on a 2:1 terrain; x stops below 6 growing and above 1 shrinking.
+		float[][] cases = { new[] { 0.5f, 20, 5.5f }, new[] { -0.5f, 20, 1.5f }, new[] { 1f, 1, 3f } };
 		foreach (bool touchButton in new[] { true, false }) {
 			foreach (float[] c in cases) {
 				GameObject terrain = new GameObject("Terrain");
@@ -207,13 +207,14 @@ public class MinimapTests : GameTest {
 		Assert.Equal(new[] { "init", "ended", "began", "moving", "ended" }, hit.calls);
 		Assert.Equal(new[] { "init", "ended" }, missed.calls);
 
-		// A touch on a handheld: a stationary touch keeps the state, a touch that began elsewhere moves nothing.
+		// A touch on a handheld: held still after it began it moves on as a held mouse does; a touch that began elsewhere moves nothing.
 		Host.Platform = RuntimePlatform.Android;
 		hit.calls.Clear();
 		missed.calls.Clear();
-		foreach (TouchPhase phase in new[] { TouchPhase.Began, TouchPhase.Moved, TouchPhase.Stationary, TouchPhase.Canceled }) {
+		foreach (TouchPhase phase in new[] { TouchPhase.Began, TouchPhase.Stationary, TouchPhase.Moved, TouchPhase.Canceled }) {
 			Host.Touches = new[] { new Touch { position = centre, phase = phase } };
 			Host.Step(2);
+			if (phase == TouchPhase.Stationary) Assert.Equal(TGTouchManager.STATE_MOVING, TGTouchManager.state);
 		}
 		Assert.Equal(centre.x, TGTouchManager.posX);
 		Assert.Equal(new[] { "began", "moving", "ended" }, hit.calls);
@@ -306,5 +307,7 @@ public class MinimapTests : GameTest {
 		Assert.Equal(Color.red, At(f, 1, 1));
 		Assert.Equal(Color.yellow, At(f, 20, 20));
 		Assert.Equal(Color.black, At(f, 40, 20));
+		f.FloodFill(1, 0, Color.blue);   // y 0 lies above the top row: nothing to fill
+		Assert.Equal(Color.red, At(f, 1, 1));
 	}
 }

@@ -166,6 +166,9 @@ namespace MimeVio.BitmapDrawing
 		/// <param name="newColor">New color.</param>
 		public static void FloodFill (this Texture2D texture, int startX, int startY, Color newColor)
 		{
+			// A start outside the texture (y runs from 1 to height) fills nothing.
+			if (startX < 0 || startX >= texture.width || startY < 1 || startY > texture.height) return;
+
 			// The start y is flipped into the bottom-up row order that GetPixels uses.
 			Point p = new Point(startX, TransformToLeftTop_y(startY, texture.height));
 			Flat2DArray data = new Flat2DArray(texture.height,texture.width, texture.GetPixels());
