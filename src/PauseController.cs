@@ -75,7 +75,7 @@ public class PauseController : MonoBehaviour
 
         if (Input.GetKeyDown(KeyCode.P))
         {
-            // Pausing with P needs more than 5 frames since the last pause with P; unpausing works at
+            // Pausing with P needs more than 5 frames since the last toggle; unpausing works at
             // once.
             if (!isPaused && ctd > 5)
             {
@@ -83,7 +83,10 @@ public class PauseController : MonoBehaviour
                 setPause(!isPaused);
             }
             else if (isPaused)
+            {
+                ctd = 0;
                 setPause(!isPaused);
+            }
         }
     }
 

@@ -235,6 +235,7 @@ public class FlightTests : GameTest {
 
 		Assert.Equal(45f, Fly(AircraftInfo.C172, 12).transform.eulerAngles.y, 2);
 	}
+
 	[Fact]
 	public void ATouchdownWithNoMissionCreatorLeavesLaterCollisionsJudged() {
 		Aircraft plane = Fly(AircraftInfo.C172, 2);

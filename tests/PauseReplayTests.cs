@@ -115,7 +115,7 @@ public class PauseReplayTests : GameTest {
 	}
 
 	[Fact]
-	public void PauseKeyTogglesButPausesAgainOnlyAfterFiveFramesSinceItsLastPause() {
+	public void PauseKeyTogglesButPausesAgainOnlyAfterFiveFramesSinceItsLastToggle() {
 		Fly(0, 1);
 		// The pause flag is static: the menu's resume sets it back from what an earlier test left.
 		Scenes.Click("ButtonPause");
@@ -125,6 +125,8 @@ public class PauseReplayTests : GameTest {
 		Assert.True(PauseController.isPaused && Frozen);
 		Press("p", 1);
 		Assert.False(PauseController.isPaused || Frozen);
+		Press("p", 1);
+		Assert.False(PauseController.isPaused);
 		Press("p", 1);
 		Assert.False(PauseController.isPaused);
 		Press("p", 1);
