@@ -48,8 +48,6 @@ public class PauseReplayTests : GameTest {
 		return samples;
 	}
 
-	static void Tap(Transform button, bool touch = false) { Scenes.Tap(button, touch); }
-
 	// The recorded flight's mission ends, as SKIP after landing ends it.
 	static void EndMission() { Object.FindObjectOfType<MissionCreator>().endMission(); }
 
@@ -153,7 +151,7 @@ public class PauseReplayTests : GameTest {
 		Assert.Equal(0.9f - samples[flag].speed / 5, propeller.propeler.color.a, 4);
 		Assert.True(Scenes.RunUntil(() => GearControl.gearDown, 3));
 
-		Tap(Replay.buttonPause);
+		Scenes.Tap(Replay.buttonPause);
 		Assert.True(AudioListener.pause);
 		Assert.False(Shown("ClickSound(Clone)"));
 		Vector3 held = t.position;
@@ -162,7 +160,7 @@ public class PauseReplayTests : GameTest {
 		int pausedAt = samples.FindIndex(s => s.getPosition() == held);
 
 		// Play goes on from the paused sample, with a click.
-		Tap(Replay.buttonPlay);
+		Scenes.Tap(Replay.buttonPlay);
 		Assert.True(Shown("ClickSound(Clone)"));
 		Assert.False(AudioListener.pause);
 		Assert.True(Scenes.RunUntil(() => t.position != held, 1));
@@ -223,7 +221,7 @@ public class PauseReplayTests : GameTest {
 		Assert.Equal(second[0].getPosition(), t.position);
 
 		// Play after the end starts the whole replay again, from the first chunk.
-		Tap(Replay.buttonPlay);
+		Scenes.Tap(Replay.buttonPlay);
 		Assert.True(Scenes.RunUntil(() => t.position == first[0].getPosition(), 1));
 		NoErrors();
 	}
@@ -239,12 +237,12 @@ public class PauseReplayTests : GameTest {
 
 		List<string> labels = new List<string>();
 		for (int i = 0; i < 4; i++) {
-			Tap(Replay.buttonSpeed, true);
+			Scenes.Tap(Replay.buttonSpeed, true);
 			labels.Add(Replay.labelReplay.text);
 		}
 		Assert.Equal(new[] { "Replay 2x", "Replay 3x", "Replay 4x", "Replay" }, labels);
-		Tap(Replay.buttonSpeed, true);
-		Tap(Replay.buttonSpeed, true);
+		Scenes.Tap(Replay.buttonSpeed, true);
+		Scenes.Tap(Replay.buttonSpeed, true);
 		Assert.Equal("Replay 3x", Replay.labelReplay.text);
 
 		// Each replay step moves on by the speed (the step already taken keeps the old one): 3 samples, then 1 once play is pressed again.
@@ -255,7 +253,7 @@ public class PauseReplayTests : GameTest {
 			index = at();
 			Assert.True(Scenes.RunUntil(() => at() != index, 1));
 			Assert.Equal(index + step, at());
-			Tap(Replay.buttonPlay, true);
+			Scenes.Tap(Replay.buttonPlay, true);
 		}
 		Assert.Equal("Replay", Replay.labelReplay.text);
 		NoErrors();
