@@ -60,14 +60,14 @@ using System.Collections.Generic;
 
             // Content is split without Trim, so fields keep surrounding whitespace and a trailing
             // ';' adds an empty field. 7 fields give 2 liveries.
-            string[] temp = textfileContent.Split(';');
+            string[] fields = textfileContent.Split(';');
 
-            int liveryCount = temp.Length / FIELDS_LINE_COUNT;
+            int liveryCount = fields.Length / FIELDS_LINE_COUNT;
             listOfLivery = null;
             listOfLivery = new Livery[liveryCount];
 
             int indexOfLivery = 0;
-            for (int i = 0; i + FIELDS_LINE_COUNT <= temp.Length;) {
+            for (int i = 0; i + FIELDS_LINE_COUNT <= fields.Length;) {
                 Livery livery = new Livery();
 
                 // The material's mainTexture is replaced on every pass, so afterwards it shows the
@@ -81,10 +81,10 @@ using System.Collections.Generic;
                 livery.aircraftTexture = new Texture2D(1, 1, TextureFormat.ARGB32, false);
 
                 // The icon and the aircraft texture are both read from the Icons folder.
-                StartCoroutine(LoadTexture(aircraftName + "/" + "Icons", temp[i], livery.iconTexture));
-                StartCoroutine(LoadTexture(aircraftName + "/" + "Icons", temp[i + 1], livery.aircraftTexture));
+                StartCoroutine(LoadTexture(aircraftName + "/" + "Icons", fields[i], livery.iconTexture));
+                StartCoroutine(LoadTexture(aircraftName + "/" + "Icons", fields[i + 1], livery.aircraftTexture));
 
-                livery.aircraftName = temp[i + 2];
+                livery.aircraftName = fields[i + 2];
                 listOfLivery[indexOfLivery] = livery;
 
                 indexOfLivery++;

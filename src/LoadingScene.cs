@@ -37,9 +37,9 @@ public class LoadingScene : MonoBehaviour {
             completionCena.text = debugger;
         }
 
-        AsyncOperation t = Application.LoadLevelAsync(SceneToLoad);
-        while (!t.isDone) {
-            percent = t.progress;
+        AsyncOperation loadOperation = Application.LoadLevelAsync(SceneToLoad);
+        while (!loadOperation.isDone) {
+            percent = loadOperation.progress;
             // Clamped so the bar never moves backward. lastPercent is static and reset to 0 above.
             percent = percent < lastPercent ? lastPercent : percent;
             completion.text = " " + (int)(percent * 100) + " %";
@@ -52,7 +52,7 @@ public class LoadingScene : MonoBehaviour {
             yield return null;
         }
 
-        yield return t;
+        yield return loadOperation;
     }
 
     private void Garbage() {

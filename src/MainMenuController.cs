@@ -99,12 +99,12 @@ public class MainMenuController : MonoBehaviour
 		aircraftMainMenuGroupManager = gameObject.GetComponent<AircraftMainMenuGroupManager>();
 		
 		// aircraft list
-		aircraftList = gameObject.AddComponent<AircraftList>() as AircraftList;
+		aircraftList = gameObject.AddComponent<AircraftList>();
 		aircraftList.LoadAircrafts();
 		gameObject.AddComponent<TriggerListener>();
 		
 		// terminal spawn controller
-		terminalSpawnController = gameObject.AddComponent<TerminalSpawnController>() as TerminalSpawnController;
+		terminalSpawnController = gameObject.AddComponent<TerminalSpawnController>();
 
 		// NGUI
 		CreateNGUI();

@@ -118,18 +118,18 @@ public class NewApproachingVector : MonoBehaviour
             // second.
             Vector3 primeiro = (Vector3)lstGPSPoints[0];
             Vector3 segundo = (Vector3)lstGPSPoints[1];
-            GameObject g = (GameObject)Instantiate(ring, Vector3.zero, Quaternion.identity);
-            g.transform.position = primeiro;
-            g.transform.LookAt(segundo);
+            GameObject goalRing = (GameObject)Instantiate(ring, Vector3.zero, Quaternion.identity);
+            goalRing.transform.position = primeiro;
+            goalRing.transform.LookAt(segundo);
 
             int ctd = 0;
             // variavelEvento is parsed as the target altitude; a non-numeric value throws here.
             float target = float.Parse(MissionCreator.mission.variavelEvento, CultureInfo.InvariantCulture);
             // Steps the ring forward 100 units at a time until it reaches the target altitude,
             // stopping after 1000 steps so a path that never climbs cannot loop forever.
-            while (AltimeterScript.getAltitudeByUnityY(g.transform.position.y) < target)
+            while (AltimeterScript.getAltitudeByUnityY(goalRing.transform.position.y) < target)
             {
-                g.transform.position += g.transform.forward * 100f;
+                goalRing.transform.position += goalRing.transform.forward * 100f;
                 ctd++;
                 if (ctd == 1000)
                 {
@@ -137,12 +137,12 @@ public class NewApproachingVector : MonoBehaviour
                 }
             }
             // One extra step puts the goal ring just past the target altitude.
-            g.transform.position += g.transform.forward * 100f;
-            Debug.Log(ctd + " - " + target + " Goal: " + AltimeterScript.getAltitudeByUnityY(g.transform.position.y) + " " + g.transform.position.y);
+            goalRing.transform.position += goalRing.transform.forward * 100f;
+            Debug.Log(ctd + " - " + target + " Goal: " + AltimeterScript.getAltitudeByUnityY(goalRing.transform.position.y) + " " + goalRing.transform.position.y);
 
-            lstGPSPoints.Add(g.transform.position);
+            lstGPSPoints.Add(goalRing.transform.position);
             // Keeps the goal ring spinning a full turn every 10 s.
-            iTween.RotateBy(g, iTween.Hash("y", 1f, "loopType", iTween.LoopType.loop, "easeType", iTween.EaseType.linear, "time", 10f, "isLocal", true));
+            iTween.RotateBy(goalRing, iTween.Hash("y", 1f, "loopType", iTween.LoopType.loop, "easeType", iTween.EaseType.linear, "time", 10f, "isLocal", true));
 
             createPositionings();
             InvokeRepeating("updateWaypointVisible", 0.1f, 0.1f);
@@ -236,10 +236,10 @@ public class NewApproachingVector : MonoBehaviour
         indCreation = 0;
 
         GameObject walker = new GameObject("WaypointHelper");
-        GameObject wGameObject = new GameObject("Waypoits");
+        GameObject lineObject = new GameObject("Waypoits");
       
 
-        LineRenderer lineRenderer = wGameObject.AddComponent <LineRenderer> ();
+        LineRenderer lineRenderer = lineObject.AddComponent <LineRenderer> ();
         lineRenderer.material = new Material(Shader.Find("Self-Illumin/Diffuse"));
         lineRenderer.material.color = Color.red;
         lineRenderer.SetWidth(20f, 20f);
@@ -265,13 +265,13 @@ public class NewApproachingVector : MonoBehaviour
             int ctd = (int)(dist / walk);
             for (int j = 0; j < ctd; j++)
             {
-                Positioning pp = new Positioning();
-                pp.pos = walker.transform.position;
-                pp.rot = walker.transform.rotation;
-                pp.indice = indCreation;
-                pp.state = 0;
+                Positioning positioning = new Positioning();
+                positioning.pos = walker.transform.position;
+                positioning.rot = walker.transform.rotation;
+                positioning.indice = indCreation;
+                positioning.state = 0;
                 
-                lstAux.Add(pp);
+                lstAux.Add(positioning);
                 walker.transform.transform.position = walker.transform.position + walker.transform.forward * walk;
                 
                 lineRenderer.SetPosition (indCreation, walker.transform.position);
@@ -286,8 +286,7 @@ public class NewApproachingVector : MonoBehaviour
         lstPositions = new Positioning[lstAux.Count];
         for (int i = 0; i < lstAux.Count; i++)
         {
-            Positioning pp = (Positioning)lstAux[i];
-            lstPositions [i] = pp;
+            lstPositions [i] = (Positioning)lstAux[i];
         }
     }
 

@@ -25,7 +25,7 @@ public class ReplayManager : MonoBehaviour {
 	System.Collections.ArrayList listOfSamples;
 	int sampleIndex;	
 	static ReplayManager instance;
-	int ctrl = 0;
+	int fixedStepCount = 0;
 	string filename;
 	int replayFileIndex = 0;
 	int speed = 1;
@@ -62,9 +62,7 @@ public class ReplayManager : MonoBehaviour {
 	private void clearScene()	{
 		Invoke ("hideMissionCompleted", 2);
 
-		GameObject[] listOfGameObject;
-		listOfGameObject = GameObject.FindGameObjectsWithTag ("Flames");
-		foreach (GameObject go in listOfGameObject) {
+		foreach (GameObject go in GameObject.FindGameObjectsWithTag ("Flames")) {
 			Destroy(go);
 		}		
 	}
@@ -81,8 +79,7 @@ public class ReplayManager : MonoBehaviour {
 		buttonsController.enabled = true;
 		
 		int missionIndex = PlayerPrefs.GetInt(MainMenuController.MISSION_INDEX);	
-		string _filename = MissionCreator.mission.aircraft+missionIndex ;
-		setFilename(_filename);		
+		setFilename(MissionCreator.mission.aircraft+missionIndex);		
 		if(commit){
 			commitReplay ();	
 			replayFileIndex = 0;
@@ -155,10 +152,10 @@ public class ReplayManager : MonoBehaviour {
 			_file = Application.persistentDataPath+"/" +filename+"_"+replayFileIndex+".dat" ;			
 		}
 
-		string _file2 = Application.persistentDataPath+"/" +filename +".dat";
+		string markerFile = Application.persistentDataPath+"/" +filename +".dat";
 
-		if(File.Exists(_file2))
-			File.Delete(_file2);
+		if(File.Exists(markerFile))
+			File.Delete(markerFile);
 	}
 	
 	public void commitReplay(){
@@ -323,7 +320,7 @@ public class ReplayManager : MonoBehaviour {
 	}
 	
 	void FixedUpdate () {
-		if (ctrl % 2 == 0) {
+		if (fixedStepCount % 2 == 0) {
 						
 			if(action == Action.record){
 				record();
@@ -334,7 +331,7 @@ public class ReplayManager : MonoBehaviour {
 			}
 		}
 		// The counter wraps after 61, so the skip-every-other-step pattern keeps going.
-		ctrl = ctrl > 60 ? 0 : ctrl + 1;		
+		fixedStepCount = fixedStepCount > 60 ? 0 : fixedStepCount + 1;		
 	}
 	
 	

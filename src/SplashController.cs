@@ -9,7 +9,7 @@ public class SplashController : MonoBehaviour {
 
     void Start() {
         Screen.sleepTimeout = SleepTimeout.NeverSleep;
-        Screen.sleepTimeout = -1;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         
         // Holds the splash for one second.
         Invoke("loadGame", 1);

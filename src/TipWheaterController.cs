@@ -9,13 +9,13 @@ public class TipWheaterController : MonoBehaviour {
 	{
 
 		// An unset key reads as 0, so the tip is typed only on the first ten starts.
-		int z = PlayerPrefs.GetInt("LABEL_WRITE");
+		int startCount = PlayerPrefs.GetInt("LABEL_WRITE");
 
-		if(z < 10)
+		if(startCount < 10)
 		{
 			// Starts after 3 s, one character per 0.1 s; a 30-character tip takes 3 s.
 			InvokeRepeating("putChars", 3.0f,0.1f );
-			PlayerPrefs.SetInt("LABEL_WRITE", z+1);
+			PlayerPrefs.SetInt("LABEL_WRITE", startCount+1);
 		}
 	}
 	
