@@ -51,9 +51,7 @@ public class CameraAnimationPlayer : MonoBehaviour {
 
         if (currentSequence != null) {
 
-            bool result = currentSequence.SwitchViewOn(CameraAnimator.instance.cameraToAnimate);
-
-            return result;
+            return currentSequence.SwitchViewOn(CameraAnimator.instance.cameraToAnimate);
         }
         return false;
     }

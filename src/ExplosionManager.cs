@@ -230,10 +230,10 @@ public class ExplosionManager : MonoBehaviour {
 			}
 			
 			// Bank from the local z angle folded into 0..180, e.g. 350 becomes 10.
-			float rotationY = this.gameObject.transform.localEulerAngles.z;
-			rotationY = rotationY> 180 ? 360-rotationY :rotationY;
+			float bankAngle = this.gameObject.transform.localEulerAngles.z;
+			bankAngle = bankAngle> 180 ? 360-bankAngle :bankAngle;
 			bool outsideVelocity=aircraft.GetAirspeedKnots () >= maxLandingSpeedKNOTs;
-			bool outsideRotation=rotationY >= maxRotationForLanding;
+			bool outsideRotation=bankAngle >= maxRotationForLanding;
 			bool notGrounded=!isGrounded;
 			
 			// Too fast, banked too far or no wheel down: any one of these is a crash.
@@ -266,8 +266,8 @@ public class ExplosionManager : MonoBehaviour {
 				
 				if(fireOnPlane)
 				{
-					CenterOfGravity centerCenter = this.gameObject.GetComponentInChildren<CenterOfGravity>();
-					createFire(flame,centerCenter.transform.position,true);
+					CenterOfGravity centerOfGravity = this.gameObject.GetComponentInChildren<CenterOfGravity>();
+					createFire(flame,centerOfGravity.transform.position,true);
 				}
 				// Engine and centre flames are therefore added only once.
 				fireOnPlane=false;
@@ -278,10 +278,10 @@ public class ExplosionManager : MonoBehaviour {
 					createFire(flame,contact.point,true);
 					createFire(flame,newPoint,false);
 				}				
-				CarDamage teste = FindObjectOfType<CarDamage>();
-                if(teste != null)
+				CarDamage carDamage = FindObjectOfType<CarDamage>();
+                if(carDamage != null)
                 {
-                    teste.colidir(collision);
+                    carDamage.colidir(collision);
                 }
 
 				// Guards against scheduling the menu twice, since checkfloor also sets endGame.

@@ -64,10 +64,10 @@ public class NPCController : MonoBehaviour {
 		listOfWheelColliders = transform.FindChild ("Wheels").GetComponentsInChildren<WheelCollider>();
 
 		//set the script to look allways to ReferencePoint, when landing
-		Transform rearWheeels = transform.FindChild ("Wheels").FindChild ("Front");
-		rearWheeels.gameObject.GetComponent<SmoothLookAt>();
+		Transform frontWheels = transform.FindChild ("Wheels").FindChild ("Front");
+		frontWheels.gameObject.GetComponent<SmoothLookAt>();
 		if(smoothLookAt == null)
-			smoothLookAt =  rearWheeels.gameObject.AddComponent<SmoothLookAt>();
+			smoothLookAt =  frontWheels.gameObject.AddComponent<SmoothLookAt>();
 	
 		centerOfMass = transform.FindChild ("Dynamics").FindChild ("CG").localPosition;
 
@@ -142,7 +142,7 @@ public class NPCController : MonoBehaviour {
 				npc_path_name = "NPCPath_" + aircraftInfo.gameObject.name + "_Takeoff";
 			GameObject npc_path = GameObject.Find (npc_path_name);
 
-			((NPCPathFollow)npcPathFollow).gameObject.rigidbody.isKinematic = false;	//the the aircraft can follow the path
+			npcPathFollow.gameObject.rigidbody.isKinematic = false;	//the the aircraft can follow the path
 			rigidbody.velocity = Vector3.zero;	//bring the aircraft to a full stop
 			rigidbody.angularVelocity = Vector3.zero;	//more stopping in aplaces
 
@@ -181,7 +181,7 @@ public class NPCController : MonoBehaviour {
 
 	private void EndPathTakeoff(GameObject pathFollow){
 	
-		((NPCPathFollow)npcPathFollow).gameObject.rigidbody.isKinematic = true;
+		npcPathFollow.gameObject.rigidbody.isKinematic = true;
 		// The kinematic flag is set before the component is destroyed, and SetupTakeoff then
 		// clears it again through ResetRigidbody.
 		Destroy (npcPathFollow);
@@ -345,7 +345,7 @@ public class NPCController : MonoBehaviour {
 	}
 	
 	private void Takingoff(){
-		float gravity = 0.85f;
+		float liftIncrement = 0.85f;
 		Vector3 euler = transform.localEulerAngles;
 		// Heading is fixed every step, so the aircraft cannot turn off the runway line.
 		euler.y = 85.4f;
@@ -353,7 +353,7 @@ public class NPCController : MonoBehaviour {
 		rigidbody.AddForce (new Vector3(0, forceUp, 0));
 		rigidbody.AddForce (transform.forward * forceFoward);
 		// Lift grows by 0.85 on each physics step, so the climb gets steeper over time.
-		forceUp += gravity;
+		forceUp += liftIncrement;
 		
 		if (!listOfWheelColliders[0].isGrounded) {
 			if (rigidbody.velocity.magnitude * 3.6 > 100)

@@ -9,8 +9,7 @@ public class TowerRotatingLight : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-	    var step = rotation;
-		// The step is applied each frame, so the spin speed follows the frame rate.
-		transform.Rotate(step);
+		// The rotation is applied each frame, so the spin speed follows the frame rate.
+		transform.Rotate(rotation);
 	}
 }
