@@ -45,11 +45,11 @@ public class BuildingColisor : MonoBehaviour {
 	public void loadBuildings(string filename)
 	{
 		Debug.Log("Crinado buildins "+filename);		
-		FileSerializableManager x = new FileSerializableManager(filename);
+		FileSerializableManager fileManager = new FileSerializableManager(filename);
 		ArrayList listOfData = new ArrayList();
 		
-		if(x.loadFileFromResourses()){
-			listOfData = x.listOfData;
+		if(fileManager.loadFileFromResourses()){
+			listOfData = fileManager.listOfData;
 			
 			buildings = new GameObject("Buildings: "+filename);
 			buildings.transform.parent=this.gameObject.transform;
@@ -68,25 +68,24 @@ public class BuildingColisor : MonoBehaviour {
 	}
 	
 	float Angle(Vector2 p1, Vector2 p2) {
-	  float xDiff = p2.y - p1.y;
-	  float yDiff = p2.x - p1.x;
-	  return Mathf.Atan2(xDiff, yDiff) * 180 / Mathf.PI;
+	  float dy = p2.y - p1.y;
+	  float dx = p2.x - p1.x;
+	  return Mathf.Atan2(dy, dx) * 180 / Mathf.PI;
 	}
 	
 	void createMesh(GameObject obj, BuildingPersist building, GameObject parentToObj){	 
-		float height =building.y;		
 		// Centre raised by half the height so the block's base sits at the stored ground height y.
-		Vector3 currentPosition = new Vector3(building.x, height + building.scaleY/2 , building.z);
+		Vector3 currentPosition = new Vector3(building.x, building.y + building.scaleY/2 , building.z);
 		Vector3 currentScale = new Vector3(building.scaleX,building.scaleY ,building.scaleZ);
 		float aream2 = building.scaleX * building.scaleZ * building.scaleY;
 		// Example: footprint 10x10 and height 20 give 20/100 = 0.2, above 0.01, so the building is
 		// kept. Sides of 1 or less, or a product of all three scales below 15, drop it.
-		bool isPixel =building.scaleY / (building.scaleX * building.scaleZ) > 0.01f;//Gabarito de Altura de um predio
+		bool isKept =building.scaleY / (building.scaleX * building.scaleZ) > 0.01f;//Gabarito de Altura de um predio
 		
-		isPixel = building.scaleX <= 1 || building.scaleZ <=1 ? false : isPixel;
-		isPixel = aream2 < 15 ? false : isPixel;//Sao menores que 15m2, assim ignorados
+		isKept = building.scaleX <= 1 || building.scaleZ <=1 ? false : isKept;
+		isKept = aream2 < 15 ? false : isKept;//Sao menores que 15m2, assim ignorados
 		
-		if(isPixel){
+		if(isKept){
 
 			// Kept blocks are widened 3x and raised 5x here; CreateCube doubles the height again.
 			currentScale.x =currentScale.x*3;

@@ -55,8 +55,8 @@ public class BuildingCreator : MonoBehaviour {
 				gameObj.transform.localEulerAngles = new Vector3(0,0,0);
 				// ctd/15 is the column along x and ctd%15 the row along z; e.g. ctd 17 is centred
 				// at (-24393.95, 0, -20849.25).
-				int fileID = ctd / 15;
-				gameObj.transform.position = new Vector3((largura * fileID )+ offsetX + (largura/2),
+				int column = ctd / 15;
+				gameObj.transform.position = new Vector3((largura * column )+ offsetX + (largura/2),
 															0,
 															(comprimento * ((ctd)%(15)))+ offsetZ +(comprimento/2) 
 															);
@@ -91,8 +91,8 @@ public class BuildingCreator : MonoBehaviour {
 				
 				gameObj.transform.localScale = new Vector3(1,1,1);
 				gameObj.transform.localEulerAngles = new Vector3(0,0,0);
-				int fileID = ctd / 15;
-				gameObj.transform.position = new Vector3((largura * fileID )+ offsetX + (largura/2),
+				int column = ctd / 15;
+				gameObj.transform.position = new Vector3((largura * column )+ offsetX + (largura/2),
 															0,
 															(comprimento * ((ctd)%(15)))+ offsetZ +(comprimento/2) 
 															);

@@ -14,16 +14,16 @@ public class CorrectLensOnAircraft : MonoBehaviour {
         if (lens != null)
         {
             InvokeRepeating("changeBrightness", 0.4f, 0.4f);
-            bool aux = false;
+            bool found = false;
             Transform ptrans = this.gameObject.transform.parent;
             // Walks up the parents until a CorrectLens is found; it throws if none of them has
             // one.
-            while (!aux)
+            while (!found)
             {
                 Component compo = ptrans.gameObject.GetComponent<CorrectLens>();
                 if (compo != null)
                 {
-                    aux = true;
+                    found = true;
                     correctLens = (CorrectLens)compo;
                     if (lens != null)
                     {

@@ -7,13 +7,13 @@ public class DisableMeshShadow : MonoBehaviour {
 	void Start () 
 	{
 		// Walks the whole hierarchy below this object.
-		Disblabe(transform);
+		DisableShadows(transform);
 	}
 
-	void Disblabe(Transform currentTransfor)
+	void DisableShadows(Transform currentTransform)
 	{
-		MeshRenderer meshRenderer = currentTransfor.GetComponent<MeshRenderer>();
-		SkinnedMeshRenderer skinnedMeshRenderer = currentTransfor.GetComponent<SkinnedMeshRenderer>();
+		MeshRenderer meshRenderer = currentTransform.GetComponent<MeshRenderer>();
+		SkinnedMeshRenderer skinnedMeshRenderer = currentTransform.GetComponent<SkinnedMeshRenderer>();
 		// A MeshRenderer takes precedence; the skinned one is handled only when no MeshRenderer
 		// exists on the same object.
 		if( meshRenderer != null)
@@ -29,9 +29,9 @@ public class DisableMeshShadow : MonoBehaviour {
 			skinnedMeshRenderer.receiveShadows = !disableReceiveShadows;
 		}
 
-		foreach(Transform child in currentTransfor)
+		foreach(Transform child in currentTransform)
 		{
-			Disblabe(child);
+			DisableShadows(child);
 		}
 	}
 }

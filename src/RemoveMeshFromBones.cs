@@ -4,11 +4,11 @@ public class RemoveMeshFromBones : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		MeshRenderer[] meshs = gameObject.GetComponentsInChildren<MeshRenderer>();
-		foreach(MeshRenderer mesh in meshs){
+		MeshRenderer[] renderers = gameObject.GetComponentsInChildren<MeshRenderer>();
+		foreach(MeshRenderer meshRenderer in renderers){
 			//locate bone00
-			if(mesh.name.ToLower().IndexOf("bone")>=0){
-				mesh.enabled = false;
+			if(meshRenderer.name.ToLower().IndexOf("bone")>=0){
+				meshRenderer.enabled = false;
 			}
 		}
 	}

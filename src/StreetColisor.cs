@@ -98,9 +98,9 @@ public class StreetColisor : MonoBehaviour {
 	
 	
 	float Angle(Vector2 p1, Vector2 p2){
-		float xDiff = p2.y - p1.y;
-		float yDiff = p2.x - p1.x;
-		return Mathf.Atan2(xDiff, yDiff) * 180 / Mathf.PI;
+		float dy = p2.y - p1.y;
+		float dx = p2.x - p1.x;
+		return Mathf.Atan2(dy, dx) * 180 / Mathf.PI;
 	}
 	
 	

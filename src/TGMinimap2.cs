@@ -60,11 +60,11 @@ public class TGMinimap2 : MonoBehaviour {
 
 		Vector3 pointA;
 		Vector3 pointB;
-		Vector2 pos1;
-		Vector2 pos2;
+		Vector2 posB;
+		Vector2 posA;
 
-		Vector2 v1 = new Vector2(0f, 0f);
-		Vector2 v2 = new Vector2(0f, 0f);
+		Vector2 pixelA = new Vector2(0f, 0f);
+		Vector2 pixelB = new Vector2(0f, 0f);
 
 
 			for (int i = 1; i < NewApproachingVector.lstGPSPoints.Count; i++)
@@ -73,23 +73,23 @@ public class TGMinimap2 : MonoBehaviour {
 				pointB = (Vector3)NewApproachingVector.lstGPSPoints[i];
 
 				// Vector2 is a struct, so each call returns a copy of the shared w2mReturn.
-				pos2 = WorldToMinimap(pointA);
-				pos1 = WorldToMinimap(pointB);
+				posA = WorldToMinimap(pointA);
+				posB = WorldToMinimap(pointB);
 
 				// Converts 0..1 to pixels with y from the top, which DrawLine flips back. With
 				// height 1024, 0.25 becomes 768, which is row 256 from the bottom.
-				v1.x = pos2.x *texture2d.width;
-				v1.y = texture2d.height - (pos2.y * texture2d.height);
-				v2.x = pos1.x * texture2d.width;
-				v2.y = texture2d.height - (pos1.y * texture2d.height);
+				pixelA.x = posA.x *texture2d.width;
+				pixelA.y = texture2d.height - (posA.y * texture2d.height);
+				pixelB.x = posB.x * texture2d.width;
+				pixelB.y = texture2d.height - (posB.y * texture2d.height);
 
-				renderedGPSTexture.DrawLine(v1, v2, Color.yellow);
+				renderedGPSTexture.DrawLine(pixelA, pixelB, Color.yellow);
 
 				//Draw last point different
 				if (i == (NewApproachingVector.lstGPSPoints.Count - 1))
 				{
 					// The last route point gets an orange disc of radius 12.
-					renderedGPSTexture.DrawFilledCircle((int)v2.x, (int)v2.y, 12, new Color(1f, 0.5f, 0));
+					renderedGPSTexture.DrawFilledCircle((int)pixelB.x, (int)pixelB.y, 12, new Color(1f, 0.5f, 0));
 				}
 			}
 		
@@ -144,10 +144,10 @@ public class TGMinimap2 : MonoBehaviour {
 			minimapPosition.x *= 350;
 			minimapPosition.y *= 350;
 			
-			Vector2 v3 = new Vector3(aircraft.transform.position.x/terrainSize.x, aircraft.transform.position.z/terrainSize.y);
+			Vector2 relativePosition = new Vector3(aircraft.transform.position.x/terrainSize.x, aircraft.transform.position.z/terrainSize.y);
 			
-			// v3 lies in -0.5..0.5, so the pause map pin moves within ±350 local units.
-			heroPause.transform.localPosition = v3 * 700;
+			// relativePosition lies in -0.5..0.5, so the pause map pin moves within ±350 local units.
+			heroPause.transform.localPosition = relativePosition * 700;
 			heroPause.transform.eulerAngles = playerRotation;
 
 			// The route is drawn only once it has at least two points; later changes to it are not

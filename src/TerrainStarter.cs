@@ -7,8 +7,6 @@ public class TerrainStarter : MonoBehaviour {
 
     int pos;
 
-    public TerrainStarter() {}
-
     void Start() {
         Invoke("StartNextTerrain", 0.5f);
     }

@@ -24,13 +24,13 @@ public class TextSize
     {
         string text = textMesh.text;
         textMesh.text = "a";
-        float size1 = renderer.bounds.size.x;
+        float letterWidth = renderer.bounds.size.x;
 
         textMesh.text = "a a";        
         // The space width is the width of "a a" minus two "a" widths.
-        float size2 = renderer.bounds.size.x - 2 * size1;
-        dict.Add(' ', size2);        
-        dict.Add('a', size1);
+        float spaceWidth = renderer.bounds.size.x - 2 * letterWidth;
+        dict.Add(' ', spaceWidth);        
+        dict.Add('a', letterWidth);
         
         // Measuring overwrites the mesh text, so it is put back after each measurement.
         textMesh.text = text;

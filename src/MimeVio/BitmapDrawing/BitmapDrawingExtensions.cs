@@ -103,31 +103,31 @@ namespace MimeVio.BitmapDrawing
 		/// <param name="filled">filled or not</param>
 		private static void Circle(Texture2D texture, int x, int y, int radius, Color color,bool filled=false)
 		{
-			// Midpoint circle. error is the x offset, which starts at radius, and x1 is the y
+			// Midpoint circle. cx is the x offset, which starts at radius, and cy is the y
 			// offset. err is the decision value, so radius 12 starts at -11. Each pass covers one
 			// step of all eight octants until the offsets cross.
-			int error = radius;
-			int x1 = 0;
-			int err = 1 - error;
+			int cx = radius;
+			int cy = 0;
+			int err = 1 - cx;
 
-			while (error >= x1)
+			while (cx >= cy)
 			{
 				//Draw pixels
-				if (!filled) PlotCircle(texture,error, x, x1, y, color);
-				else ScanLineCircle(texture,error,  x, x1, y, color);
+				if (!filled) PlotCircle(texture,cx, x, cy, y, color);
+				else ScanLineCircle(texture,cx,  x, cy, y, color);
 
-				x1++;
+				cy++;
 
 				if (err < 0)
 				{
-					// err < 0 means the point is still inside the circle, so only x1 advances.
-					err += 2 * x1 + 1;
+					// err < 0 means the point is still inside the circle, so only cy advances.
+					err += 2 * cy + 1;
 				}
 				else
 				{
-					error--;
+					cx--;
 					// Otherwise the x offset also moves in by one.
-					err += 2 * (x1 - error + 1);
+					err += 2 * (cy - cx + 1);
 				}
 			}
 		}
@@ -353,7 +353,7 @@ namespace MimeVio.BitmapDrawing
 			}
 			
 			int dx = x1 - x0;
-			int dy = (int)Math.Abs(y1 - y0);
+			int dy = Math.Abs(y1 - y0);
 			
 			// For (0,0)-(4,2), dx is 4, dy is 2 and error starts at 2. This draws (0,0), (1,0),
 			// (2,1) and (3,1).
