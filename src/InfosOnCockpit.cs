@@ -44,8 +44,7 @@ public class InfosOnCockpit : MonoBehaviour
 		float altitude = AltimeterScript.y;
 		float rotation = aicraft.transform.localEulerAngles.y;
 		
-		string speedMessage = "Speed: " + (int)speedInMph + "mph/ " + (int)speedInKmh + "kmh";
-		lblInfoSpeed.text = speedMessage;
+		lblInfoSpeed.text = "Speed: " + (int)speedInMph + "mph/ " + (int)speedInKmh + "kmh";
 		lblInfoAltitude.text = "Altitude: " + (int)altitude + " ft";
 
 		lblInfoSpeed.enabled = hasCockpit && CockpitCam.cockpitCamIsActive;

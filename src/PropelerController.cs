@@ -10,16 +10,16 @@ public class PropelerController : MonoBehaviour {
 	private float currentRMP = 10f;
 	private float maxRMP;
 	private float currentSpeed;
-	private Engine lstEngines;
+	private Engine engine;
 	private bool locked;
 	
 	// Use this for initialization
 	void Start () {
-		if(lstEngines == null){
-			lstEngines = FindObjectOfType<Engine>();
-			if(lstEngines!=null)
+		if(engine == null){
+			engine = FindObjectOfType<Engine>();
+			if(engine!=null)
 			{
-				maxRMP = lstEngines.MaxRPM - lstEngines.IdleRPM;
+				maxRMP = engine.MaxRPM - engine.IdleRPM;
 			}				
 		}
 	}
@@ -47,8 +47,8 @@ public class PropelerController : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if(!locked){
-			if(lstEngines!=null){
-				currentRMP = lstEngines.GetRPM() - lstEngines.IdleRPM;
+			if(engine!=null){
+				currentRMP = engine.GetRPM() - engine.IdleRPM;
 				if(currentRMP < maxRMP){
 					Color color = propelerFast.color;
 					float atenuation = currentRMP/maxRMP;
@@ -60,10 +60,10 @@ public class PropelerController : MonoBehaviour {
 					propeler.color = color;
 				}
 			}else{
-				lstEngines = FindObjectOfType<Engine>();
-				if(lstEngines!=null)
+				engine = FindObjectOfType<Engine>();
+				if(engine!=null)
 				{
-					maxRMP = lstEngines.MaxRPM - lstEngines.IdleRPM;
+					maxRMP = engine.MaxRPM - engine.IdleRPM;
 				}
 			}
 		}		

@@ -59,8 +59,7 @@ public class RudderController : MonoBehaviour
 		else
 		{
 			// Mirrors axis input back onto the slider, so -1 gives 0 and 1 gives 1.
-			float final = (manual + 1) / 2.0f;
-			slider.value = final;
+			slider.value = (manual + 1) / 2.0f;
 		}
 
 		manual = manual > 1 ? 1 : (manual < -1 ? -1 : manual);
@@ -71,8 +70,7 @@ public class RudderController : MonoBehaviour
 		{
 			input0To1 = 0.5f;
 			manual = input0To1 * 2 - 1;
-			float final = (manual + 1) / 2.0f;
-			slider.value = final;
+			slider.value = (manual + 1) / 2.0f;
 		}		
 	
 		if(rudder != null)
@@ -140,10 +138,10 @@ public class RudderController : MonoBehaviour
 			}
 		}
 		//We need to convert our ArrayList to real c# array for easy to handle
-		int o = 0;
+		int index = 0;
 		ControlSurface[] csarray = new ControlSurface[componentList.Count];
 		foreach (ControlSurface componentFound in componentList) {
-			csarray [o++] = componentFound;
+			csarray [index++] = componentFound;
 		}
 		
 		return csarray;

@@ -139,9 +139,7 @@ public class ThrottleController : MonoBehaviour
 			}
 		
 		
-		float oldInput = throttle;
-		
-		if (oldInput != 0)
+		if (throttle != 0)
 		{
 			if (!recordingReplay)
 			{

@@ -14,8 +14,6 @@ public class Turbulence : MonoBehaviour {
     public float power = 1;
     public float initAtKnots = 30;
 
-    public Turbulence() {}
-
     void Start() {
         aircraft = FindObjectOfType<Aircraft>();
 
@@ -27,21 +25,21 @@ public class Turbulence : MonoBehaviour {
 
     void turbulence() {
         float retificadorXY = 0;
-        float tempoms = 0;
+        float tempoSegundos = 0;
 
         if (TimeOfTheDay.wheater == TimeOfTheDay.WHEATER_CLEAR_SKY) {
             // The integer Range excludes its maximum, so this yields 0 to 4.
             retificadorXY = UnityEngine.Random.Range(0, 5);
-            tempoms = UnityEngine.Random.Range(3, 15);
+            tempoSegundos = UnityEngine.Random.Range(3, 15);
         } else if (TimeOfTheDay.wheater == TimeOfTheDay.WHEATER_SOME_CLOUDS) {
             retificadorXY = UnityEngine.Random.Range(0, 10);
-            tempoms = UnityEngine.Random.Range(3, 15);
+            tempoSegundos = UnityEngine.Random.Range(3, 15);
         } else if (TimeOfTheDay.wheater == TimeOfTheDay.WHEATER_RAINING) {
             retificadorXY = UnityEngine.Random.Range(0, 20);
-            tempoms = UnityEngine.Random.Range(2, 5);
+            tempoSegundos = UnityEngine.Random.Range(2, 5);
         } else if (TimeOfTheDay.wheater == TimeOfTheDay.WHEATER_THUNDER_STORM) {
             retificadorXY = UnityEngine.Random.Range(0, 40);
-            tempoms = UnityEngine.Random.Range(1, 3);
+            tempoSegundos = UnityEngine.Random.Range(1, 3);
         }
 
         //Quanto maior a velocidade, maior os efeitos da turbulencia
@@ -70,7 +68,7 @@ public class Turbulence : MonoBehaviour {
 										      transform.localPosition.z); //z
 
         //Agenda a proxima turbulencia
-        Invoke("turbulence", tempoms);
+        Invoke("turbulence", tempoSegundos);
 
         //Rotina para nao deixar a camera muito instavel. Fica dando round trip
 		Invoke ("adjust", 0.2f);
