@@ -60,8 +60,8 @@ public class TGMinimap2 : MonoBehaviour {
 
 		Vector3 pointA;
 		Vector3 pointB;
-		Vector2 posB;
 		Vector2 posA;
+		Vector2 posB;
 
 		Vector2 pixelA = new Vector2(0f, 0f);
 		Vector2 pixelB = new Vector2(0f, 0f);
